@@ -509,6 +509,16 @@ namespace Commons
                         conn.Close();
                         return true;
                     }
+                    else if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqLite)
+                    {
+                        SQLiteConnection conn = new SQLiteConnection();
+                        string scon = GetConnectionString();
+                        if (scon.Equals("")) return false;
+                        conn.ConnectionString = scon;
+                        conn.Open();
+                        conn.Close();
+                        return true;
+                    }
                     return false;
                 }
                 catch (Exception)

@@ -426,6 +426,7 @@ namespace Commons
                 ConnectionSetting.CanUseAccess = true;
                 ConnectionSetting.CanUseSQLExpress = true;
                 ConnectionSetting.CanUseSQLServer = true;
+                ConnectionSetting.CanUseSQLite = true;
                 ConnectionSetting.CurrentDatabaseType = DatabaseType.Access;
                 ConnectionSetting.IsSingleSchool = fmSingleMultiple.rdoSingle.Checked;
                 if (fmSingleMultiple.rdoSingle.Checked)
@@ -505,7 +506,7 @@ namespace Commons
                         {
                             ConnectionSetting.SQLExpressPath = fmFolder.txtDatabasesFolder.Text.Trim();
                         }
-                        else if (fmDBType.rdoAccess.Checked)
+                        else if (fmDBType.rdoAccess.Checked || fmDBType.rdoSqLite.Checked)
                         {
                             ConnectionSetting.DatabasesFolder = fmFolder.txtDatabasesFolder.Text.Trim();
                         }
@@ -516,7 +517,7 @@ namespace Commons
                         {
                             ConnectionSetting.SQLExpressPath = "";
                         }
-                        else if (fmDBType.rdoAccess.Checked)
+                        else if (fmDBType.rdoAccess.Checked || fmDBType.rdoSqLite.Checked)
                         {
                             ConnectionSetting.DatabasesFolder = "";
                         }

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Janus.Windows.GridEX;
 using System.Data;
 using System.Diagnostics;
 using System.Data.SqlClient;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Data.OleDb;
-using WeifenLuo.WinFormsUI.Docking;
 
 namespace Commons
 {
@@ -85,7 +83,7 @@ namespace Commons
                 }
                 else if(ConnectionSetting.CurrentDatabaseType==DatabaseType.SqLite)
                 {
-                    return new SQLittDB(table);
+                    return new SQLittDB();
                 }
                 else return new SQLDB();
             }
@@ -252,7 +250,7 @@ namespace Commons
                             }
                             else
                             {
-                                dbTemp.Condition = "TableName=N'" + _TableName.ToLower().Replace("'", "''") + "'";
+                                dbTemp.Condition = "TableName=" + NN + "'" + _TableName.ToLower().Replace("'", "''") + "'";
                             }
                             dtTemp = dbTemp.LoadRecords();
                             long minSentOry = -1;

@@ -71,7 +71,7 @@ namespace Commons
                 {
                     year = Convert.ToInt32(date.Substring(0, 2));
                     month = Convert.ToInt32(date.Substring(3, 2));
-                    day = Convert.ToInt32(date.Substring(5, 2));
+                    day = Convert.ToInt32(date.Substring(6, 2));
                 }
             }
             catch

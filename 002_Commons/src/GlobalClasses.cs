@@ -1,7 +1,4 @@
 using System.Windows.Forms;
-using WeifenLuo.WinFormsUI.Docking;
-using RKLib.ExportData;
-using Janus.Windows.GridEX;
 
 
 namespace Commons
@@ -31,6 +28,11 @@ namespace Commons
             this.Key = Key;
             this.Title = Title;
             this.ToolTipText = Title;
+        }
+        public MenuClass(string GroupKey, string Key)
+        {
+            this.GroupKey = GroupKey;
+            this.Key = Key;
         }
     }
     public class MenuGroupClass

@@ -282,7 +282,7 @@ namespace Commons
                     }
                     else
                     {
-                        new Exception("خطا در اجرای دستورات دیتابیس>>>" + _ExecutedSql);
+                        throw new Exception("خطا در اجرای دستورات دیتابیس>>>" + _ExecutedSql);
                     }
                     return new int[] { -1 };
                 }

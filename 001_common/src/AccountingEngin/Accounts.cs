@@ -85,7 +85,7 @@ namespace AccountingEngin
             string LeftOuter = "";
             // SQL Server and SQLCE get "LEFT OUTER JOIN". Other database types get a plain "LEFT
             // JOIN".
-            if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.SQL || Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.SQLCE)
+            if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.SQLExpress || Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.SqlServer)
             {
                 LeftOuter = "OUTER";
             }

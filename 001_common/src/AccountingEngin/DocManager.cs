@@ -141,7 +141,7 @@ namespace AccountingEngin
         public List<docClass> getDocs(string cond, ProgressBar progress)
         {
             string joinText = " Left OUTER JOIN ";
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2007)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 joinText = " Left JOIN ";
 
             // The first query returns the voucher headers. The inner join means a voucher with no
@@ -526,7 +526,7 @@ namespace AccountingEngin
 
             // MySQL and SQL Server get the select wrapped in parentheses; Access gets it
             // unwrapped.
-            bool wrapSelect = ConnectionSetting.CurrentDatabaseType == DatabaseType.MySql || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlServer;
+            bool wrapSelect = ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLExpress || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlServer;
             sql = "INSERT INTO UnChechedBalanceAccounts (ID, FiscalYearId, AccountId, AccountBase)";
             if (wrapSelect)
                 sql += "(";

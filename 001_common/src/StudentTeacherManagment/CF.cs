@@ -1371,7 +1371,7 @@ namespace StudentTeacherManagment
              ds.WriteXml(path + "\\xmlTemp.xml");
              if (ZipIt)
              {
-                 Zip.ExtactZip(path, path+"\\xmlTemp.zip");
+                 Zip.CreateZip(path, path+"\\xmlTemp.zip");
                  return File.ReadAllBytes(path + "\\xmlTemp.zip");
              }
              return File.ReadAllBytes(path + "\\xmlTemp.xml");
@@ -2075,14 +2075,14 @@ namespace StudentTeacherManagment
             string OuterSTR = " Left OUTER JOIN ";
             // These two database types use the shorter LEFT JOIN wording. A loan with no
             // instalments yet still appears, with an empty Vosool, which is read as 0.
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MSAccess ||
-                ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLServerCE)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
+                ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 OuterSTR = " Left JOIN ";
             }
             string sql = "SELECT Vams.EmployeeId, Vams.IsGhestWithSalary, Vams.Amount, Vams.Ghest, Sum(VamGhest.Amount) AS Vosool  " +
 				"FROM Vams " + OuterSTR + " VamGhest ON Vams.ID = VamGhest.VamId  " +
-                "WHERE (Vams.EmployeeId=" + EmployeeId + ") AND(Vams.VamState<>" + (int)VamStates.Collected + ")AND (Vams.IsGhestWithSalary=1) AND (Vams.Ghest>0) " +
+                "WHERE (Vams.EmployeeId=" + EmployeeId + ") AND(Vams.VamState<>" + (int)VamStates.Finished + ")AND (Vams.IsGhestWithSalary=1) AND (Vams.Ghest>0) " +
 				"GROUP BY Vams.EmployeeId, Vams.IsGhestWithSalary, Vams.Amount, Vams.Ghest ";
             db.SelectSql = sql;
             DataTable dt = db.LoadRecords();
@@ -2123,14 +2123,14 @@ namespace StudentTeacherManagment
 
             string cond = ""; ;
             string OuterSTR = " Left OUTER JOIN ";
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MSAccess ||
-                ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLServerCE)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
+                ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 OuterSTR = " Left JOIN ";
             }
             string sql = "SELECT Vams.EmployeeId,  Vams.Amount, Sum(VamGhest.Amount) AS Vosool  " +
 				"FROM Vams " + OuterSTR + " VamGhest ON Vams.ID = VamGhest.VamId  " +
-                "WHERE (Vams.EmployeeId=" + EmployeeId + ") AND(Vams.VamState<>" + (int)VamStates.Collected + ") " +
+                "WHERE (Vams.EmployeeId=" + EmployeeId + ") AND(Vams.VamState<>" + (int)VamStates.Finished + ") " +
 				"GROUP BY Vams.EmployeeId,  Vams.Amount ";
             db.SelectSql = sql;
             DataTable dt = db.LoadRecords();
@@ -2940,7 +2940,7 @@ namespace StudentTeacherManagment
             string docType = "LastDoc";  
             db.ResetDB();
             db.TableName = "Docs";
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLServer || ConnectionSetting.CurrentDatabaseType == DatabaseType.MySQL)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlServer || ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLExpress)
             {
                 db.Condition = "(DocType=N'" + docType + "')and(fiscalYearId=" + fiscalYearId.ToString() + ")";
             }

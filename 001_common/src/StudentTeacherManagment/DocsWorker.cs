@@ -93,7 +93,7 @@ namespace StudentTeacherManagment
                     string safeType = type == null ? null : type.Replace("'", "''");
                     // Access does not accept the N prefix on string literals, while other
                     // providers use it to pass Unicode type names intact.
-                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MSAccess || ConnectionSetting.CurrentDatabaseType == DatabaseType.MSAccess2007)
+                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     {
 
                         if (typeConditionString.Equals(""))
@@ -165,7 +165,7 @@ namespace StudentTeacherManagment
                 string typeConditionString = "";
                 foreach (string type in DocTypes)
                 {
-                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MSAccess || ConnectionSetting.CurrentDatabaseType == DatabaseType.MSAccess2007)
+                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     {
 
                         if (typeConditionString.Equals(""))
@@ -334,7 +334,7 @@ namespace StudentTeacherManagment
             db.AddFieldValue("IsPermanent", true);
             db.AddFieldValue("HasChild", false);
             db.AddFieldValue("HasMaliat", false);
-            db.AddFieldValue("AccountOwnerType", (int)AccountOwnerType.Student);
+            db.AddFieldValue("AccountOwnerType", (int)common.AccountOwnerTypes.Student);
             db.AddFieldValue("SchoolId", student.SchoolId);
             db.Insert();
 

@@ -121,7 +121,7 @@ namespace StudentTeacherManagment
             db.AddFieldValue("Message", Message);
             // Every save, including an update, puts the message back in the waiting state and
             // clears the send date and time, so an edited message gets sent again.
-            db.AddFieldValue("SmsState", (int)SmsStates.WaitToSend);
+            db.AddFieldValue("SmsState", (int)SmsStates.Ready);
             db.AddFieldValue("SmsType", (int)SmsType);
             db.AddFieldValue("SendDate", 0);
             db.AddFieldValue("SendTime", 0);         

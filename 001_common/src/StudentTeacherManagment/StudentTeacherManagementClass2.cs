@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Janus.Data;
 using System.Drawing.Imaging;
 namespace StudentTeacherManagment
 {

@@ -5,7 +5,10 @@ namespace common
         Software = 1,   //نرم افزار
         School = 2,     //مدرسه
         Parent = 3,     //اولیا
-        MojtamaSubSchools = 4  //زیرمجموعه مجتمع    
+        MojtamaSubSchools = 4,  //زیرمجموعه مجتمع    
+        Student = 5,    //دانش آموز
+        isDarmadeh = 6,
+        isSandoogh = 7  //صندوق
     }
 
     /// <summary>

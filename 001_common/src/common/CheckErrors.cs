@@ -223,8 +223,8 @@ namespace common
                 String s0 = " Left OUTER JOIN ";
                 // Access and OleDB take a simpler grouped query, and the cheque totals are matched
                 // in memory. Other databases do the whole comparison in a single nested query.
-                if (Commons.ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess
-                    || Commons.ConnectionSetting.CurrentDatabaseType == DatabaseType.OleDB)
+                if (Commons.ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || Commons.ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     strSQL = " SELECT Docs.docId, Docs.IssueDate, Docs.DocNo, "
                         + " (SELECT SUM(DocRows.creditor) AS DocCreditorSum FROM DocRows "

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using DNTVControlBase;
 using System.Data.SqlClient;
 
 namespace common

@@ -67,7 +67,7 @@ namespace common
         public List<SchoolFileClass> GetAllSchools()
         {
             List<SchoolFileClass> list = new List<SchoolFileClass>();
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Mdb || ConnectionSetting.CurrentDatabaseType == DatabaseType.Accdb)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 if (!Directory.Exists(ConnectionSetting.DatabasesFolder))
                     return list;
@@ -81,7 +81,7 @@ namespace common
                         // DBAccess.GetDB opens the file being scanned; after the method returns,
                         // the settings point at whichever database was read last, not at the one
                         // in use before the call.
-                        ConnectionSetting.CurrentDatabaseType = DatabaseType.Accdb;
+                        ConnectionSetting.CurrentDatabaseType = DatabaseType.Access2010;
                         foreach (string filepath in files)
                         {
                             string fileName = filepath;
@@ -128,7 +128,7 @@ namespace common
                 {
                     if (files.Length > 0)
                     {
-                        ConnectionSetting.CurrentDatabaseType = DatabaseType.Mdb;
+                        ConnectionSetting.CurrentDatabaseType = DatabaseType.Access;
                         foreach (string filepath in files)
                         {
                             string fileName = filepath;
@@ -161,7 +161,7 @@ namespace common
                 }
                 return list;
             }
-            else if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+            else if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLExpress)
             {
                 if (!Directory.Exists(ConnectionSetting.SQLExpressPath))
                     return list;
@@ -171,7 +171,7 @@ namespace common
                 {
                     if (files.Length > 0)
                     {
-                        ConnectionSetting.CurrentDatabaseType = DatabaseType.SqlExpress;
+                        ConnectionSetting.CurrentDatabaseType = DatabaseType.SQLExpress;
                         foreach (string filepath in files)
                         {
                             string fileName = filepath;

@@ -32,7 +32,7 @@ namespace common
             // and re-added below with the current type. On Access it is kept as it is.
             if (ExistColumn("docs", "SendState") && !ExistColumn("docs", "SendId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess2007 || ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess2010)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                 }
                 else
@@ -49,7 +49,7 @@ namespace common
                 string table, cmd;
                 // Access uses long, byte and decimal(18,0). SQL Server uses int, tinyint and
                 // bigint for the same columns.
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess2007 || ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess2010)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     table = "SentTables";
                     cmd = "CREATE TABLE " + table +
@@ -111,7 +111,7 @@ namespace common
 
             if (!ExistColumn("SentTables", "OldMinPkValue"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess2007 || ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess2010)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE SentTables ADD COLUMN OldMinPkValue decimal(18,0) NULL");
 
@@ -126,7 +126,7 @@ namespace common
 
             // Runs on every call to keep MinPkValue at decimal(18,0) on Access or bigint on SQL
             // Server.
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess2007 || ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess2010)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 db.RunSQL("ALTER TABLE SentTables Alter COLUMN MinPkValue decimal(18,0) NULL ");
 
@@ -144,7 +144,7 @@ namespace common
             {
                 TablePKClass item = o;
                 string table = item.table;
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess2007 || ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess2010)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
 
 
@@ -500,7 +500,7 @@ namespace common
             // before the old file is removed. A failed delete below leaves the switch in place.
             ConnectionManager m = new ConnectionManager();
             ConnectionSetting.AccessFileName = newDbFolder + @"\" + ZalroNex.Properties.Settings.Default.currentOrgId + ".accdb";
-            ConnectionSetting.CurrentDatabaseType = DatabaseType.MsAccess2010;
+            ConnectionSetting.CurrentDatabaseType = DatabaseType.Access2010;
             m.SaveSetting();
 
             f.Close();
@@ -536,7 +536,7 @@ namespace common
 
 
                 // On Access, bigint columns become decimal(18,0) and int columns become long.
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess2007 || ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess2010)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     cmd = "CREATE TABLE " + table + 
                         "(" +
@@ -905,7 +905,7 @@ namespace common
                             fileName = Path + "\\" + table + order.ToString() + ".bak";
                         if (System.IO.File.Exists(fileName))
                             System.IO.File.Delete(fileName);
-                        System.IO.File.WriteAllBytes(fileName, DataPacker2.PackDataSet(ds));
+                        System.IO.File.WriteAllBytes(fileName, DataPacker.PackDataSet(ds));
                         ds.Dispose();
                         ds = null;
                     }
@@ -925,7 +925,7 @@ namespace common
                                 fileName = Path + "\\" + table + order.ToString() + ".bak";
                             if (System.IO.File.Exists(fileName))
                                 System.IO.File.Delete(fileName);
-                            System.IO.File.WriteAllBytes(fileName, DataPacker2.PackDataSet(ds));
+                            System.IO.File.WriteAllBytes(fileName, DataPacker.PackDataSet(ds));
                             ds.Dispose();
                             ds = null;
 
@@ -959,7 +959,7 @@ namespace common
                 ds.Tables.Add(dt.Copy());
                 if (System.IO.File.Exists(Path + "\\" + tableName + ".bak"))
                     System.IO.File.Delete(Path + "\\" + tableName + ".bak");
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", DataPacker.PackDataSet(ds));
 
                 pgs.Value += 1;
 
@@ -971,7 +971,7 @@ namespace common
 
                 if (System.IO.File.Exists(Path + "\\" + tableName + ".bak"))
                     System.IO.File.Delete(Path + "\\" + tableName + ".bak");
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", DataPacker.PackDataSet(ds));
 
                 db.DisConnect();
                 return true;

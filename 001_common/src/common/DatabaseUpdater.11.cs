@@ -19,7 +19,7 @@ namespace common
             String ColumnName = "";
             String DataType = "";
             String TableName = "Account";
-            DataSet dsBackupTablesName = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\BackupTablesName.bak"));
+            DataSet dsBackupTablesName = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\BackupTablesName.bak"));
             DataRow rowTableName = null;
             foreach (DataRow rowTable in dsBackupTablesName.Tables[0].Rows)
             {
@@ -33,7 +33,7 @@ namespace common
             // read.
             if (rowTableName == null) return;
 
-            DataSet ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            DataSet ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
 
             ColumnName = "AccountOwnerType";
             DataType = "System.Int64";
@@ -46,24 +46,24 @@ namespace common
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                 foreach (DataRow row in ds.Tables[TableName].Rows)
                     row[ColumnName] = 2;
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 // The loop starts at 1 because part 0 is the main file written just above. With
                 // OtherFileCount = 3 it rewrites Account1.bak and Account2.bak, and with 1 or 0 it
                 // rewrites nothing.
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                     foreach (DataRow row in ds.Tables[TableName].Rows)
                         row[ColumnName] = 2;
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
 
             // The main file is reloaded because the loop above leaves ds holding the last extra
             // part. Without the reload, the next existence check would look at the wrong file.
-            ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
             ColumnName = "SchoolId";
             DataType = "System.Int64";
             if (!ExistColumn(ds.Tables[TableName], ColumnName))
@@ -73,15 +73,15 @@ namespace common
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                 foreach (DataRow row in ds.Tables[TableName].Rows)
                     row[ColumnName] = ZalroNex.Properties.Settings.Default.currentOrgId;
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                     foreach (DataRow row in ds.Tables[TableName].Rows)
                         row[ColumnName] = ZalroNex.Properties.Settings.Default.currentOrgId;
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
         }
@@ -95,7 +95,7 @@ namespace common
             String ColumnName = "";
             String DataType = "";
             String TableName = "Org";
-            DataSet dsBackupTablesName = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\BackupTablesName.bak"));
+            DataSet dsBackupTablesName = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\BackupTablesName.bak"));
             DataRow rowTableName = null;
             foreach (DataRow rowTable in dsBackupTablesName.Tables[0].Rows)
             {
@@ -107,7 +107,7 @@ namespace common
             }
             if (rowTableName == null) return;
 
-            DataSet ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            DataSet ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
 
             ColumnName = "Title";
             DataType = "System.String";
@@ -116,21 +116,21 @@ namespace common
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                 foreach (DataRow row in ds.Tables[TableName].Rows)
                     row[ColumnName] = "";
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                     foreach (DataRow row in ds.Tables[TableName].Rows)
                         row[ColumnName] = "";
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
 
             // This reload is the same as the others: ds may still hold an extra part from the
             // previous step.
-            ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
             ColumnName = "Address";
             DataType = "System.String";
             if (!ExistColumn(ds.Tables[TableName], ColumnName))
@@ -138,19 +138,19 @@ namespace common
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                 foreach (DataRow row in ds.Tables[TableName].Rows)
                     row[ColumnName] = "";
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                     foreach (DataRow row in ds.Tables[TableName].Rows)
                         row[ColumnName] = "";
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
 
-            ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
             ColumnName = "VabastegiType";
             DataType = "System.Int64";
             if (!ExistColumn(ds.Tables[TableName], ColumnName))
@@ -159,35 +159,35 @@ namespace common
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                 foreach (DataRow row in ds.Tables[TableName].Rows)
                     row[ColumnName] = 1;
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                     foreach (DataRow row in ds.Tables[TableName].Rows)
                         row[ColumnName] = 1;
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
 
-            ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
             ColumnName = "ParentId";
             DataType = "System.Int64";
             if (!ExistColumn(ds.Tables[TableName], ColumnName))
             {
                 // ParentId gets no default, so existing rows keep DBNull in it.
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
-            ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
             ColumnName = "SubSchoolsCount";
             DataType = "System.Int64";
             if (!ExistColumn(ds.Tables[TableName], ColumnName))
@@ -198,7 +198,7 @@ namespace common
                 // Rows[0] throws if the Org table is empty, so the main file must hold at least
                 // one row.
                 DataRow rowSchool = ds.Tables[TableName].Rows[0];
-                DataSet dsSubSchool=DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path+@"\SubSchools.bak"));
+                DataSet dsSubSchool=DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path+@"\SubSchools.bak"));
                 int SubSchoolCount = 0;
                 // When SubSchools.bak holds no table, the count stays 0. The file itself must
                 // still exist, or ReadAllBytes throws.
@@ -228,7 +228,7 @@ namespace common
                 // part of PackedStr.
                 rowSchool["SecurityCode"] = Functions.GetHashId(PackedStr);
 
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
 
                 
             }
@@ -242,7 +242,7 @@ namespace common
             String ColumnName = "";
             String DataType = "";
             String TableName = "StudentShahriePaymented";
-            DataSet dsBackupTablesName = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\BackupTablesName.bak"));
+            DataSet dsBackupTablesName = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\BackupTablesName.bak"));
             DataRow rowTableName = null;
             foreach (DataRow rowTable in dsBackupTablesName.Tables[0].Rows)
             {
@@ -254,7 +254,7 @@ namespace common
             }
             if (rowTableName == null) return;
 
-            DataSet ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            DataSet ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
 
             ColumnName = "DorehId";
             DataType = "System.Int64";
@@ -263,15 +263,15 @@ namespace common
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                 foreach (DataRow row in ds.Tables[TableName].Rows)
                     row[ColumnName] = 0;
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                     foreach (DataRow row in ds.Tables[TableName].Rows)
                         row[ColumnName] = 0;
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
         }
@@ -283,7 +283,7 @@ namespace common
             String ColumnName = "";
             String DataType = "";
             String TableName = "Vams";
-            DataSet dsBackupTablesName = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\BackupTablesName.bak"));
+            DataSet dsBackupTablesName = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\BackupTablesName.bak"));
             DataRow rowTableName = null;
             foreach (DataRow rowTable in dsBackupTablesName.Tables[0].Rows)
             {
@@ -295,7 +295,7 @@ namespace common
             }
             if (rowTableName == null) return;
 
-            DataSet ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            DataSet ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
 
             ColumnName = "Title";
             DataType = "System.String";
@@ -304,15 +304,15 @@ namespace common
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                 foreach (DataRow row in ds.Tables[TableName].Rows)
                     row[ColumnName] = "\u0081وام مساعده";
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                     foreach (DataRow row in ds.Tables[TableName].Rows)
                         row[ColumnName] = "\u0081وام مساعده";
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
 
@@ -326,7 +326,7 @@ namespace common
             String ColumnName = "";
             String DataType = "";
             String TableName = "StudentCheques";
-            DataSet dsBackupTablesName = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\BackupTablesName.bak"));
+            DataSet dsBackupTablesName = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\BackupTablesName.bak"));
             DataRow rowTableName = null;
             foreach (DataRow rowTable in dsBackupTablesName.Tables[0].Rows)
             {
@@ -338,7 +338,7 @@ namespace common
             }
             if (rowTableName == null) return;
 
-            DataSet ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            DataSet ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
 
             ColumnName = "ForooshDate";
             DataType = "System.Int64";
@@ -348,65 +348,65 @@ namespace common
                 // sets state 6 below.
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
 
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
             
-            ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
             ColumnName = "CreditorAccountId";
             DataType = "System.Int64";
             if (!ExistColumn(ds.Tables[TableName], ColumnName))
             {
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
 
-            ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
             ColumnName = "CreditorName";
             DataType = "System.String";
             if (!ExistColumn(ds.Tables[TableName], ColumnName))
             {
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
             
-            ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
             ColumnName = "docId4";
             DataType = "System.Int64";
             if (!ExistColumn(ds.Tables[TableName], ColumnName))
             {
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
 
-            ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
             // ChequeState is derived from the date columns below.
             ColumnName = "ChequeState";
             DataType = "System.Int64";
@@ -440,11 +440,11 @@ namespace common
                             if (Convert.ToInt64(row["NotPassDate"].ToString()) > 0)
                                 row[ColumnName] = 7;
                 }
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                     foreach (DataRow row in ds.Tables[TableName].Rows)
                     {
@@ -468,11 +468,11 @@ namespace common
                                 if (Convert.ToInt64(row["NotPassDate"].ToString()) > 0)
                                     row[ColumnName] = 7;
                     }
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
             
-            ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
             ColumnName = "BankId";
             DataType = "System.Int64";
             if (!ExistColumn(ds.Tables[TableName], ColumnName))
@@ -481,36 +481,36 @@ namespace common
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                 foreach (DataRow row in ds.Tables[TableName].Rows)
                     row["BankBranch"] = "0";
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                     foreach (DataRow row in ds.Tables[TableName].Rows)
                         row["BankBranch"] = "0";
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
 
-            ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
             ColumnName = "TankhahAccountId";
             DataType = "System.Int64";
             if (!ExistColumn(ds.Tables[TableName], ColumnName))
             {
                 // TankhahAccountId gets no default and stays DBNull.
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
 
-            ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
             ColumnName = "SandooghAccountId";
             DataType = "System.Int64";
             if (!ExistColumn(ds.Tables[TableName], ColumnName))
@@ -530,11 +530,11 @@ namespace common
                     if (IsEmptyRow)
                         row[ColumnName] = AccountingEngin.Accounts.SandooghAccountId;
                 }
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                     foreach (DataRow row in ds.Tables[TableName].Rows)
                     {
@@ -546,10 +546,10 @@ namespace common
                         if (IsEmptyRow)
                             row[ColumnName] = AccountingEngin.Accounts.SandooghAccountId;
                     }
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
-            ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
+            ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + @"\" + TableName + ".bak"));
             ColumnName = "FutureFiscalYearId";
             DataType = "System.Int64";
             if (!ExistColumn(ds.Tables[TableName], ColumnName))
@@ -558,15 +558,15 @@ namespace common
                 ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                 foreach (DataRow row in ds.Tables[TableName].Rows)
                     row[ColumnName] = 0;
-                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + @"\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int i = 1; i < Convert.ToInt32(rowTableName["OtherFileCount"].ToString()); i++)
                 {
                     string FilePath = Path + @"\" + TableName + i.ToString() + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(FilePath));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(FilePath));
                     ds.Tables[TableName].Columns.Add(ColumnName, System.Type.GetType(DataType));
                     foreach (DataRow row in ds.Tables[TableName].Rows)
                         row[ColumnName] = 0;
-                    System.IO.File.WriteAllBytes(FilePath, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(FilePath, DataPacker.PackDataSet(ds));
                 }
             }
         }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
-using Janus.Data;
 using System.IO;
 
 namespace common
@@ -22,7 +21,7 @@ namespace common
             string newColumnType = "";
             string tblName = "Student";
             // Get file of Backup Table name info
-            DataSet tablesInfoDataset = Commons.DataPacker2.UnpackData(File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            DataSet tablesInfoDataset = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             // Stays null when the info table has no row for this table, which triggers the early
             // return below.
             DataRow singleBackupTblInfoDataRow = null;
@@ -41,7 +40,7 @@ namespace common
             // or File.ReadAllBytes throws before this point.
             if (singleBackupTblInfoDataRow == null) return;// Not Find this Table in Backup, no Repair need
             // Open Primary File
-            DataSet tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
+            DataSet tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             // Check to see for missing Column
             // Missing Column 1
             newColumnName = "Phone";
@@ -58,7 +57,7 @@ namespace common
                     dr1[newColumnName] = "";
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
@@ -70,7 +69,7 @@ namespace common
                     // There is no rollback. If a read or write throws partway, the files already
                     // written keep the new column and the rest do not. A later run that finds the
                     // column on the primary file skips this block.
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     // Other files get the column without an existence check, so each must match
                     // the primary file's schema. DataColumnCollection.Add throws
                     // DuplicateNameException if the column is already there.
@@ -80,7 +79,7 @@ namespace common
                         dr1[newColumnName] = "";
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 2
@@ -94,20 +93,20 @@ namespace common
                     dr1[newColumnName] = "";
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = "";
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 3
@@ -121,20 +120,20 @@ namespace common
                     dr1[newColumnName] = "";
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = "";
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 4
@@ -148,20 +147,20 @@ namespace common
                     dr1[newColumnName] = "";
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = "";
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 5
@@ -175,20 +174,20 @@ namespace common
                     dr1[newColumnName] = "";
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = "";
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 6
@@ -202,20 +201,20 @@ namespace common
                     dr1[newColumnName] = "";
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = "";
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 7
@@ -231,20 +230,20 @@ namespace common
                     dr1[newColumnName] = 0;
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = 0;
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 8
@@ -258,20 +257,20 @@ namespace common
                     dr1[newColumnName] = 0;
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = 0;
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 9
@@ -285,20 +284,20 @@ namespace common
                     dr1[newColumnName] = 0;
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = 0;
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 10
@@ -312,20 +311,20 @@ namespace common
                     dr1[newColumnName] = 0;
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = 0;
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 11
@@ -339,20 +338,20 @@ namespace common
                     dr1[newColumnName] = 0;
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = 0;
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 12
@@ -369,20 +368,20 @@ namespace common
                     dr1[newColumnName] = ZalroNex.Properties.Settings.Default.currentOrgId;
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = ZalroNex.Properties.Settings.Default.currentOrgId;
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Check  Missing Column End
@@ -399,7 +398,7 @@ namespace common
             string newColumnType = "";
             string tblName = "StudentShahrieAghsat";
             // Get file of Backup Table name info
-            DataSet tablesInfoDataset = Commons.DataPacker2.UnpackData(File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            DataSet tablesInfoDataset = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             DataRow singleBackupTblInfoDataRow = null;
             // Find the Table in BackupTableName directory
             foreach (DataRow tblRow in tablesInfoDataset.Tables[0].Rows)
@@ -414,7 +413,7 @@ namespace common
             }
             if (singleBackupTblInfoDataRow == null) return;// Not Find this Table in Backup, no Repair need
             // Open Primary File
-            DataSet tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
+            DataSet tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             // Check to see for missing Column
             // Missing Column 1
             newColumnName = "TankhahAccountId";
@@ -425,16 +424,16 @@ namespace common
                 // TankhahAccountId. Code reading the restored rows must accept a missing value.
                 tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 2
@@ -466,13 +465,13 @@ namespace common
                         dr1[newColumnName] = AccountingEngin.Accounts.SandooghAccountId;
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
@@ -489,7 +488,7 @@ namespace common
                             dr1[newColumnName] = AccountingEngin.Accounts.SandooghAccountId;
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Check  Missing Column End
@@ -504,7 +503,7 @@ namespace common
             string newColumnType = "";
             string tblName = "BestankaranCheques";
             // Get file of Backup Table name info
-            DataSet tablesInfoDataset = Commons.DataPacker2.UnpackData(File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            DataSet tablesInfoDataset = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             DataRow singleBackupTblInfoDataRow = null;
             // Find the Table in BackupTableName directory
             foreach (DataRow tblRow in tablesInfoDataset.Tables[0].Rows)
@@ -517,7 +516,7 @@ namespace common
             }
             if (singleBackupTblInfoDataRow == null) return;// Not Find this Table in Backup, no Repair need
             // Open Primary File
-            DataSet tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
+            DataSet tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             // Check to see for missing Column
             // Missing Column 1
             newColumnName = "RealChequeId";
@@ -528,16 +527,16 @@ namespace common
                 // rows carry DBNull.
                 tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Check  Missing Column End
@@ -553,7 +552,7 @@ namespace common
             string newColumnType = "";
             string tblName = "Employees";
             // Get file of Backup Table name info
-            DataSet tablesInfoDataset = Commons.DataPacker2.UnpackData(File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            DataSet tablesInfoDataset = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             DataRow singleBackupTblInfoDataRow = null;
             // Find the Table in BackupTableName directory
             foreach (DataRow tblRow in tablesInfoDataset.Tables[0].Rows)
@@ -566,7 +565,7 @@ namespace common
             }
             if (singleBackupTblInfoDataRow == null) return;// Not Find this Table in Backup, no Repair need
             // Open Primary File
-            DataSet tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
+            DataSet tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             // Check to see for missing Column
             // Missing Column 1
             newColumnName = "IsIrani";
@@ -581,13 +580,13 @@ namespace common
                     dr1[newColumnName] = 1;
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
@@ -596,7 +595,7 @@ namespace common
                         dr1[newColumnName] = 1;
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 2
@@ -612,20 +611,20 @@ namespace common
                     dr1[newColumnName] = "";
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = "";
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 3
@@ -639,20 +638,20 @@ namespace common
                     dr1[newColumnName] = "";
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = "";
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 4
@@ -666,20 +665,20 @@ namespace common
                     dr1[newColumnName] = "";
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = "";
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Missing Column 5
@@ -695,20 +694,20 @@ namespace common
                     dr1[newColumnName] = ZalroNex.Properties.Settings.Default.currentOrgId;
                 }
                 // Save Primary File
-                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker2.PackDataSet(tblDataSet));
+                File.WriteAllBytes(Path + "\\" + tblName + ".bak", Commons.DataPacker.PackDataSet(tblDataSet));
                 // Open Other File if exist
                 // Load from the other files for this table
                 for (int file = 1; file < Convert.ToInt32(singleBackupTblInfoDataRow["OtherFileCount"].ToString()); file++)
                 {
                     string otherFileName = Path + "\\" + tblName + file.ToString() + ".bak";
-                    tblDataSet = Commons.DataPacker2.UnpackData(File.ReadAllBytes(otherFileName));
+                    tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(otherFileName));
                     tblDataSet.Tables[tblName].Columns.Add(newColumnName, Type.GetType(newColumnType));
                     foreach (DataRow dr1 in tblDataSet.Tables[tblName].Rows)
                     {
                         dr1[newColumnName] = ZalroNex.Properties.Settings.Default.currentOrgId;
                     }
                     // Save Other File
-                    File.WriteAllBytes(otherFileName, Commons.DataPacker2.PackDataSet(tblDataSet));
+                    File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
             }
             // Check  Missing Column End

@@ -25,7 +25,7 @@ namespace common
             string TableName = "Setting";
             // BackupTablesName.bak lists every backed-up table; its OtherFileCount says how many
             // files a table was split into, counting the main file.
-            DataSet dsTables = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(path + "\\BackupTablesName.bak"));
+            DataSet dsTables = DataPacker.UnpackData(System.IO.File.ReadAllBytes(path + "\\BackupTablesName.bak"));
             DataRow rowBackupFile = null;
             foreach (DataRow row in dsTables.Tables[0].Rows)
             {
@@ -40,7 +40,7 @@ namespace common
             if (rowBackupFile == null)
                 return;
 
-            DataSet ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(path + "\\" + TableName + ".bak"));
+            DataSet ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(path + "\\" + TableName + ".bak"));
 
             List<string> lstFields = new List<string>();
             lstFields.Add("SmsStudentBill");
@@ -62,7 +62,7 @@ namespace common
                         row[FieldName] = "-";
                     }
 
-                    System.IO.File.WriteAllBytes(path + "\\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(path + "\\" + TableName + ".bak", DataPacker.PackDataSet(ds));
 
                     // Chunk files are named TableName1.bak up to TableName(OtherFileCount-1).bak;
                     // with a count of 1 or less this loop does not run. For example, a count of 3
@@ -72,7 +72,7 @@ namespace common
                         string address = path + "\\" + TableName + x + ".bak";
                         // ds is replaced by each chunk here, so after this loop later column
                         // checks run against the last chunk read, not the main file.
-                        ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(address));
+                        ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(address));
                         // The column is added without checking, on the assumption that a chunk
                         // lacks it whenever the main file did.
                         ds.Tables[TableName].Columns.Add(FieldName, System.Type.GetType(FieldType));
@@ -81,7 +81,7 @@ namespace common
                             row[FieldName] = "-";
                         }
 
-                        System.IO.File.WriteAllBytes(address, DataPacker2.PackDataSet(ds));
+                        System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                     }
                 }
             }
@@ -104,20 +104,20 @@ namespace common
                         row[FieldName] = 0;
                     }
 
-                    System.IO.File.WriteAllBytes(path + "\\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(path + "\\" + TableName + ".bak", DataPacker.PackDataSet(ds));
 
 
                     for (int x = 1; x < Convert.ToInt32(rowBackupFile["OtherFileCount"].ToString()); x++)
                     {
                         string address = path + "\\" + TableName + x + ".bak";
-                        ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(address));
+                        ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(address));
                         ds.Tables[TableName].Columns.Add(FieldName, System.Type.GetType(FieldType));
                         foreach (DataRow row in ds.Tables[TableName].Rows)
                         {
                             row[FieldName] = 0;
                         }
 
-                        System.IO.File.WriteAllBytes(address, DataPacker2.PackDataSet(ds));
+                        System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                     }
                 }
             }
@@ -132,20 +132,20 @@ namespace common
                     row[FieldName] = 13920531;
                 }
 
-                System.IO.File.WriteAllBytes(path + "\\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(path + "\\" + TableName + ".bak", DataPacker.PackDataSet(ds));
 
 
                 for (int x = 1; x < Convert.ToInt32(rowBackupFile["OtherFileCount"].ToString()); x++)
                 {
                     string address = path + "\\" + TableName + x + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(address));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(address));
                     ds.Tables[TableName].Columns.Add(FieldName, System.Type.GetType(FieldType));
                     foreach (DataRow row in ds.Tables[TableName].Rows)
                     {
                         row[FieldName] = 13920531;
                     }
 
-                    System.IO.File.WriteAllBytes(address, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                 }
             }
 
@@ -166,20 +166,20 @@ namespace common
                     row[FieldName] = orgHashId;
                 }
 
-                System.IO.File.WriteAllBytes(path + "\\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(path + "\\" + TableName + ".bak", DataPacker.PackDataSet(ds));
 
 
                 for (int x = 1; x < Convert.ToInt32(rowBackupFile["OtherFileCount"].ToString()); x++)
                 {
                     string address = path + "\\" + TableName + x + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(address));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(address));
                     ds.Tables[TableName].Columns.Add(FieldName, System.Type.GetType(FieldType));
                     foreach (DataRow row in ds.Tables[TableName].Rows)
                     {
                         row[FieldName] = orgHashId;
                     }
 
-                    System.IO.File.WriteAllBytes(address, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                 }
             }
 
@@ -196,7 +196,7 @@ namespace common
                     row[FieldName] = 1;
                 }
 
-                System.IO.File.WriteAllBytes(path + "\\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(path + "\\" + TableName + ".bak", DataPacker.PackDataSet(ds));
 
             }
 
@@ -213,7 +213,7 @@ namespace common
                     row[FieldName] = -20;
                 }
 
-                System.IO.File.WriteAllBytes(path + "\\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(path + "\\" + TableName + ".bak", DataPacker.PackDataSet(ds));
 
             }
 
@@ -246,7 +246,7 @@ namespace common
                 if (!System.IO.File.Exists(address))
                     continue;
 
-                DataSet ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(address));
+                DataSet ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(address));
                 // The check uses Tables[0] but the add uses Tables[TableName], so the first table
                 // in each file must carry the file's table name.
                 if (!ExistColumn(ds.Tables[0], FieldName))
@@ -257,7 +257,7 @@ namespace common
                         row[FieldName] = 1391;
                     }
 
-                    System.IO.File.WriteAllBytes(address, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                 }
             }
             lstFields.Clear();
@@ -274,7 +274,7 @@ namespace common
                 string address = Path + "\\" + TableName + ".bak";
                 if (!System.IO.File.Exists(address))
                     continue;
-                DataSet ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(address));
+                DataSet ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(address));
                 // In this second group, the added EduYearId takes the place of FiscalYearId, which
                 // is then dropped. Remove throws if a backup lacks FiscalYearId.
                 if (!ExistColumn(ds.Tables[0], FieldName))
@@ -285,7 +285,7 @@ namespace common
                         row[FieldName] = 1391;
                     }
                     ds.Tables[0].Columns.Remove("FiscalYearId");
-                    System.IO.File.WriteAllBytes(address, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                 }
             }
 
@@ -303,7 +303,7 @@ namespace common
             string FieldName = "";
             string FieldType = "";
             string TableName = "Smses";
-            DataSet dsTables = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            DataSet dsTables = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             DataRow rowBackupFile = null;
             foreach (DataRow row in dsTables.Tables[0].Rows)
             {
@@ -317,21 +317,21 @@ namespace common
             if (rowBackupFile == null)
                 return;
 
-            DataSet ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + TableName + ".bak"));
+            DataSet ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + TableName + ".bak"));
 
 
             FieldName = "StudentId";
             if (!ExistColumn(ds.Tables[TableName], FieldName))
             {
                 ds.Tables[TableName].Rows.Clear();
-                System.IO.File.WriteAllBytes(Path + "\\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + "\\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int x = 1; x < Convert.ToInt32(rowBackupFile["OtherFileCount"].ToString()); x++)
                 {
                     string address = Path + "\\" + TableName + x + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(address));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(address));
                     ds.Tables[TableName].Rows.Clear();
 
-                    System.IO.File.WriteAllBytes(address, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                 }
             }
 
@@ -341,14 +341,14 @@ namespace common
             if (!ExistColumn(ds.Tables[TableName], FieldName))
             {
                 ds.Tables[TableName].Rows.Clear();
-                System.IO.File.WriteAllBytes(Path + "\\" + TableName + ".bak", DataPacker2.PackDataSet(ds));
+                System.IO.File.WriteAllBytes(Path + "\\" + TableName + ".bak", DataPacker.PackDataSet(ds));
                 for (int x = 1; x < Convert.ToInt32(rowBackupFile["OtherFileCount"].ToString()); x++)
                 {
                     string address = Path + "\\" + TableName + x + ".bak";
-                    ds = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(address));
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(address));
                     ds.Tables[TableName].Rows.Clear();
 
-                    System.IO.File.WriteAllBytes(address, DataPacker2.PackDataSet(ds));
+                    System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                 }
             }
 
@@ -395,8 +395,8 @@ namespace common
 
             string FileName;
             ConnectionManager cManager;
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess
-                || ConnectionSetting.CurrentDatabaseType == DatabaseType.MsAccess2010)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 // An empty AccessFileName means no database exists yet. Access first tries the
                 // older .mdb template and falls back to .accdb if the connection test fails.
@@ -405,7 +405,7 @@ namespace common
                     FileName = ConnectionSetting.DatabasesFolder + "\\" + orgId + ".mdb";
                     System.IO.File.Copy(Functions.InstallPath + "\\accountingTemp.mdb", FileName, true);
                     cManager = new ConnectionManager();
-                    ConnectionSetting.CurrentDatabaseType = DatabaseType.MsAccess;
+                    ConnectionSetting.CurrentDatabaseType = DatabaseType.Access;
                     ConnectionSetting.AccessPassword = "ACCESS_PASSWORD_PLACEHOLDER";
                     ConnectionSetting.AccessFileName = FileName;
                     cManager.SaveSetting();
@@ -427,7 +427,7 @@ namespace common
                         System.IO.File.Delete(FileName);
                         FileName = ConnectionSetting.DatabasesFolder + "\\" + orgId + ".accdb";
                         System.IO.File.Copy(Functions.InstallPath + "\\accountingTemp.accdb", FileName, true);
-                        ConnectionSetting.CurrentDatabaseType = DatabaseType.MsAccess2010;
+                        ConnectionSetting.CurrentDatabaseType = DatabaseType.Access2010;
                         ConnectionSetting.AccessFileName = FileName;
                         cManager.SaveSetting();
                         try
@@ -446,7 +446,7 @@ namespace common
                     }
                 }
             }
-            else if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MsSqlServerExpress)
+            else if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLExpress)
             {
 
                 if (ConnectionSetting.SQLExpressDataFileName.Equals(""))
@@ -462,7 +462,7 @@ namespace common
                     cManager.SaveSetting();
                 }
             }
-            else if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MsSqlServer)
+            else if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlServer)
             {
                 if (ConnectionSetting.SQLServerDatabaseName.Equals(""))
                 {
@@ -546,7 +546,7 @@ namespace common
                 throw new Exception("چنین فایلی وجود ندارد:" + Path + "\\BackupSetting.bak");
 
 
-            DataSet dsSetting = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupSetting.bak"));
+            DataSet dsSetting = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupSetting.bak"));
             // Rejects backups made by a different system, judged by the SystemName stored in
             // BackupSetting.
             if (!dsSetting.Tables["BackupSetting"].Rows[0]["SystemName"].ToString().Equals(Functions.SystemName))
@@ -555,7 +555,7 @@ namespace common
             if (!System.IO.File.Exists(Path + "\\BackupTablesName.bak"))
                 throw new Exception("چنین فایلی وجود ندارد:" + Path + "\\BackupTablesName.bak");
 
-            DataSet dsTables = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            DataSet dsTables = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             foreach (DataRow row in dsTables.Tables[0].Rows)
             {
                 if (!System.IO.File.Exists(Path + "\\" + row["TableName"].ToString() + ".bak"))
@@ -574,7 +574,7 @@ namespace common
                 }
             }
 
-            dsSetting = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\org.bak"));
+            dsSetting = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\org.bak"));
             long orgId = Convert.ToInt64(dsSetting.Tables[0].Rows[0]["ID"].ToString());
             // The organisation id is saved before repair and database preparation, which rely on
             // it.
@@ -655,7 +655,7 @@ namespace common
 
                     pgs.Value += 1;
                     DataRow row = dsTables.Tables[0].Rows[x];
-                    dsSetting = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + row["TableName"].ToString() + ".bak"));
+                    dsSetting = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + row["TableName"].ToString() + ".bak"));
 
                     bk.DestinationTableName = row["TableName"].ToString();
                     DataTable dtSource = dsSetting.Tables[row["TableName"].ToString()];
@@ -672,7 +672,7 @@ namespace common
                     {
                         for (int xx = 1; xx < Convert.ToInt32(row["OtherFileCount"].ToString()); xx++)
                         {
-                            dsSetting = DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + row["TableName"].ToString() + xx + ".bak"));
+                            dsSetting = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + row["TableName"].ToString() + xx + ".bak"));
                             AddTableToTable(dsSetting.Tables[0], ref dtSource);
                         }
                     }

@@ -1,13 +1,8 @@
 using System;
 using System.Data;
-using AccountingBillManagment;
-using AccountingManagment;
-using AccountingReports;
 using Commons;
 using StudentTeacherManagment;
 using System.Collections.Generic;
-using AccountingHrmDocManagment;
-using HamkaranSystem;
 
 namespace common
 {
@@ -28,7 +23,7 @@ namespace common
             // The first database-type branch uses "ADD COLUMN" with long, byte, text and OLEOBJECT
             // types. The other branch uses SQL Server types such as bigint, tinyint, nvarchar and
             // varbinary. Keep new column additions in the matching syntax for each branch.
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 // Each block adds a column only when it is missing, then fills it with a default
                 // for the existing rows. Because of this, running the method again leaves values
@@ -100,7 +95,7 @@ namespace common
 
             if (!ExistColumn(SettingTitle, "StudentTasvieDaramadAccountId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN StudentTasvieDaramadAccountId long");
                 else
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD StudentTasvieDaramadAccountId bigint");
@@ -152,7 +147,7 @@ namespace common
                         db.Condition = "";
                         string Title = "درآمد ناشي از تسويه دانش آموزان";
                         String query = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild, AccountOwnerType, SchoolId )";
-                        if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                        if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                         {
                             // AccountOwnerType is 1 on the main accounts and 4 on the per-school
                             // children. The SchoolId column carries the school's ID on the
@@ -201,7 +196,7 @@ namespace common
                         db.Condition = "";
                         string Title = "درآمد ناشي از تسويه دانش آموزان";
                         String query = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild, AccountOwnerType, SchoolId )";
-                        if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                        if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                         {
                             query += " VALUES(8020, " + ParentID + ", '" + Title + "', 1, 1, 2, 0, 1, 0, 0, 1, 1, " + 0 + ") ";
                         }
@@ -222,7 +217,7 @@ namespace common
                         {
                             SubSchoolClass subClass = SSC;
                             query = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild, AccountOwnerType, SchoolId )";
-                            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                             {
                                 // School titles are inserted as SQL literals, so single quotes are
                                 // doubled to keep the statement valid. The fixed Persian titles
@@ -242,7 +237,7 @@ namespace common
 
             if (!ExistColumn(SettingTitle, "VamDaryaftiAccountId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN VamDaryaftiAccountId long");
                 else
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD VamDaryaftiAccountId bigint");
@@ -273,7 +268,7 @@ namespace common
 
                         string Title = "وامهاي دريافتي";
                         String query = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild, AccountOwnerType, SchoolId )";
-                        if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                        if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                         {
                             query += " VALUES(750, 0,  '" + Title + "', 1, 1, 1, 0, 0, 1, 0, 0, 1, " + SchoolID + ") ";
                         }
@@ -289,7 +284,7 @@ namespace common
                         db.ResetDB();
                         string Title = "وامهاي دريافتني";
                         String query = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild, AccountOwnerType, SchoolId )";
-                        if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                        if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                         {
                             query += " VALUES(750, 0, '" + Title + "', 1, 1, 1, 0, 0, 1, 0, 1, 1, 0) ";
                         }
@@ -308,7 +303,7 @@ namespace common
                         {
                             SubSchoolClass subClass = SSC;
                             query = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild, AccountOwnerType, SchoolId )";
-                            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                             {
                                 query += " VALUES(" + ChildID + ", " + ParentID + ", '" + subClass.Title.Replace("'", "''") + "', 1, 1, 1, 0, 0, 1, 0, 0, 4, " + subClass.ID + ") ";
                             }
@@ -342,7 +337,7 @@ namespace common
 
             if (!IsColumn)
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN StudentBestankaranAccountId long");
                 else
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD StudentBestankaranAccountId bigint");
@@ -384,7 +379,7 @@ namespace common
                     db.ResetDB();
                     string Title = "پيش دريافت شهريه";
                     String query = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild, AccountOwnerType, SchoolId )";
-                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     {
                         query += " VALUES(" + NewID + ", 410,  '" + Title + "', 1, 1, 1, 0, 0, 1, 0, 0, 1, " + SchoolID + ") ";
                     }
@@ -412,7 +407,7 @@ namespace common
                             Title = (drow["FirstName"].ToString() + " " + drow["LastName"].ToString()).Replace("'", "''");
 
                             query = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild, AccountOwnerType, SchoolId )";
-                            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                             {
                                 query += " VALUES(" + NewAccID + ", " + NewID + ",  '" + Title + "', 1, 1, 1, 0, 0, 1, 0, 0, 1, " + SchoolID + ") ";
                             }
@@ -445,7 +440,7 @@ namespace common
                     db.ResetDB();
                     string Title = "پيش دريافت شهريه";
                     query = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild, AccountOwnerType, SchoolId )";
-                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     {
                         query += " VALUES(" + NewID + ", 410, '" + Title + "', 1, 1, 1, 0, 0, 1, 0, 1, 1, 0) ";
                     }
@@ -465,7 +460,7 @@ namespace common
                     {
                         SubSchoolClass subClass = SSC;
                         query = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild, AccountOwnerType, SchoolId )";
-                        if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                        if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                         {
                             query += " VALUES(" + ChildID + ", " + ParentID + ", '" + subClass.Title.Replace("'", "''") + "', 1, 1, 1, 0, 0, 1, 0, 0, 4, " + subClass.ID + ") ";
                         }
@@ -491,7 +486,7 @@ namespace common
                                 Title = (drow["FirstName"].ToString() + " " + drow["LastName"].ToString()).Replace("'", "''");
 
                                 query = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild, AccountOwnerType, SchoolId )";
-                                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                                 {
                                     query += " VALUES(" + NewAccID + ", " + ChildID + ",  '" + Title + "', 1, 1, 1, 0, 0, 1, 0, 0, 1, " + subClass.ID + ") ";
                                 }
@@ -518,7 +513,7 @@ namespace common
 
             if (!ExistColumn(SettingTitle, "AccountingType"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN AccountingType byte");
                 else
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD AccountingType tinyint");
@@ -533,28 +528,28 @@ namespace common
             {
                 string SelStr = ZalroNex.Properties.Settings.Default.CompanyWebService;
                 SelStr = SelStr.Substring(0, SelStr.LastIndexOf("/"));
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("UPDATE " + SettingTitle + " SET CompanyWebService='" + SelStr + "'");
                 else
                     db.RunSQL("UPDATE " + SettingTitle + " SET CompanyWebService=N'" + SelStr + "'");
 
                 SelStr = ZalroNex.Properties.Settings.Default.UpdaterWebService;
                 SelStr = SelStr.Substring(0, SelStr.LastIndexOf("/"));
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("UPDATE " + SettingTitle + " SET UpdaterWebService='" + SelStr + "'");
                 else
                     db.RunSQL("UPDATE " + SettingTitle + " SET UpdaterWebService=N'" + SelStr + "'");
             }
 
             // PortalAddress is overwritten on every run, even when a user has changed it.
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 db.RunSQL("UPDATE " + SettingTitle + " SET PortalAddress='http://www.portal.example/service/Accounting.asmx'");
             else
                 db.RunSQL("UPDATE " + SettingTitle + " SET PortalAddress=N'http://www.portal.example/service/Accounting.asmx'");
 
             if (!ExistColumn(SettingTitle, "HeaderImage"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN HeaderImage OLEOBJECT");
                 else
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD HeaderImage varbinary(MAX)");
@@ -562,7 +557,7 @@ namespace common
 
             if (!ExistColumn(SettingTitle, "SmsStudentBill"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN SmsStudentBill text(250)");
                     // The lowercase tokens in the template (sch, stu, bed, bes, mande, mablagh,
@@ -580,7 +575,7 @@ namespace common
 
             if (!ExistColumn(SettingTitle, "SmsStudentDebtor"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN SmsStudentDebtor text(250)");
                     db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentDebtor='بدهي در sch دانش آموز: stu  بدهکار: bed'");
@@ -594,7 +589,7 @@ namespace common
 
             if (!ExistColumn(SettingTitle, "SmsStudentChequeToPass"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN SmsStudentChequeToPass text(250)");
                     db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentChequeToPass='سررسيد چک در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date سريال چک: serial'");
@@ -608,7 +603,7 @@ namespace common
 
             if (!ExistColumn(SettingTitle, "SmsStudentChequeNotPass"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN SmsStudentChequeNotPass text(250)");
                     db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentChequeNotPass='وصول نشدن چک در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date سريال چک: serial'");
@@ -622,7 +617,7 @@ namespace common
 
             if (!ExistColumn(SettingTitle, "SmsStudentChequePassed"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN SmsStudentChequePassed text(250)");
                     db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentChequePassed='وصول چک در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date سريال چک: serial'");
@@ -636,7 +631,7 @@ namespace common
 
             if (!ExistColumn(SettingTitle, "SmsStudentShahrieGhest"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN SmsStudentShahrieGhest text(250)");
                     db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentShahrieGhest='سررسيد قسط شهريه در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date مانده: mande'");
@@ -650,7 +645,7 @@ namespace common
 
             if (!ExistColumn(SettingTitle, "SmsStudentShahrieGhestPassed"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN SmsStudentShahrieGhestPassed text(250)");
                     db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentShahrieGhestPassed='وصول قسط شهريه در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date مانده: mande'");
@@ -670,7 +665,7 @@ namespace common
                 // match. Otherwise the setting is stored as -1.
                 long AccountID = -1;
                 db.ResetDB();
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     // In this branch the new column is decimal(18,0), not long. AccountID is still
                     // written as a whole number.
@@ -697,7 +692,7 @@ namespace common
             {
                 long AccountID = -1;
                 db.ResetDB();
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN TarazEkhtetamieAccountId decimal(18,0)");
                     db.SelectSql = "SELECT * FROM Account WHERE (ID=944)AND(Title='تراز اختتامي')";
@@ -722,7 +717,7 @@ namespace common
             {
                 long AccountID = -1;
                 db.ResetDB();
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlObredor || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD COLUMN SoodZianSanavatiAccountId decimal(18,0)");
                     db.SelectSql = "SELECT * FROM Account WHERE (ID=942)AND(Title='سود و زيان سنواتي')";

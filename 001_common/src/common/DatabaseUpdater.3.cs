@@ -13,7 +13,7 @@ namespace common
         {
             if (!ExistTable("EduYears")) return;
             string q = "N";
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 q = "";
         }
         /// <summary>
@@ -39,7 +39,7 @@ namespace common
             db.ResetDB();
 
             string q = "N";
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 q = "";
 
             db.TableName = "FiscalYear";
@@ -69,7 +69,7 @@ namespace common
 
 
 
-                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     {
                         db.RunSQL("ALTER TABLE " + tn + " ADD COLUMN EduYearId long");
                         // StartDates and FiscalYearIds were read from the same table in the same
@@ -113,7 +113,7 @@ namespace common
                 if (!ExistColumn(tn, "EduYearId"))
                 {
 
-                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     {
                         db.RunSQL("ALTER TABLE " + tn + " ADD COLUMN EduYearId long");
                         for (int i = 0; i < FiscalYearIds.Count; i++)
@@ -215,7 +215,7 @@ namespace common
         public List<SubSchoolClass> GetSchools(string path,ref  StudentTeacherManagment.VabastegiTypes vt)
         {
             List<SubSchoolClass> scs = new List<SubSchoolClass>();
-            DataSet ds = DataPacker2.UnpackData(File.ReadAllBytes(path + "\\Org.bak"));
+            DataSet ds = DataPacker.UnpackData(File.ReadAllBytes(path + "\\Org.bak"));
 
             DataTable tbl = ds.Tables[0]; 
             vt = StudentTeacherManagment.VabastegiTypes.Mostaghel;
@@ -228,7 +228,7 @@ namespace common
                 // database version.
                 if (File.Exists(path + "\\SubSchools.bak"))
                 {
-                    ds = DataPacker2.UnpackData(File.ReadAllBytes(path + "\\SubSchools.bak"));
+                    ds = DataPacker.UnpackData(File.ReadAllBytes(path + "\\SubSchools.bak"));
 
                     tbl = ds.Tables[0];
 
@@ -267,7 +267,7 @@ namespace common
 
             if (!ExistColumn(tblName, "CreateMiddleForMojtama"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + tblName + " ADD COLUMN CreateMiddleForMojtama byte");
                 }
@@ -292,7 +292,7 @@ namespace common
                 db.Condition = "";                
                 string tit = "هزينه ساير مزايا";
                 string sql = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild )";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     // Access and SQL CE take plain string literals. SQL Server gets an N prefix so
                     // the Persian title is stored as Unicode.
@@ -313,7 +313,7 @@ namespace common
                 db.Condition = "";               
                 string tit = "هزينه بيمه سهم کارفرما";
                 string sql = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild )";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     sql += " VALUES(9015, 900, '" + tit + "', 1, 0, 2, 1, 0, 0, 0, 0) ";
                 }
@@ -329,7 +329,7 @@ namespace common
             db.Condition = "";
             if (!ExistColumn(tblName, "AccountOwnerType"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + tblName + " ADD COLUMN AccountOwnerType byte");
                     db.RunSQL("ALTER TABLE " + tblName + " ADD COLUMN SchoolId long");
@@ -400,7 +400,7 @@ namespace common
 
                             db.ResetDB();
                             string sql = "INSERT INTO Account ( ID, ParentID, Title, IsActive, AccountBase, AccountType, IsCost, IsRevenue, IsPermanent, HasMaliat, HasChild, SchoolId)";
-                            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+                            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                             {
                                 sql += " VALUES(" + accId + ", 942, '" + safeTitle + "', 1, 2, 2, 0, 0, 1, 0, 0, " + scs[i].ID + ") ";
                             }
@@ -483,7 +483,7 @@ namespace common
             db.OrderBy = "";
             db.TableName = tblName;
 
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 // These widenings run on every call for Access and SQL CE, not only when a column
                 // is missing.
@@ -515,7 +515,7 @@ namespace common
             }
             if (!ExistColumn(tblName, "SubSchoolsCount"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + tblName + " ADD COLUMN SubSchoolsCount byte");
                 }
@@ -563,7 +563,7 @@ namespace common
 
             if (!ExistColumn(tblName, "EduYearId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + tblName + " ADD COLUMN EduYearId long");
                 }
@@ -594,7 +594,7 @@ namespace common
             }
             if (!ExistColumn(tblName, "DorehId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + tblName + " ADD COLUMN DorehId long");
                 }
@@ -607,7 +607,7 @@ namespace common
             }
             if (!ExistColumn(tblName, "GhestId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + tblName + " ADD COLUMN GhestId long");
                 }
@@ -631,7 +631,7 @@ namespace common
                 // This ALTER uses the Access and SQL CE syntax on every database type.
                 db.RunSQL("ALTER TABLE " + tblName + " ADD COLUMN Title text(150)");
 
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Sqlce)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("UPDATE " + tblName + " SET Title='\u0081وام مساعده'");
                 }

@@ -26,7 +26,7 @@ namespace common
             db.TableName=TableName;
             // Access and MsSQLServer use the "ADD COLUMN" form with long/byte/text types. Other
             // engines use "ADD" with int/tinyint/nvarchar types.
-            if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+            if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
             {
                 if (!ExistColumn(TableName,"ForooshDate"))
                 {
@@ -49,7 +49,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"ChequeState"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN ChequeState byte");
                 else
                     db.RunSQL("ALTER TABLE "+TableName+" ADD ChequeState tinyint");
@@ -69,7 +69,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"BankId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN BankId long");
                     // When BankId is first added, BankBranch on every existing row is reset to
@@ -86,14 +86,14 @@ namespace common
             }
             if (!ExistColumn(TableName,"TankhahAccountId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN TankhahAccountId decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE "+TableName+" ADD TankhahAccountId bigint");
             }
             if (!ExistColumn(TableName,"SandooghAccountId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN SandooghAccountId decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE "+TableName+" ADD SandooghAccountId bigint");
@@ -103,7 +103,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"IsPishPardakht"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN IsPishPardakht byte");
                 else
                     db.RunSQL("ALTER TABLE "+TableName+" ADD IsPishPardakht tinyint");
@@ -112,14 +112,14 @@ namespace common
             }
             if (!ExistColumn(TableName,"PishPardakhtDocId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN PishPardakhtDocId long");
                 else
                     db.RunSQL("ALTER TABLE "+TableName+" ADD PishPardakhtDocId int");
             }
             if (!ExistColumn(TableName,"AccountingType"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN AccountingType byte");
                 else
                     db.RunSQL("ALTER TABLE "+TableName+" ADD AccountingType tinyint");
@@ -129,21 +129,21 @@ namespace common
 
             if (!ExistColumn(TableName,"FutureFiscalYearId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN FutureFiscalYearId long");
                 else
                     db.RunSQL("ALTER TABLE "+TableName+" ADD FutureFiscalYearId int");
                 // Existing rows are set to 0 before the column becomes NOT NULL. Rows still
                 // holding NULL would make the ALTER fail.
                 db.RunSQL("UPDATE "+TableName+" SET FutureFiscalYearId=0");
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE "+TableName+" ALTER COLUMN FutureFiscalYearId long NOT NULL");
                 else
                     db.RunSQL("ALTER TABLE "+TableName+" ALTER COLUMN FutureFiscalYearId int NOT NULL");
             }
             if (!ExistColumn(TableName,"ExtraAmount"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN ExtraAmount decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE "+TableName+" ADD ExtraAmount bigint");
@@ -172,14 +172,14 @@ namespace common
             db.OrderBy="";
             db.TableName=TableName;
             // Student.ID is changed before the child tables' StudentID columns in the loop below.
-            if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+            if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 db.RunSQL("ALTER TABLE "+TableName+" Alter COLUMN ID decimal(18,0) NOT NULL ");
             // Changes StudentID in each child table to the same decimal(18,0) NOT NULL type given
             // to Student.ID above, so the keys on both sides keep one type.
             foreach (string stTbl in new List<String>(new string[]{"StudentCheques","StudentCourses","StudentFiscalYears","StudentOtherShahrie","StudentPayments",
                 "StudentRebates","StudentShahrieAghsat","StudentShahriePaymented","StudentSpecificPayments","StudentShahriePaymented"}))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE "+stTbl+" Alter COLUMN StudentID decimal(18,0) NOT NULL ");
                 
             }
@@ -188,7 +188,7 @@ namespace common
                 db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN Phone text(50)");
                 // Existing rows get an empty string instead of NULL. The N'' form is used on
                 // engines other than Access and MsSQLServer.
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("UPDATE "+TableName+" SET Phone=''");
                 else
                     db.RunSQL("UPDATE "+TableName+" SET Phone=N''");
@@ -196,7 +196,7 @@ namespace common
             if (!ExistColumn(TableName,"Mobile"))
             {
                 db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN Mobile text(12)");
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("UPDATE "+TableName+" SET Mobile=''");
                 else
                     db.RunSQL("UPDATE "+TableName+" SET Mobile=N''");
@@ -204,14 +204,14 @@ namespace common
             if (!ExistColumn(TableName,"Address"))
             {
                 db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN Address text(100)");
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("UPDATE "+TableName+" SET Address=''");
                 else
                     db.RunSQL("UPDATE "+TableName+" SET Address=N''");
             }
             if (!ExistColumn(TableName,"MeliCode"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN MeliCode text(10)");
                     db.RunSQL("UPDATE "+TableName+" SET MeliCode=''");
@@ -224,7 +224,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"IDNo"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN IDNo text(10)");
                     db.RunSQL("UPDATE "+TableName+" SET IDNo=''");
@@ -237,7 +237,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"BirthPlace"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN BirthPlace text(30)");
                     db.RunSQL("UPDATE "+TableName+" SET BirthPlace=''");
@@ -250,7 +250,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"BirthDate"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN BirthDate long");
                     db.RunSQL("UPDATE "+TableName+" SET BirthDate=0");
@@ -263,7 +263,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"Gender"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN Gender byte");
                     db.RunSQL("UPDATE "+TableName+" SET Gender=0");
@@ -276,7 +276,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"FatherJobId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN FatherJobId byte");
                     db.RunSQL("UPDATE "+TableName+" SET FatherJobId=0");
@@ -291,7 +291,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"MotherJobId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN MotherJobId byte");
                     db.RunSQL("UPDATE "+TableName+" SET MotherJobId=0");
@@ -306,7 +306,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"Moadel"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN Moadel double");
                 }
@@ -321,13 +321,13 @@ namespace common
             }
             // Runs on every call. IDNo is widened to 15 characters, including right after it was
             // created at 10 in the block above.
-            if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+            if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 db.RunSQL("ALTER TABLE "+TableName+" Alter COLUMN IDNo text(15) ");
             else
                 db.RunSQL("ALTER TABLE "+TableName+" Alter COLUMN IDNo nvarchar(15) ");
             if (!ExistColumn(TableName,"SchoolId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN SchoolId long");
                 }
@@ -343,7 +343,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"BastankaranAccountId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN BastankaranAccountId long");
                 }
@@ -359,7 +359,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"FatherMobile"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN FatherMobile text(12)");
                     db.RunSQL("UPDATE "+TableName+" SET FatherMobile=''");
@@ -372,7 +372,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"MotherMobile"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN MotherMobile text(12)");
                     db.RunSQL("UPDATE "+TableName+" SET MotherMobile=''");
@@ -418,14 +418,14 @@ namespace common
 			// These checks run whether the table was just created or already existed.
 			if (!ExistColumn(TableName,"TankhahAccountId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN TankhahAccountId decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE "+TableName+" ADD TankhahAccountId bigint");
             }
             if (!ExistColumn(TableName,"SandooghAccountId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN SandooghAccountId decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE "+TableName+" ADD SandooghAccountId bigint");
@@ -435,7 +435,7 @@ namespace common
             }
             if (!ExistColumn(TableName,"ExtraAmount"))
             {
-                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.MsAccess || ConnectionSetting.CurrentDatabaseType==DatabaseType.MsSQLServer)
+                if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN ExtraAmount decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE "+TableName+" ADD ExtraAmount bigint");

@@ -31,8 +31,8 @@ namespace common
             // Access gets plain quoted literals, and every other database gets N'' literals so the
             // non-Latin title is stored as Unicode. This same split repeats through the whole
             // method.
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
 
                 //حل باگ اشتباه در نوشن عنوان
@@ -51,8 +51,8 @@ namespace common
             // Every group is inserted only when no row with its GroupKey exists, so running this
             // method again adds nothing twice. RowOrder fixes each group's position: 0, 4, 5, 6
             // and 7.
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                 || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                 || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 //Add new Groups
                 db.Condition = "GroupKey='Accounting'";
@@ -404,8 +404,8 @@ namespace common
 
             ////Add SpecialReports Menu Group
             db.Condition = "GroupKey=N'SpecialReports'";
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-               || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+               || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 db.Condition = "GroupKey='SpecialReports'";
             }
@@ -420,8 +420,8 @@ namespace common
 
                 // The Access statement uses plain literals, and it writes RowOrder 92 where the
                 // other statement writes 91.
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     sql = "INSERT INTO MenuGroups ([GroupKey],[Title],[ToolTipText],[RowOrder]) "
                     + "VALUES('SpecialReports','" + titleStr + "','" + titleStr + "',92)";
@@ -475,8 +475,8 @@ namespace common
 
             // Unlike the steps above, this ALTER runs on every call whether or not the table was
             // just created.
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                  || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                  || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 db.RunSQL("ALTER TABLE " + cTableName + " ALTER COLUMN CreditorAccountId decimal(18,0)");
             }
@@ -506,8 +506,8 @@ namespace common
 
             // The three Mosalsal columns start as empty strings rather than NULL on existing rows.
             // On non-Access databases the empty literal is written as N''.
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 if (!ExistColumn(cTableName, "MosalsalHarf"))
                 {
@@ -553,8 +553,8 @@ namespace common
 
             // These personal-detail columns are added only on Access, and each one only when it is
             // missing. They are left NULL on existing rows.
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                 || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                 || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 if (!ExistColumn(cTableName, "IssueCityId"))
                 {
@@ -627,8 +627,8 @@ namespace common
             // then all assigned to the organisation id from the current settings.
             if (!ExistColumn(cTableName, "SchoolId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + cTableName + " ADD COLUMN SchoolId long");
                 }
@@ -658,8 +658,8 @@ namespace common
 
             /////-----------
 
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                 || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                 || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 // These three columns are added only on Access. On other database types this
                 // method changes nothing.
@@ -702,8 +702,8 @@ namespace common
             {
                 // The table is created only on Access. On other database types Cities must already
                 // exist for the column checks below.
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                         || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                         || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     string sql = "CREATE TABLE " + cTableName + "(" +
                              "" +
@@ -717,8 +717,8 @@ namespace common
             // Existing cities get OstanId 0 right after the column is added.
             if (!ExistColumn(cTableName, "OstanId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + cTableName + " ADD COLUMN OstanId long");
                 }
@@ -921,8 +921,8 @@ namespace common
             // backfilled with 0.
             if (!ExistColumn(cTableName, "DorehId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + cTableName + " ADD COLUMN DorehId long");
                 }
@@ -934,8 +934,8 @@ namespace common
 
             if (!ExistColumn(cTableName, "DarsId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + cTableName + " ADD COLUMN DarsId long");
                 }
@@ -951,8 +951,8 @@ namespace common
 
             if (!ExistColumn(cTableName, "LevelId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + cTableName + " ADD COLUMN LevelId long");
                 }
@@ -968,8 +968,8 @@ namespace common
             // Degree is a byte on Access and a tinyint elsewhere. Existing rows start at 0.
             if (!ExistColumn(cTableName, "Degree"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + cTableName + " ADD COLUMN Degree byte");
                 }
@@ -985,8 +985,8 @@ namespace common
             // FieldId is added last and backfilled with 0, like DarsId and LevelId.
             if (!ExistColumn(cTableName, "FieldId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccess
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.MicrosoftAccessOleDB)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + cTableName + " ADD COLUMN FieldId long");
                 }

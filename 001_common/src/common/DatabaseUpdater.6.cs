@@ -34,8 +34,8 @@ namespace common
                         "	[ID] ASC" +
                         ")WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY]" +
                         ") ON [PRIMARY]";
-               if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+               if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                    sq = "CREATE TABLE " + tableName + "(" +
                         "	[ID] long PRIMARY KEY NOT NULL," +
                         "	[DarsId] long  NULL," +
@@ -51,8 +51,8 @@ namespace common
 
                // Access takes a bare SELECT after INSERT INTO, so it gets this variant. SQL Server
                // uses the parenthesised form above.
-               if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+               if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                    sq = "INSERT INTO DorehTypes(ID, DarsId, Title) " +
                         " SELECT  ID, ID AS DarsId, Title From Doroos WHERE ID IN(SELECT DarsId FROM Doreh) ";
 
@@ -90,8 +90,8 @@ namespace common
                         "	[ID] ASC" +
                         ")WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY]" +
                         ") ON [PRIMARY]";
-               if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+               if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                    sq = "CREATE TABLE " + tableName + "(" +
                         "	[ID] long PRIMARY KEY NOT NULL," +
                         "	[Title] text(100) NOT  NULL" +
@@ -105,8 +105,8 @@ namespace common
                     " (  SELECT  ID, Title From DorehTypes "+
                     "   )";
 
-               if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+               if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                   || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                    sq = "INSERT INTO DorehMainTypes(ID, Title) " +
                         " SELECT  ID, Title From DorehTypes ";
 
@@ -157,8 +157,8 @@ namespace common
 						"	[ID] ASC" +
 					")WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY]" +
 					") ON [PRIMARY]";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     sq = "CREATE TABLE " + tableName + "(" +
                             "	[ID] long PRIMARY KEY NOT NULL," +
                             "	[FiscalYearId] long NOT  NULL," +
@@ -176,8 +176,8 @@ namespace common
             // Each added column is checked first, so running the method again adds nothing twice.
             if (!this.ExistColumn(tableName, "FiscalYearId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + tableName + " ADD COLUMN FiscalYearId long");
                 else
                     db.RunSQL("ALTER TABLE " + tableName + " ADD FiscalYearId int");
@@ -187,8 +187,8 @@ namespace common
             }
             if (!this.ExistColumn(tableName, "SchoolId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + tableName + " ADD COLUMN SchoolId long");
                 else
                     db.RunSQL("ALTER TABLE " + tableName + " ADD SchoolId int");
@@ -199,8 +199,8 @@ namespace common
             // Left null here. DorehTypesRepair fills it from DarsId.
             if (!this.ExistColumn(tableName, "DorehTypeId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + tableName + " ADD COLUMN DorehTypeId long");
                 else
                     db.RunSQL("ALTER TABLE " + tableName + " ADD DorehTypeId int");
@@ -271,8 +271,8 @@ namespace common
 						"	[ID] ASC"+
 						")WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY]" + 
 						") ON [PRIMARY]";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     sq = "CREATE TABLE " + tableName + "(" +
                             "	[ID] long PRIMARY KEY NOT NULL," +
                             "	[DorehId] long NOT  NULL," +
@@ -286,8 +286,8 @@ namespace common
             // Runs on every call, not only when the table is new, so that existing tables also get
             // a 64-bit StudentId. Access has no bigint here, so decimal(18,0) holds the same whole
             // numbers.
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 db.RunSQL("ALTER TABLE " + tableName + " Alter COLUMN "
                 + "StudentId decimal(18,0) NOT NULL ");
             else
@@ -297,16 +297,16 @@ namespace common
             // Added as nullable, so existing rows keep null in IsBalanced and DorehGroupID.
             if (!this.ExistColumn(tableName, "IsBalanced"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + tableName + " ADD COLUMN IsBalanced byte");
                 else
                 db.RunSQL("ALTER TABLE " + tableName + " ADD IsBalanced tinyint");
             }
             if (!this.ExistColumn(tableName, "DorehGroupID"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + tableName + " ADD COLUMN DorehGroupID long");
                 else
                 db.RunSQL("ALTER TABLE " + tableName + " ADD DorehGroupID int");
@@ -336,8 +336,8 @@ namespace common
                         "	[ID] ASC" +
                         ")WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY]" +
                         ") ON [PRIMARY]";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     sq = "CREATE TABLE " + tableName + "(" +
                             "	[ID] long PRIMARY KEY NOT NULL," +
                             "	[Title] text(50) NOT  NULL )";
@@ -370,8 +370,8 @@ namespace common
                         "	[ID] ASC" +
                         ")WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY]" +
                         ") ON [PRIMARY]";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     sq = "CREATE TABLE " + tableName + "(" +
                             "	[ID] long PRIMARY KEY NOT NULL," +
                             "	[GroupNo] byte NOT  NULL," +
@@ -410,8 +410,8 @@ namespace common
                         "	[ID] ASC" +
                         ")WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY]" +
                         ") ON [PRIMARY]";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     sq = "CREATE TABLE " + tableName + "(" +
                             "	[ID] long PRIMARY KEY NOT NULL," +
                             "	[DorehGroupID] long NOT NULL," +
@@ -450,8 +450,8 @@ namespace common
 					  "	[ID] ASC" +
 					  ")WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY]" +
 					  ") ON [PRIMARY]";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     sq = "CREATE TABLE " + tableName + "(" +
                           "	[ID] long PRIMARY KEY NOT NULL," +
                           "	[Title] text(81) NOT NULL," +
@@ -483,8 +483,8 @@ namespace common
             db.TableName = tableName;
             if (!this.ExistColumn(tableName, "IsSystemic"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + tableName + " ADD COLUMN IsSystemic byte");
                 else
                 db.RunSQL("ALTER TABLE " + tableName + " ADD IsSystemic tinyint");
@@ -497,8 +497,8 @@ namespace common
 		    {
 				// The condition is cleared so that later use of db is not limited to ID=20.
 				db.Condition="";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("INSERT INTO " + tableName + " (ID, Title, IsSystemic) " +
                          "VALUES(20, 'علوم تجربي [پيش  دانشگاهي ]', 1)"); 
@@ -547,8 +547,8 @@ namespace common
             
             if (!this.ExistColumn(tableName, "FieldId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     // The old primary key must be dropped before it can be recreated with FieldId.
                     sq = "DROP INDEX LevelShahriePK ON " + tableName;
@@ -579,8 +579,8 @@ namespace common
 
             if (!this.ExistColumn(tableName, "ID"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     sq = "DROP INDEX LevelShahriePK ON " + tableName;
                     db.RunSQL(sq);
@@ -682,8 +682,8 @@ namespace common
                 // column and one is added to the DataTable by hand.
                 db.TableName = tableName;
                 dt = db.LoadRecords();
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + tableName + " ADD COLUMN SchoolId long");
                 else
                 db.RunSQL("ALTER TABLE " + tableName + " ADD SchoolId int");
@@ -765,8 +765,8 @@ namespace common
                       "	[ID] ASC" +
                       ")WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY]" +
                       ") ON [PRIMARY]";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS
-                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.ACCESS_BUSINESS)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
+                    || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     sq = "CREATE TABLE " + tableName + "(" +
                           "	[ID] long PRIMARY KEY NOT NULL," +
                           "	[Title] text(81) NOT NULL) ";

@@ -37,7 +37,7 @@ namespace common
                 // Access has no [dbo] schema, no COLLATE and no clustered-index options, so it
                 // gets a separate, simpler CREATE TABLE. Access long stands in for SQL Server int.
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     sqlNewTable = "CREATE TABLE " + TableName + "(" +
                              "	[ID] long PRIMARY KEY NOT NULL," +
@@ -52,7 +52,7 @@ namespace common
                 // Access needs the COLUMN keyword and uses byte where SQL Server uses tinyint. The
                 // same split repeats for every added column.
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN IsSystemic byte");
                 else
                     db.RunSQL("ALTER TABLE " + TableName + " ADD IsSystemic tinyint");
@@ -77,7 +77,7 @@ namespace common
             if (!this.ExistColumn(TableName, "docRowDetailId"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN docRowDetailId long");
                 }
@@ -88,7 +88,7 @@ namespace common
                 db.RunSQL("UPDATE " + TableName + " SET docRowDetailId=0");
                 string sql;
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     // The old key has to be dropped before a key with the same name can be added
                     // over four columns. On Access the key index is named PrimaryKey.
@@ -139,7 +139,7 @@ namespace common
                 ") ON [PRIMARY] ";
 
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     sqlNewTable = "CREATE TABLE " + TableName + "(" +
                              "	[ID] long PRIMARY KEY NOT NULL," +
@@ -166,7 +166,7 @@ namespace common
             {
                 // Access has no bigint, so decimal(18,0) holds the same whole-number range there.
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN TankhahAccountId decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE " + TableName + " ADD TankhahAccountId bigint");
@@ -176,7 +176,7 @@ namespace common
             if (!this.ExistColumn(TableName, "SandooghAccountId"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN SandooghAccountId decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE " + TableName + " ADD SandooghAccountId bigint");
@@ -194,7 +194,7 @@ namespace common
             if (!this.ExistColumn(TableName, "TankhahAccountId"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN TankhahAccountId decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE " + TableName + " ADD TankhahAccountId bigint");
@@ -204,7 +204,7 @@ namespace common
             if (!this.ExistColumn(TableName, "SandooghAccountId"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN SandooghAccountId decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE " + TableName + " ADD SandooghAccountId bigint");
@@ -228,7 +228,7 @@ namespace common
             if (!this.ExistColumn(TableName, "TankhahAccountId"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN TankhahAccountId decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE " + TableName + " ADD TankhahAccountId bigint");
@@ -236,7 +236,7 @@ namespace common
             if (!this.ExistColumn(TableName, "SandooghAccountId"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN SandooghAccountId decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE " + TableName + " ADD SandooghAccountId bigint");
@@ -247,7 +247,7 @@ namespace common
             if (!this.ExistColumn(TableName, "IsPishPardakht"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN IsPishPardakht byte");
                 else
                     db.RunSQL("ALTER TABLE " + TableName + " ADD IsPishPardakht tinyint");
@@ -261,7 +261,7 @@ namespace common
             if (!this.ExistColumn(TableName, "PishPardakhtDocId"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN PishPardakhtDocId long");
                 else
                     db.RunSQL("ALTER TABLE " + TableName + " ADD PishPardakhtDocId int");
@@ -269,7 +269,7 @@ namespace common
             if (!this.ExistColumn(TableName, "AccountingType"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN AccountingType byte");
                 else
                     db.RunSQL("ALTER TABLE " + TableName + " ADD AccountingType tinyint");
@@ -278,7 +278,7 @@ namespace common
             if (!this.ExistColumn(TableName, "FutureFiscalYearId"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN FutureFiscalYearId long");
                 else
                     db.RunSQL("ALTER TABLE " + TableName + " ADD FutureFiscalYearId int");
@@ -286,7 +286,7 @@ namespace common
                 // it, the NOT NULL change below would fail on any row that holds NULL.
                 db.RunSQL("UPDATE " + TableName + " SET FutureFiscalYearId=1391");
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     // Access and SQL Server need matching column types in ALTER COLUMN: long on
                     // Access, int on SQL Server.
@@ -298,7 +298,7 @@ namespace common
             if (!this.ExistColumn(TableName, "ExtraAmount"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN ExtraAmount decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE " + TableName + " ADD ExtraAmount bigint");
@@ -341,7 +341,7 @@ namespace common
                 ") ON [PRIMARY] ";
 
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     // On Access several columns are NULL that are NOT NULL on SQL Server:
                     // DailyPageNo, autoAccountItemCode and IsCheque. Code that writes here has to
@@ -398,7 +398,7 @@ namespace common
                 ") ON [PRIMARY] ";
 
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     // Access MEMO is used because text is limited in length there, while SQL
                     // Server uses nvarchar(1000).
@@ -451,7 +451,7 @@ namespace common
                 ") ON [PRIMARY] ";
 
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     sqlNewTable = "CREATE TABLE " + TableName + "(" +
                            "	[ID] long PRIMARY KEY NOT NULL," +
@@ -480,7 +480,7 @@ namespace common
             if (!this.ExistColumn(TableName, "DaramadAmount"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN DaramadAmount long");
                 }
@@ -493,7 +493,7 @@ namespace common
             if (!this.ExistColumn(TableName, "AllDebtor"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN AllDebtor long");
                 }
@@ -505,7 +505,7 @@ namespace common
             if (!this.ExistColumn(TableName, "docId2"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN docId2 long");
                 }
@@ -515,7 +515,7 @@ namespace common
             if (!this.ExistColumn(TableName, "docId3"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN docId3 long");
                 }
@@ -525,7 +525,7 @@ namespace common
             if (!this.ExistColumn(TableName, "ExtraAmount"))
             {
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                   ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                   ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN ExtraAmount decimal(18,0)");
                 else
                     db.RunSQL("ALTER TABLE " + TableName + " ADD ExtraAmount bigint");
@@ -558,7 +558,7 @@ namespace common
                 ") ON [PRIMARY] ";
 
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     sqlNewTable = "CREATE TABLE " + TableName + "(" +
                              "	[ID] long PRIMARY KEY NOT NULL," +
@@ -609,7 +609,7 @@ namespace common
                 ") ON [PRIMARY] ";
 
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     sql = "CREATE TABLE " + TableName + "(" +
                              "	[ID] long PRIMARY KEY NOT NULL," +
@@ -637,7 +637,7 @@ namespace common
             string OpenKala = " ( ";
             string CloseKala = " ) ";
             if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 OpenKala = " ";
                 CloseKala = " ";
@@ -708,7 +708,7 @@ CloseKala;
                 ") ON [PRIMARY] ";
 
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     sqlNewTable = "CREATE TABLE " + TableName + "(" +
                  "	[ID] decimal(18,0) PRIMARY KEY NOT NULL," +
@@ -740,7 +740,7 @@ CloseKala;
                 db.RunSQL("DELETE FROM " + TableName );
 
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN StudentId decimal(18,0) NOT NULL");
                 }
@@ -756,7 +756,7 @@ CloseKala;
                 db.RunSQL("DELETE FROM " + TableName);
 
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN Melicode text(10) NOT NULL");
                 }
@@ -794,7 +794,7 @@ CloseKala;
                 ") ON [PRIMARY] ";
 
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
-                    ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessOledb8)
+                    ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     sqlNewTable = "CREATE TABLE " + TableName + "(" +
                  "	[ID] long PRIMARY KEY NOT NULL," +

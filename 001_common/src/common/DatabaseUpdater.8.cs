@@ -2,14 +2,10 @@ using Commons;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using WeifenLuo.WinFormsUI.Docking;
-using SchoolAccounting.Sanduq;
 using AccountingEngin;
 using StudentTeacherManagment;
 using Janus.Windows.GridEX;
-using AccountingSchoolPossibility;
 using System.Windows.Forms;
-using Telegram;
 using System.Xml.XPath;
 using System.Data.SqlClient;
 
@@ -37,7 +33,7 @@ namespace common
                      " ) ";
                 // Access and Jet get their own DDL: long, decimal(18,0) and byte stand in for int,
                 // bigint and tinyint, and the dbo schema and filegroup clauses are left out.
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet4)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     mySql = "CREATE TABLE " + TableName + "(" +
                          "\t[ClassID] long NOT NULL," +
@@ -59,7 +55,7 @@ namespace common
                 // throws, the method returns before touching any column, so this step acts as the
                 // gate for the whole widening.
                 db.ShowException = false;
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet4)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("ALTER TABLE BankAccount DROP CONSTRAINT AccountBankAccount");
                 else
                     db.RunSQL("ALTER TABLE BankAccount DROP CONSTRAINT FK_BankAccount_Account");
@@ -134,7 +130,7 @@ namespace common
             // Access and Jet keep their primary keys during the change and only drop the foreign
             // keys that point at Account. SQL Server also drops the primary keys, because a column
             // inside a key or a referenced key cannot be altered.
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet4)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 db.RunSQL("ALTER TABLE ChequeBooks DROP CONSTRAINT AccountChequeBooks");
                 db.RunSQL("ALTER TABLE DocRows DROP CONSTRAINT AccountDocRows");
@@ -210,7 +206,7 @@ namespace common
                      "\t[ID] ASC" +
                      ")WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY] " +
                      ") ON [PRIMARY] ";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet4)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     mySql = "CREATE TABLE " + TableName + "(" +
                          "\t[ID] long PRIMARY KEY NOT NULL" +
@@ -250,7 +246,7 @@ namespace common
                      "\t[ID] ASC" +
                      ")WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY] " +
                      ") ON [PRIMARY] ";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet4)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     mySql = "CREATE TABLE " + TableName + "(" +
                          "\t[ID] decimal(18,0) PRIMARY KEY NOT NULL," +
@@ -294,7 +290,7 @@ namespace common
                      "\t[ID] ASC" +
                      ")WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY] " +
                      ") ON [PRIMARY] ";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet4)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     mySql = "CREATE TABLE " + TableName + "(" +
                          "\t[ID] decimal(18,0) PRIMARY KEY NOT NULL," +
@@ -331,7 +327,7 @@ namespace common
                     "\t[ID] ASC" +
                     ")WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY] " +
                     ") ON [PRIMARY] ";
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet4)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     mySql = "CREATE TABLE " + TableName + "(" +
                         "\t[ID] decimal(18,0) PRIMARY KEY NOT NULL," +
@@ -357,14 +353,14 @@ namespace common
                     mySql = "INSERT INTO " + TableName + " (ID, FiscalYearId, AccountId, AccountBase)";
                     // On SQL Server the SELECT is wrapped in parentheses after the column list; on
                     // Access it is appended bare.
-                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlServer)
+                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLExpress || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlServer)
                     {
                         mySql += "(";
                     }
                     // Copies only leaf accounts (HasChild=0) whose AccountBase is 0 or 1, one row
                     // per account for each fiscal year.
                     mySql += "SELECT (ID+" + lID + ")AS ID2, " + dr["ID"].ToString() + " AS FiscalYearId, ID AS AccountId, AccountBase FROM Account WHERE (HasChild=0)AND(AccountBase<=1)";
-                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlExpress || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlServer)
+                    if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLExpress || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlServer)
                     {
                         mySql += ")";
                     }
@@ -422,7 +418,7 @@ namespace common
             if (!ExistColumn(TableName, "ID"))
             {
                 string mySql;
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet4)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     // The old composite primary key must be dropped first. Otherwise the table
                     // would have two primary keys, and the new ID column could not be made the
@@ -489,7 +485,7 @@ namespace common
             if (!ExistColumn(TableName, "ID"))
             {
                 string mySql;
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet4)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     // In this table the Access key index is named EmployeeSalaryPK rather than
                     // PrimaryKey, and it is re-created under the same name below.
@@ -548,7 +544,7 @@ namespace common
             if (!ExistColumn(TableName, "ID"))
             {
                 string mySql;
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet4)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     mySql = "DROP INDEX PrimaryKey ON " + TableName;
                     db.RunSQL(mySql);

@@ -1,7 +1,6 @@
 using System.Data;
 using System.Windows.Forms;
 using Janus.Windows.GridEX;
-using Janus.Windows.GridEX.EditControls;
 using Commons;
 
 
@@ -31,7 +30,7 @@ namespace common
                 // Access and Jet share one path because both take Jet SQL ("ADD COLUMN", "long")
                 // and name the key as an index. Every other database type takes the SQL Server
                 // path.
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     // The old key has to be dropped first, since a table can hold only one primary
                     // key. On this table it is the index named PrimaryKey. The name must match the
@@ -121,7 +120,7 @@ namespace common
                 DataTable table;
                 long m_sn;
 
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     SQL = "DROP INDEX PrimaryKey ON " + TableName;
                     db.RunSQL(SQL);
@@ -192,7 +191,7 @@ namespace common
                 DataTable table;
                 long m_sn;
 
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     // The index name must match the one in existing Access files. The new key is
                     // later created under this same name.
@@ -262,7 +261,7 @@ namespace common
                 DataTable table;
                 long m_sn;
 
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     SQL = "DROP INDEX OtherPaymentFiscalYearPK ON " + TableName;
                     db.RunSQL(SQL);
@@ -331,7 +330,7 @@ namespace common
                 DataTable table;
                 long m_sn;
 
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     SQL = "DROP INDEX OtherShahrieFiscalYearPK ON " + TableName;
                     db.RunSQL(SQL);
@@ -400,7 +399,7 @@ namespace common
                 DataTable table;
                 long m_sn;
 
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     SQL = "DROP INDEX RebateFiscalYearPK ON " + TableName;
                     db.RunSQL(SQL);
@@ -473,7 +472,7 @@ namespace common
             if (!this.ExistColumn(TableName, "ID"))
             {
 
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     SQL = "DROP INDEX StudentFiscalYearsPK ON " + TableName;
                     db.RunSQL(SQL);
@@ -531,7 +530,7 @@ namespace common
             // deletes by ID, so ID must already exist.
             if (!this.ExistColumn(TableName, "SchoolId"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN SchoolId long");
                 }
@@ -565,7 +564,7 @@ namespace common
             // database.
             if (!this.ExistColumn(TableName, "IsBalanced"))
             {
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     db.RunSQL("ALTER TABLE " + TableName + " ADD COLUMN IsBalanced byte");
                 }
@@ -631,7 +630,7 @@ namespace common
                 DataTable table;
                 long m_sn;
 
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     SQL = "DROP INDEX StudentOtherShahriePK ON " + TableName;
                     db.RunSQL(SQL);
@@ -699,7 +698,7 @@ namespace common
                 DataTable table;
                 long m_sn;
 
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     SQL = "DROP INDEX StudentRebatesPK ON " + TableName;
                     db.RunSQL(SQL);
@@ -768,7 +767,7 @@ namespace common
                 DataTable table;
                 long m_sn;
 
-                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Jet)
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 {
                     SQL = "DROP INDEX PrimaryKey ON " + TableName;
                     db.RunSQL(SQL);

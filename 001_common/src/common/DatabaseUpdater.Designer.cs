@@ -8,7 +8,7 @@ namespace common
         {
             string ColumnName = "", ColumnType = "";
             string tableName = "Eblagh";
-            System.Data.DataSet pds = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            System.Data.DataSet pds = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             System.Data.DataRow myTable = null;
             foreach (System.Data.DataRow iRow in pds.Tables[0].Rows)
             {
@@ -20,7 +20,7 @@ namespace common
             }
             if (myTable == null)
                 return;
-            System.Data.DataSet ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+            System.Data.DataSet ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
 
             //----------------------------
             #region--------Col DarsId----------
@@ -34,19 +34,19 @@ namespace common
                 {
                     iRow[ColumnName] = 0;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = 0;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
-                ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+                ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             }
             #endregion
 
@@ -62,19 +62,19 @@ namespace common
                 {
                     iRow[ColumnName] = 0;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = 0;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
-                ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+                ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             }
             #endregion
 
@@ -90,19 +90,19 @@ namespace common
                 {
                     iRow[ColumnName] = 0;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = 0;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
-                ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+                ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             }
             #endregion
 
@@ -118,17 +118,17 @@ namespace common
                 {
                     iRow[ColumnName] = 0;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = 0;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
             }
             #endregion
@@ -137,7 +137,7 @@ namespace common
         {
             string ColumnName = "", ColumnType = "";
             string tableName = "Doreh";
-            System.Data.DataSet pds = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            System.Data.DataSet pds = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             System.Data.DataRow myTable = null;
             foreach (System.Data.DataRow iRow in pds.Tables[0].Rows)
             {
@@ -149,7 +149,7 @@ namespace common
             }
             if (myTable == null)
                 return;
-            System.Data.DataSet ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+            System.Data.DataSet ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
 
             //----------------------------
             #region--------Col FiscalYearId----------
@@ -163,21 +163,21 @@ namespace common
                 {
                     iRow[ColumnName] = ZalroNex.Properties.Settings.Default.currentFiscalYearId;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = ZalroNex.Properties.Settings.Default.currentFiscalYearId;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
-                ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+                ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             }
-            System.Data.DataSet fdss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\FiscalYear.bak"));
+            System.Data.DataSet fdss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\FiscalYear.bak"));
             foreach (System.Data.DataRow iRow in fdss.Tables["FiscalYear"].Rows)
             {
                 int id = System.Convert.ToInt32(iRow["ID"].ToString());
@@ -192,20 +192,20 @@ namespace common
                         continue;
                     jRow[ColumnName] = beginYear;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     foreach (System.Data.DataRow jRow in ddss.Tables[tableName].Rows)
                     {
                         if (System.Convert.ToInt32(jRow[ColumnName].ToString()) != id)
                             continue;
                         jRow[ColumnName] = beginYear;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
-                ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+                ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             }
             #endregion
 
@@ -221,19 +221,19 @@ namespace common
                 {
                     iRow[ColumnName] = ZalroNex.Properties.Settings.Default.currentOrgId;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = ZalroNex.Properties.Settings.Default.currentOrgId;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
-                ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+                ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             }
             #endregion
 
@@ -249,17 +249,17 @@ namespace common
                 {
                     iRow[ColumnName] = ZalroNex.Properties.Settings.Default.currentOrgId;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = iRow["DarsId"].ToString();
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
             }
             #endregion
@@ -268,7 +268,7 @@ namespace common
         {
             string ColumnName = "", ColumnType = "";
             string tableName = "LevelShahrie";
-            System.Data.DataSet pds = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            System.Data.DataSet pds = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             System.Data.DataRow myTable = null;
             foreach (System.Data.DataRow iRow in pds.Tables[0].Rows)
             {
@@ -280,7 +280,7 @@ namespace common
             }
             if (myTable == null)
                 return;
-            System.Data.DataSet ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+            System.Data.DataSet ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
 
             //----------------------------
             #region--------Col FieldId----------
@@ -294,19 +294,19 @@ namespace common
                 {
                     iRow[ColumnName] = 0;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = 0;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
-                ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+                ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             }
             #endregion
 
@@ -324,20 +324,20 @@ namespace common
                     iRow[ColumnName] = nextId;
                     nextId++;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = nextId;
                         nextId++;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
-                ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+                ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             }
             #endregion
 
@@ -353,17 +353,17 @@ namespace common
                 {
                     iRow[ColumnName] = ZalroNex.Properties.Settings.Default.currentOrgId;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = ZalroNex.Properties.Settings.Default.currentOrgId;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
             }
             #endregion
@@ -373,7 +373,7 @@ namespace common
         {
             string ColumnName = "", ColumnType = "";
             string tableName = "ParentJobs";
-            System.Data.DataSet pds = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            System.Data.DataSet pds = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             System.Data.DataRow myTable = null;
             foreach (System.Data.DataRow iRow in pds.Tables[0].Rows)
             {
@@ -385,7 +385,7 @@ namespace common
             }
             if (myTable == null)
                 return;
-            System.Data.DataSet ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+            System.Data.DataSet ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
 
             //----------------------------
             #region--------Col IsSystemic----------
@@ -399,17 +399,17 @@ namespace common
                 {
                     iRow[ColumnName] = 1;//SystemicToken
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = 1;//SystemicToken
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
             }
             #endregion
@@ -418,7 +418,7 @@ namespace common
         {
             string ColumnName = "", ColumnType = "";
             string tableName = "BankCoverages";
-            System.Data.DataSet pds = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            System.Data.DataSet pds = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             System.Data.DataRow myTable = null;
             foreach (System.Data.DataRow iRow in pds.Tables[0].Rows)
             {
@@ -430,7 +430,7 @@ namespace common
             }
             if (myTable == null)
                 return;
-            System.Data.DataSet ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+            System.Data.DataSet ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
 
             //----------------------------
             #region--------Col docRowDetailId----------
@@ -444,17 +444,17 @@ namespace common
                 {
                     iRow[ColumnName] = 0;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = 0;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
             }
             #endregion
@@ -463,7 +463,7 @@ namespace common
         {
             string ColumnName = "", ColumnType = "";
             string tableName = "InsuranceVariz";
-            System.Data.DataSet pds = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            System.Data.DataSet pds = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             System.Data.DataRow myTable = null;
             foreach (System.Data.DataRow iRow in pds.Tables[0].Rows)
             {
@@ -475,7 +475,7 @@ namespace common
             }
             if (myTable == null)
                 return;
-            System.Data.DataSet ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+            System.Data.DataSet ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             //----------------------------
             #region--------Col TankhahAccountId----------
             ColumnName = "TankhahAccountId";
@@ -488,19 +488,19 @@ namespace common
                 {
                     iRow[ColumnName] = AccountingEngin.Accounts.TankhahAccountId;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = AccountingEngin.Accounts.TankhahAccountId;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
-                ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+                ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             }
             #endregion
             #region--------Col SandooghAccountId----------
@@ -514,17 +514,17 @@ namespace common
                 {
                     iRow[ColumnName] = AccountingEngin.Accounts.SandooghAccountId;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = AccountingEngin.Accounts.SandooghAccountId;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
             }
             #endregion
@@ -533,7 +533,7 @@ namespace common
         {
             string ColumnName = "", ColumnType = "";
             string tableName = "EmployeeSalaryPaymented";
-            System.Data.DataSet pds = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            System.Data.DataSet pds = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             System.Data.DataRow myTable = null;
             foreach (System.Data.DataRow iRow in pds.Tables[0].Rows)
             {
@@ -545,7 +545,7 @@ namespace common
             }
             if (myTable == null)
                 return;
-            System.Data.DataSet ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+            System.Data.DataSet ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             //---------------------------
             #region--------Col TankhahAccountId----------
             ColumnName = "TankhahAccountId";
@@ -558,19 +558,19 @@ namespace common
                 {
                     iRow[ColumnName] = AccountingEngin.Accounts.TankhahAccountId;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = AccountingEngin.Accounts.TankhahAccountId;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
-                ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+                ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             }
             #endregion
             #region--------Col SandooghAccountId----------
@@ -584,17 +584,17 @@ namespace common
                 {
                     iRow[ColumnName] = AccountingEngin.Accounts.SandooghAccountId;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = AccountingEngin.Accounts.SandooghAccountId;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
             }
             #endregion
@@ -604,7 +604,7 @@ namespace common
         {
             string ColumnName = "", ColumnType = "";
             string tableName = "StudentPayments";
-            System.Data.DataSet pds = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            System.Data.DataSet pds = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
             System.Data.DataRow myTable = null;
             foreach (System.Data.DataRow iRow in pds.Tables[0].Rows)
             {
@@ -616,7 +616,7 @@ namespace common
             }
             if (myTable == null)
                 return;
-            System.Data.DataSet ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+            System.Data.DataSet ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             //---------------------------
             #region--------Col TankhahAccountId----------
             ColumnName = "TankhahAccountId";
@@ -625,15 +625,15 @@ namespace common
             if (!ExistColumn(ddss.Tables[tableName], ColumnName))
             {
                 ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
-                ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+                ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             }
             #endregion
             #region--------Col SandooghAccountId----------
@@ -651,11 +651,11 @@ namespace common
                     if (!flg && System.Convert.ToInt64(iRow["BankAccountId"].ToString()) <= 0) flg = true;
                     if (flg) iRow[ColumnName] = AccountingEngin.Accounts.SandooghAccountId;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
@@ -665,9 +665,9 @@ namespace common
                         if (!flg && System.Convert.ToInt64(iRow["BankAccountId"].ToString()) <= 0) flg = true;
                         if (flg) iRow[ColumnName] = AccountingEngin.Accounts.SandooghAccountId;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
-                ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
+                ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\" + tableName + ".bak"));
             }
             #endregion
             #region------Col FutureFiscalYearId--------
@@ -681,17 +681,17 @@ namespace common
                 {
                     iRow[ColumnName] = 0;
                 }
-                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker2.PackDataSet(ddss));
+                System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
                 {
                     string aFileName = Path + "\\" + tableName + i.ToString() + ".bak";
-                    ddss = Commons.DataPacker2.UnpackData(System.IO.File.ReadAllBytes(aFileName));
+                    ddss = Commons.DataPacker.UnpackData(System.IO.File.ReadAllBytes(aFileName));
                     ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                     foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                     {
                         iRow[ColumnName] = 0;
                     }
-                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker2.PackDataSet(ddss));
+                    System.IO.File.WriteAllBytes(aFileName, Commons.DataPacker.PackDataSet(ddss));
                 }
             }
             #endregion

@@ -1235,7 +1235,7 @@ namespace common
             string cmd;
             // Access takes plain quoted literals. Other engines get the N prefix so that Unicode
             // doc types compare correctly.
-            if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access || Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.AccessMDE)
+            if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access || Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access2010)
             {
                 cmd = @"DELETE  FROM Docs WHERE ((DocType='" + StudentDocTypes.DocType_SaveStudentPayment + @"')OR(DocType='" + StudentDocTypes.DocType_SaveStudentPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentPayments WHERE NOT(StudentPayments.docId IS NULL)))";
                 db.RunSQL(cmd);//            ok
@@ -1485,7 +1485,7 @@ namespace common
             //delete docs that don't have any StudentPayment item
             db.Condition = "";
             string cmd;
-            if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access || Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.AccessMDE)
+            if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access || Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access2010)
             {
                 cmd = @"DELETE  FROM Docs WHERE ((DocType='" + StudentDocTypes.DocType_SaveStudentPayment + @"')OR(DocType='" + StudentDocTypes.DocType_SaveStudentPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentPayments WHERE NOT(StudentPayments.docId IS NULL)))";
                 db.RunSQL(cmd);//            ok
@@ -1705,7 +1705,7 @@ namespace common
 
             //Delete Docs That Saved Before
             string con;
-            if (Commons.ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || Commons.ConnectionSetting.CurrentDatabaseType == DatabaseType.AccessMDE)
+            if (Commons.ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || Commons.ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 con = "(docs.DocType='" + StudentDocTypes.DocType_SaveStudentSpecificPayment + "') AND(docs.IssueDate=" + PayDate + @")";
             }
@@ -2149,7 +2149,7 @@ namespace common
             //delete docs that don't have any StudentCheques item
             db.Condition = "";
             string cmd;
-            if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access || Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.AccessMDE)
+            if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access || Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access2010)
             {
                 // Removes this year's received-cheque vouchers no cheque points to, which can
                 // happen after integration moved rows to a new voucher.
@@ -2318,7 +2318,7 @@ namespace common
             //delete docs that don't have any StudentCheques item
             db.Condition = "";
             string cmd;
-            if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access || Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.AccessMDE)
+            if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access || Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access2010)
             {
                 cmd = @"DELETE  FROM Docs WHERE ((DocType='" + StudentDocTypes.DocType_SaveStudentCheques + @"')OR(DocType='" + StudentDocTypes.DocType_SaveStudentChequesPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentCheques WHERE NOT(StudentCheques.docId IS NULL)))";
                 db.RunSQL(cmd);//            ok
@@ -2439,7 +2439,7 @@ namespace common
             //delete docs that don't have any StudentCheques item
             db.Condition = "";
             string cmd;
-            if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access || Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.AccessMDE)
+            if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access || Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access2010)
             {
                 // The cleanup uses the built voucher's own type and the docId2 column, so receipt
                 // vouchers are not touched.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using DNTVControlBase;
 using System.Data.SqlClient;
 
 namespace common

@@ -724,12 +724,18 @@ namespace Commons.Controls
                                 s1 = s1 + "OR(STR(" + str + f.Name + ") LIKE N'%" + TextAsNumber + "%')";
                             }
                         }
+                        else if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqLite)
+                        {
+                            if (!s1.Equals("")) s1 = s1 + "OR";
+                            s1 = s1 + "(CAST(" + str + f.Name + " AS TEXT) LIKE '%" + TextAsNumber + "%')";
+                        }
                     }
                 }
                 else
                 {
                     if (ConnectionSetting.CurrentDatabaseType ==DatabaseType.Access2010||
-                        ConnectionSetting.CurrentDatabaseType ==DatabaseType.Access)
+                        ConnectionSetting.CurrentDatabaseType ==DatabaseType.Access ||
+                        ConnectionSetting.CurrentDatabaseType == DatabaseType.SqLite)
                     {
                         if (s1.Equals(""))
                         {

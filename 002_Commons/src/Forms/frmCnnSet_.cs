@@ -9,7 +9,7 @@ namespace Commons.Forms
     /// Wizard step choosing single or multiple schools. The choice is left in the public radio
     /// buttons, and the outcome is left in FormResult.
     /// </summary>
-    public class frmCnnSet_ : Form
+    public class frmCnnSet_SingleMultiple : Form
     {
         ImageList imageList1;
         private GroupBox groupBox1;
@@ -26,7 +26,7 @@ namespace Commons.Forms
 
         private IContainer components = null;
 
-        public frmCnnSet_(bool IsNew)
+        public frmCnnSet_SingleMultiple(bool IsNew)
         {
             InitializeComponent();
             this.IsNew = IsNew;
@@ -101,7 +101,7 @@ namespace Commons.Forms
         private void InitializeComponent()
         {
             this.components = new Container();
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(frmCnnSet_));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(frmCnnSet_SingleMultiple));
             this.btnCancel = new Button();
             this.imageList1 = new ImageList(this.components);
             this.btnNext = new Button();
@@ -225,7 +225,7 @@ namespace Commons.Forms
             this.btnPrevious.UseVisualStyleBackColor = true;
             this.btnPrevious.Click += new EventHandler(this.btnPrevious_Click);
             // 
-            // frmCnnSet_
+            // frmCnnSet_SingleMultiple
             // 
             this.AutoScaleDimensions = new SizeF(7F, 14F);
             this.AutoScaleMode = AutoScaleMode.Font;
@@ -243,7 +243,7 @@ namespace Commons.Forms
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.MinimumSize = new Size(479, 435);
-            this.Name = "frmCnnSet_";
+            this.Name = "frmCnnSet_SingleMultiple";
             this.RightToLeft = RightToLeft.Yes;
             this.StartPosition = FormStartPosition.Manual;
             this.Text = "راه اندازی نرم افزار و اتصال به بانک اطلاعاتي";

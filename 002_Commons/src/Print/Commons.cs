@@ -235,7 +235,7 @@ namespace Commons.Print
 
 		}
 
-		protected void printCenter(string st, Font font, int x, int y, int w, int h, bool hasBorder)	
+		protected void printCenter(string st, Font font, int x, int y, int w, int h, bool hasBorder = true)	
 		{
 			PrintTextBorders border = PrintTextBorders.None;
 			PrintTextAlign align = PrintTextAlign.CenterMiddle;
@@ -342,7 +342,7 @@ namespace Commons.Print
 
 		}
 
-		protected void printRight(string st, Font font, int x, int y, int w, int h, bool hasBorder)
+		protected void printRight(string st, Font font, int x, int y, int w, int h, bool hasBorder = true)
 		{
 			PrintTextBorders border = PrintTextBorders.None;
 			PrintTextAlign align = PrintTextAlign.RightTop;

@@ -71,7 +71,7 @@ namespace Commons.Print
         /// <summary>
         /// Starts as Cancel and becomes Next only after a successful save.
         /// </summary>
-        public WinStates winState = WinStates.Cancel;
+        public FormResultTypes winState = FormResultTypes.Cancel;
         private IContainer components = null;
 
         public frmSetPrintFonts(string PaperSizeFileName)
@@ -91,7 +91,7 @@ namespace Commons.Print
             if (this.IsDataEntryValid())
             {
                     this.saveOptions();
-                    this.winState = WinStates.Next;
+                    this.winState = FormResultTypes.Next;
                     this.Close();
                 
             }
@@ -1261,7 +1261,7 @@ namespace Commons.Print
                 DataSet set2 = new DataSet();
                 if (File.Exists(this.PaperSizeFileName))
                 {
-                    DataSet set3 = DataPackerPrint.UnpackData(File.ReadAllBytes(this.PaperSizeFileName));
+                    DataSet set3 = DataPacker.UnpackData(File.ReadAllBytes(this.PaperSizeFileName));
                     foreach (DataTable table3 in set3.Tables)
                     {
                         if (!table3.TableName.Equals("PaperSize"))
@@ -1275,12 +1275,12 @@ namespace Commons.Print
                 // Copied for the same reason: table2 has no owner here, but the copy keeps it free
                 // of set2.
                 set2.Tables.Add(table2.Copy());
-                File.WriteAllBytes(this.PaperSizeFileName, DataPackerPrint.PackDataSet(set2));
+                File.WriteAllBytes(this.PaperSizeFileName, DataPacker.PackDataSet(set2));
             }
             // The fonts file is written after the paper file, and its contents are rebuilt from
             // scratch each time, so any table other than PrintFonts and, in the shared-file case,
             // PaperSize is dropped.
-            File.WriteAllBytes(PrintManagment.GetPrintFontsFileName(), DataPackerPrint.PackDataSet(dataSet));
+            File.WriteAllBytes(PrintManagment.GetPrintFontsFileName(), DataPacker.PackDataSet(dataSet));
             // Reloads after writing, so whatever PrintFontClass keeps from the file matches what
             // was just saved.
             PrintFontClass.LoadFonts();

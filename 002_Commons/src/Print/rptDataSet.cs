@@ -1,5 +1,4 @@
 using System;
-using Janus.Windows.GridEX;
 using System.Data;
 
 namespace Commons.Print

@@ -37,7 +37,7 @@ namespace accounting.report
             string dateNumber = Commons.Functions.GetFarsiText(DateTimeManager.ChangeDate(cheque.issueDate));
             // The print event is logged before anything is drawn, once per call to printHeader.
             EventsLogManager.SaveEvent(new EventsLogClass("چک ها", "چاپ چک",
-                                       cheque.chequeId, cheque.serialNo, EventLogOperation.print));
+                                       cheque.chequeId, cheque.serialNo, EventLogOperation.Print));
             ChequePrintSetting cps = ChequePrintSetting.GetChequePrintSetting();
 
             // The amount is wrapped in X marks on both sides in words and in figures.

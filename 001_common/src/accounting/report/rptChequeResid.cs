@@ -140,7 +140,7 @@ namespace accounting.report
 				// Needs at least one row left; with an empty table this index fails, so
 				// hasNextPage must be false before a header is printed.
 				CurrentStudentId = Convert.ToInt64(data.Rows[printRowIndex]["StudentId"].ToString());
-				student = CF.GetStudentSimple(CurrentStudentId);
+				student = StudentTeacherManagment.CF.GetStudentSimple(CurrentStudentId);
 				// Sums only the consecutive rows of this student from the current row onward; for
 				// example, amounts 500000 and 250000 give a PaySum of 750000.
 				for (int i = printRowIndex; i < data.Rows.Count; i++)

@@ -243,7 +243,7 @@ namespace accounting.report
             db.OrderBy = " docs.docNo, DocRowsTemp_1.docID, DocRowsTemp_1.rowOrder";
             // For SQL Server the query names DocRowsTemp directly instead of through the
             // DocRowsTemp_1 alias, so OrderBy has to use the same table name.
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLSERVER2000 || ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLSERVER2005)
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLExpress || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlServer)
             {
                 sql = "SELECT Account.ID AS Code, Account.Title, Docs.DocNo, Docs.IssueDate, Docs.title AS docTitle, DocRowsTemp.*," +
                 " (SELECT MAX(DocRowsTemp.rowOrder) AS maxRO FROM DocRowsTemp " +

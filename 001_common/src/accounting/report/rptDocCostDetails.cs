@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Janus.Windows.GridEX;
 using System.Drawing;
 using System.Drawing.Printing;
-using accounting.common;
+using common;
 using Commons.Print;
 using Commons;
 using SchoolAccounting;

@@ -5,14 +5,12 @@ using System.Data;
 using System.Runtime.CompilerServices;
 using System.Data.OleDb;
 using Commons;
-using Stimulsoft.Report;
-using accounting.common;
+using common;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using Commons.Print;
 using System.Drawing;
 using StudentTeacherManagment;
-using accounting.form;
 using Janus.Windows.GridEX;
 
 namespace accounting.report

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing.Printing;
-using Janus.Windows.GridEX.EditControls;
 using System.Windows.Forms;
 using Commons;
 using System.Drawing;

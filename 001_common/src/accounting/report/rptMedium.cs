@@ -170,7 +170,7 @@ namespace accounting.report
 
             Y += H;
 
-            common.AccountClass account = this.AccountingEngin.Accounts.getAccountById(accountId);            
+            common.AccountClass account = AccountingEngin.Accounts.getAccountById(accountId);            
             printLeft("شماره :  " + Functions.GetFarsiText(account.ID.ToString()), PrintFontClass.fontMainTitle, X, Y, W, H, false);
             printRight("حساب :  " +Functions.GetFarsiText(account.title), PrintFontClass.fontMainTitle, X, Y, W, H, false);
 

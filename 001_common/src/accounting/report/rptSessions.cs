@@ -98,7 +98,7 @@ namespace accounting.report
             // Opening the report records an event for this session, with its number and the
             // shortened comment.
             EventsLogManager.SaveEvent(
-                new EventsLogClass("جلسات شوراي مالي", comment, sessionId, sessionNo, EventLogOperation.EditItem));
+                new EventsLogClass("جلسات شوراي مالي", comment, sessionId, sessionNo, EventLogOperation.Edit));
 
             ChequeManager cm = new ChequeManager();
             cheques = cm.getSessionCheques(sessionId);

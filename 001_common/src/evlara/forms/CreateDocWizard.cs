@@ -166,7 +166,7 @@ namespace evlara.forms
 
                     // Only an Ok result marks the voucher as ready to collect. Leaving the dialog
                     // any other way keeps the previous candidate.
-                    if (dlg_FirstDoc.FormResult == FormResultTypes.Ok)
+                    if (dlg_FirstDoc.FormResult == FormResultTypes.OK)
                         tempDoc = currentDoc;
 
                     if (dlg_FirstDoc.isPreviousStep)
@@ -200,7 +200,7 @@ namespace evlara.forms
                     top = dlg_Recieve.Top;
                     currentDoc = dlg_Recieve.getDoc();
 
-                    if (dlg_Recieve.FormResult == FormResultTypes.Ok)
+                    if (dlg_Recieve.FormResult == FormResultTypes.OK)
                         tempDoc = currentDoc;
 
                     if (dlg_Recieve.isPreviousStep)
@@ -231,7 +231,7 @@ namespace evlara.forms
 
                     currentDoc = dlg_ReturnBackCost.getDoc();
 
-                    if (dlg_ReturnBackCost.FormResult == FormResultTypes.Ok)
+                    if (dlg_ReturnBackCost.FormResult == FormResultTypes.OK)
                         tempDoc = currentDoc;
 
                     if (dlg_ReturnBackCost.isPreviousStep)
@@ -382,7 +382,7 @@ namespace evlara.forms
                     top = dlg_SetPaymentType.Top;
                     currentDoc = dlg_SetPaymentType.getDoc();
 
-                    if (dlg_SetPaymentType.FormResult == FormResultTypes.Ok)
+                    if (dlg_SetPaymentType.FormResult == FormResultTypes.OK)
                         tempDoc = currentDoc;
 
 
@@ -419,7 +419,7 @@ namespace evlara.forms
                     top = dlg_GetMonyeForTankhah.Top;
                     currentDoc = dlg_GetMonyeForTankhah.getDoc();
 
-                    if (dlg_GetMonyeForTankhah.FormResult == FormResultTypes.Ok)
+                    if (dlg_GetMonyeForTankhah.FormResult == FormResultTypes.OK)
                         tempDoc = currentDoc;
 
                     if (dlg_GetMonyeForTankhah.isPreviousStep)
@@ -450,7 +450,7 @@ namespace evlara.forms
                     left = dlg_ReturnTankhahRemain.Left;
                     top = dlg_ReturnTankhahRemain.Top;
                     currentDoc = dlg_ReturnTankhahRemain.getDoc();
-                    if (dlg_ReturnTankhahRemain.FormResult == FormResultTypes.Ok)
+                    if (dlg_ReturnTankhahRemain.FormResult == FormResultTypes.OK)
                         tempDoc = currentDoc;
 
                     if (dlg_ReturnTankhahRemain.isPreviousStep)

@@ -3,8 +3,6 @@ using System;
 using System.Windows.Forms;
 
 using AccountingEngin;
-using com.Accounting.schoolObjects;
-using com.Accounting;
 using Commons;
 
 namespace evlara.forms
