@@ -58,6 +58,7 @@ namespace Commons.Forms
             txtStack.Text = em.Stack;
             txtEmail.Text = em.CostumerEmail;
             ShowSendState();
+            this.ActiveControl = btnClose;
         }
 
         void ShowSendState()

@@ -129,9 +129,9 @@ namespace accounting.report
             // Filters on the fiscal year and the issue date range, both ends included, and leaves
             // out the two document types named on the wizard form. Only accounts with ParentID 0
             // are kept. The values are placed straight into the SQL text.
-            string sqlString = "(docs.fiscalYearId=" + fiscalYearId + ") AND (Docs.DocType<>N'" + 
+            string sqlString = "(docs.fiscalYearId=" + fiscalYearId + ") AND (Docs.DocType<>" + DBAccess.NN + "'" + 
                 evlara.forms.frmCreateDocWizard_DocType.LastDocType + "')  "
-                + "AND (Docs.DocType<>N'" + evlara.forms.frmCreateDocWizard_DocType.CloseTemporaryAccountsDocType + "') ";
+                + "AND (Docs.DocType<>" + DBAccess.NN + "'" + evlara.forms.frmCreateDocWizard_DocType.CloseTemporaryAccountsDocType + "') ";
             sqlString += "AND(docs.issueDate>=" + startDate + ")";
             sqlString += "AND(docs.issueDate<=" + endDate + ")";
             sqlString += "AND(Account.ParentID=0)";

@@ -314,7 +314,7 @@ namespace accounting.report
                     printRight(fieldValue, currentPrintFields[i].dataFont, X, Y + H / 4, W, H / 2, false);
                     X = X + W;
                 }
-                W = (currentPrintFields[9].fieldPercent + currentPrintFields[9].fieldPercent) * paperType.Width / FOOTER_HEIGHT;
+                W = (currentPrintFields[8].fieldPercent + currentPrintFields[9].fieldPercent) * paperType.Width / FOOTER_HEIGHT;
                 printLeft("جمع كل", currentPrintFields[8].dataFont, X, Y + H / 4, W, H / 2, false);
                 Y = Y + H;
 

@@ -319,7 +319,7 @@ namespace accounting.report
             if (printRowIndex >= dgv1.Rows.Count)
                 return false;
 
-            return false;
+            return true;
         }
     }
 }
