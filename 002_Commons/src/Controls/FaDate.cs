@@ -543,9 +543,14 @@ namespace Commons.Controls
             btnMouseY = e.Y;
         }
         //***********************************************************************
+        private bool changingFont = false;
         private void FaDate_FontChanged(object sender, EventArgs e)
         {
+            // Mono raises FontChanged again for the font set here, so the handler must not re-enter.
+            if (changingFont) return;
+            changingFont = true;
             Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
+            changingFont = false;
             // Height is pinned to 23, the same as MaximumSize height.
             this.Height = 23;
         }

@@ -560,12 +560,13 @@ namespace evlara.forms
             this.numSerialNo.Name = "numSerialNo";
             this.numSerialNo.Size = new Size(130, 22);
             this.numSerialNo.TabIndex = 5;
+            this.numSerialNo.UseAsCurrency = false;
             // 
             // label4
             // 
-            this.label4.Location = new Point(135, 75);
+            this.label4.Location = new Point(148, 75);
             this.label4.Name = "label4";
-            this.label4.Size = new Size(100, 18);
+            this.label4.Size = new Size(108, 18);
             this.label4.TabIndex = 6;
             this.label4.Text = "تاریخ چک:";
             // 
@@ -573,7 +574,7 @@ namespace evlara.forms
             // 
             this.faIssueDate.Location = new Point(12, 72);
             this.faIssueDate.Name = "faIssueDate";
-            this.faIssueDate.Size = new Size(116, 21);
+            this.faIssueDate.Size = new Size(130, 21);
             this.faIssueDate.TabIndex = 7;
             // 
             // label5
@@ -600,6 +601,7 @@ namespace evlara.forms
             this.lblAmountText.Name = "lblAmountText";
             this.lblAmountText.Size = new Size(380, 18);
             this.lblAmountText.TabIndex = 10;
+            this.lblAmountText.TextAlign = ContentAlignment.MiddleRight;
             // 
             // label6
             // 
@@ -635,9 +637,9 @@ namespace evlara.forms
             // 
             // label8
             // 
-            this.label8.Location = new Point(135, 187);
+            this.label8.Location = new Point(148, 187);
             this.label8.Name = "label8";
-            this.label8.Size = new Size(100, 18);
+            this.label8.Size = new Size(108, 18);
             this.label8.TabIndex = 15;
             this.label8.Text = "بانک گیرنده:";
             // 
@@ -646,7 +648,7 @@ namespace evlara.forms
             this.txtRecieverBankName.Location = new Point(12, 184);
             this.txtRecieverBankName.MaxLength = 50;
             this.txtRecieverBankName.Name = "txtRecieverBankName";
-            this.txtRecieverBankName.Size = new Size(116, 22);
+            this.txtRecieverBankName.Size = new Size(130, 22);
             this.txtRecieverBankName.TabIndex = 16;
             // 
             // label9
@@ -683,9 +685,9 @@ namespace evlara.forms
             // 
             // label11
             // 
-            this.label11.Location = new Point(135, 247);
+            this.label11.Location = new Point(148, 247);
             this.label11.Name = "label11";
-            this.label11.Size = new Size(100, 18);
+            this.label11.Size = new Size(108, 18);
             this.label11.TabIndex = 21;
             this.label11.Text = "تاریخ نامه:";
             // 
@@ -693,7 +695,7 @@ namespace evlara.forms
             // 
             this.faCertificateLetterDate.Location = new Point(12, 244);
             this.faCertificateLetterDate.Name = "faCertificateLetterDate";
-            this.faCertificateLetterDate.Size = new Size(116, 21);
+            this.faCertificateLetterDate.Size = new Size(130, 21);
             this.faCertificateLetterDate.TabIndex = 22;
             // 
             // lblSession

@@ -126,7 +126,7 @@ namespace evlara.forms
             doc.issueDate = dteDate.GetDateLong();
             doc.title = txtTitle.Text.Trim();
             if (doc.title.Equals(""))
-                doc.title = "بابت دریافت وام " + txtVamAccount.Text;
+                doc.title = "بابت دریافت وام " + frmCreateDocWizard_DocType.GetAccountTitle(VamAccountId);
 
             List<docRowClass> rows = new List<docRowClass>();
             rows.Add(frmCreateDocWizard_DocType.CreateDocRow(VamAccountId, 0, amount, 5));

@@ -200,7 +200,7 @@ namespace evlara.forms
             doc.issueDate = dteDate.GetDateLong();
             doc.title = txtTitle.Text.Trim();
             if (doc.title.Equals(""))
-                doc.title = "بابت پرداخت تنخواه به " + txtTankhahAccount.Text;
+                doc.title = "بابت پرداخت تنخواه به " + frmCreateDocWizard_DocType.GetAccountTitle(TankhahAccountId);
 
             List<docRowClass> rows = new List<docRowClass>();
             docRowClass item = frmCreateDocWizard_DocType.CreateDocRow(TankhahAccountId, amount, 0, 5);

@@ -151,7 +151,7 @@ namespace evlara.forms
             doc.issueDate = dteDate.GetDateLong();
             doc.title = txtTitle.Text.Trim();
             if (doc.title.Equals(""))
-                doc.title = "بابت پرداخت قسط وام " + txtVamAccount.Text;
+                doc.title = "بابت پرداخت قسط وام " + frmCreateDocWizard_DocType.GetAccountTitle(VamAccountId);
 
             List<docRowClass> rows = new List<docRowClass>();
             rows.Add(frmCreateDocWizard_DocType.CreateDocRow(VamAccountId, amount, 0, 5));

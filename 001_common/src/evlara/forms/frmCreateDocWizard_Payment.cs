@@ -125,7 +125,7 @@ namespace evlara.forms
             doc.issueDate = dteDate.GetDateLong();
             doc.title = txtTitle.Text.Trim();
             if (doc.title.Equals(""))
-                doc.title = "بابت پرداخت " + txtCostAccount.Text;
+                doc.title = "بابت پرداخت " + frmCreateDocWizard_DocType.GetAccountTitle(CostAccountId);
 
             List<docRowClass> rows = new List<docRowClass>();
             rows.Add(frmCreateDocWizard_DocType.CreateDocRow(CostAccountId, amount, 0, 5));

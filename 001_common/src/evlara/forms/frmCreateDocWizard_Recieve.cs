@@ -147,7 +147,7 @@ namespace evlara.forms
             doc.issueDate = dteDate.GetDateLong();
             doc.title = txtTitle.Text.Trim();
             if (doc.title.Equals(""))
-                doc.title = "بابت دریافت از " + txtRecieveAccount.Text;
+                doc.title = "بابت دریافت از " + frmCreateDocWizard_DocType.GetAccountTitle(RecieveAccountId);
 
             List<docRowClass> rows = new List<docRowClass>();
             docRowClass item = frmCreateDocWizard_DocType.CreateDocRow(DepositAccountId, amount, 0, 5);

@@ -147,7 +147,7 @@ namespace evlara.forms
             doc.issueDate = dteDate.GetDateLong();
             doc.title = txtTitle.Text.Trim();
             if (doc.title.Equals(""))
-                doc.title = "بابت برگشت هزینه " + txtCostAccount.Text;
+                doc.title = "بابت برگشت هزینه " + frmCreateDocWizard_DocType.GetAccountTitle(CostAccountId);
 
             List<docRowClass> rows = new List<docRowClass>();
             docRowClass item = frmCreateDocWizard_DocType.CreateDocRow(DepositAccountId, amount, 0, 5);

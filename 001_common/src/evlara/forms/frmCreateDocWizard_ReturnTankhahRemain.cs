@@ -150,7 +150,7 @@ namespace evlara.forms
             doc.issueDate = dteDate.GetDateLong();
             doc.title = txtTitle.Text.Trim();
             if (doc.title.Equals(""))
-                doc.title = "بابت برگشت مانده تنخواه " + txtTankhahAccount.Text;
+                doc.title = "بابت برگشت مانده تنخواه " + frmCreateDocWizard_DocType.GetAccountTitle(TankhahAccountId);
 
             List<docRowClass> rows = new List<docRowClass>();
             docRowClass item = frmCreateDocWizard_DocType.CreateDocRow(DepositAccountId, amount, 0, 5);

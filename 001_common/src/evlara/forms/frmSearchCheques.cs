@@ -311,10 +311,11 @@ namespace evlara.forms
             // 
             // colRecieverName
             // 
+            this.colRecieverName.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             this.colRecieverName.HeaderText = "در وجه";
+            this.colRecieverName.MinimumWidth = 120;
             this.colRecieverName.Name = "colRecieverName";
             this.colRecieverName.ReadOnly = true;
-            this.colRecieverName.Width = 170;
             // 
             // colBankAccount
             // 
