@@ -139,6 +139,11 @@ CREATE TABLE OrgFiscalYear (
 );
 
 -- Education years offered in the year pickers (STYear.GetEduYears).
+-- Checked for at the start (DatabaseUpdater.EduYearDataCheck).
+CREATE TABLE EduYears (
+    ID INTEGER PRIMARY KEY
+);
+
 CREATE TABLE EduYearsToShow (
     ID INTEGER PRIMARY KEY
 );

@@ -132,6 +132,7 @@ namespace Commons.Forms
             // imageList1
             // 
             this.imageList1.ImageStream = (ImageListStreamer)resources.GetObject("imageList1.ImageStream");
+            if (this.imageList1.Images.Count == 0) for (int i = 0; i < 6; i++) this.imageList1.Images.Add(new System.Drawing.Bitmap(16, 16)); // the images are blank placeholders
             this.imageList1.TransparentColor = Color.Transparent;
             this.imageList1.Images.SetKeyName(0, "Delete, Cancel.png");
             this.imageList1.Images.SetKeyName(1, "OK.png");

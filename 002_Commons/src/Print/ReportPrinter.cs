@@ -108,6 +108,18 @@ namespace Commons.Print
                 e.HasMorePages = false;
                 return;
             }
+            // Mono draws text on a printer page as if the page unit were points while lines
+            // follow the page unit, so the text lands 100/72 times too far and too big. In points,
+            // scaled to hundredths of an inch, both agree. Previews draw on bitmaps and need
+            // nothing. The page's Graphics can be the same object from page to page, so the
+            // setting is made afresh each time.
+            if (IsMono && !document.PrintController.IsPreview)
+            {
+                e.Graphics.PageUnit = GraphicsUnit.Point;
+                e.Graphics.PageScale = 1;
+                e.Graphics.ResetTransform();
+                e.Graphics.ScaleTransform(0.72f, 0.72f);
+            }
             if (currentReport == null)
             {
                 currentReport = reports[reportIndex](e, PaperTypeClass.Load(paperFileName));
@@ -153,9 +165,25 @@ namespace Commons.Print
                 {
                     preview.Document = document;
                     preview.Text = "پيش نمايش چاپ - " + document.DocumentName;
-                    preview.RightToLeft = RightToLeft.Yes;
+                    preview.Size = new Size(900, 700);
                     preview.WindowState = FormWindowState.Maximized;
                     preview.UseAntiAlias = true;
+                    // The print button of Mono's preview window prints nothing, so there the
+                    // window's tool bar gets a print button of its own, after its Close button.
+                    if (IsMono)
+                    {
+                        foreach (Control control in preview.Controls)
+                        {
+                            if (!(control is ToolBar)) continue;
+                            Button btnPrint = new Button();
+                            btnPrint.Text = "چاپ";
+                            btnPrint.Location = new Point(250, 2);
+                            btnPrint.Size = new Size(60, 22);
+                            btnPrint.Click += new EventHandler(btnPrint_Click);
+                            control.Controls.Add(btnPrint);
+                            break;
+                        }
+                    }
                     if (owner == null) preview.ShowDialog();
                     else preview.ShowDialog(owner);
                 }
@@ -163,6 +191,18 @@ namespace Commons.Print
             catch (Exception ex)
             {
                 new ErrorMessage("ReportPrinter", "ShowPreview", ex.Message, "خطا در چاپ گزارش", ex.StackTrace);
+            }
+        }
+
+        private void btnPrint_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Print();
+            }
+            catch (Exception ex)
+            {
+                new ErrorMessage("ReportPrinter", "btnPrint_Click", ex.Message, "خطا در چاپ گزارش", ex.StackTrace);
             }
         }
 
