@@ -188,7 +188,7 @@ namespace Commons.Controls
                     isFirstTime = true;
                     item.Cells[indexCell - 1].Selected = false;
                     isFirstTime = false;
-                    if (dgv1.CurrentCell.Value != null)
+                    if (item.Cells[indexCell - 1].Value != null)
                     {
                         if (item.Cells[indexCell - 1].Value.ToString().Equals(dd.ToString()))
                         {
