@@ -4,6 +4,9 @@ using System.IO;
 using Commons;
 using Xunit;
 
+// The program keeps its connection and settings in statics, so test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class CommonsTests
 {
     [Fact]

@@ -12,7 +12,7 @@ namespace ReaportGenerator
         /// <summary>
         /// Stays Canceled unless other code changes it; this form never assigns it.
         /// </summary>
-        public FormResultTypes winState = FormResultTypes.Canceled;
+        public FormResultTypes winState = FormResultTypes.Cancel;
         /// <summary>
         /// Index of the dgv1 row whose fields dgv2 is showing, or -1 when there is none. It lets
         /// dgv1_CurrentCellChanged skip a reload when only the column changes within the same row.
@@ -254,6 +254,12 @@ namespace ReaportGenerator
             if (IsFirstTime)
                 return;
 
+            // Mono also raises UserAddedRow whenever the current cell enters the new-row
+            // placeholder, with nothing typed yet (and when the grid is first shown). A table is
+            // added only when dgv1 has more real rows than tables.
+            if (tables.Count >= dgv1.Rows.Count - 1)
+                return;
+
             TableClass t = new TableClass();
             t.FarsiName = "";
             t.Name = "";
@@ -280,6 +286,15 @@ namespace ReaportGenerator
             if (IsFirstTime)
                 return;
 
+            // Under Mono the name typed into the new row arrives before UserAddedRow, so the row
+            // gets its TableClass here. The arrow images written to the placeholder row have no
+            // name and add nothing.
+            if (dgv1.Rows[e.RowIndex].Cells[TableName.Name].Value != null || dgv1.Rows[e.RowIndex].Cells[FarsiTableName.Name].Value != null)
+            {
+                while (tables.Count <= e.RowIndex)
+                    tables.Add(new TableClass());
+            }
+
             DataGridViewRow r = dgv1.Rows[e.RowIndex];
             if (r.Cells[TableName.Name].Value != null)
             {
@@ -299,6 +314,13 @@ namespace ReaportGenerator
         {
             if (IsFirstTime)
                 return;
+
+            if (dgv1.CurrentRow == null || dgv1.CurrentRow.Index >= tables.Count)
+                return;
+            // Under Mono the value typed into the new row arrives before UserAddedRow, so the
+            // row gets its FieldClass here.
+            while (tables[dgv1.CurrentRow.Index].Fields.Count <= e.RowIndex)
+                tables[dgv1.CurrentRow.Index].Fields.Add(new FieldClass());
 
             DataGridViewRow r = dgv2.Rows[e.RowIndex];
 
@@ -368,6 +390,14 @@ namespace ReaportGenerator
         private void dgv2_UserAddedRow(object sender, DataGridViewRowEventArgs e)
         {
             if (IsFirstTime)
+                return;
+
+            // Mono also raises UserAddedRow whenever the current cell enters the new-row
+            // placeholder, with nothing typed yet (and when the grid is first shown). A field is
+            // added only for a real table that has fewer fields than dgv2 has real rows.
+            if (dgv1.CurrentRow == null || dgv1.CurrentRow.IsNewRow || dgv1.CurrentRow.Index >= tables.Count)
+                return;
+            if (tables[dgv1.CurrentRow.Index].Fields.Count >= dgv2.Rows.Count - 1)
                 return;
 
             FieldClass f = new FieldClass();

@@ -92,7 +92,7 @@ namespace ReaportGenerator
                 }
             }
             // The chosen settings stay in the public controls for the caller to read after Close.
-            winState = Commons.FormResultTypes.Ok;
+            winState = Commons.FormResultTypes.OK;
             Close();
         }
 

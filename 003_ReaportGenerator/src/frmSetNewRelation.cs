@@ -236,7 +236,7 @@ namespace ReaportGenerator
 			}
 
 
-			winState = Commons.FormResultTypes.Ok;
+			winState = Commons.FormResultTypes.OK;
 			Close();
 		}
 
