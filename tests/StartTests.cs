@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using System.Linq;
+using Common;
+using Xunit;
+
+public class StartTests
+{
+    private static List<string> Keys(List<NewMenuGroupClass> groups)
+    {
+        return groups.SelectMany(g => g.Menus).Where(m => m.Index != 0).Select(m => m.Key).ToList();
+    }
+
+    [Fact]
+    public void Menus_follow_the_users_grants_and_the_login_checks_the_password()
+    {
+        SchoolDb.Create();
+        Assert.False(SchoolAccounting.frmLogin.Login("admin", "wrong"));
+        Assert.True(SchoolAccounting.frmLogin.Login("admin", "123"));
+        SchoolDb.Execute("DELETE FROM UserMenus WHERE Username='admin' AND MenuKey<>'DocsList'");
+
+        MenuManager manager = new MenuManager();
+        List<string> keys = Keys(manager.CheckAccessablity(manager.GetAllMenus()));
+        Assert.Contains("DocsList", keys);
+        Assert.DoesNotContain("OrderDocs", keys);
+        Assert.Contains("Help", keys);
+    }
+
+    [Fact]
+    public void A_shortcut_in_the_setting_shows_among_the_users_shortcuts()
+    {
+        SchoolDb.Create();
+        Assert.True(SchoolAccounting.frmLogin.Login("admin", "123"));
+        ZalroNex.Properties.Settings.Default.MenuShortcuts = "other_OrderDocs;admin_DocsList";
+        MenuManager manager = new MenuManager();
+        Assert.Equal(new List<string> { "DocsList" }, Keys(new List<NewMenuGroupClass> { manager.GetMyShortcuts(manager.GetAllMenus()) }));
+    }
+}
