@@ -1,3 +1,5 @@
+using System.IO;
+using System.Text.RegularExpressions;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace Commons
@@ -9,7 +11,8 @@ namespace Commons
         /// </summary>
         public static void CreateZip(string sourceFolder, string zipFileName)
         {
-            new FastZip().CreateZip(zipFileName, sourceFolder, true, null);
+            // The zip may be written inside the folder it packs, so it leaves itself out.
+            new FastZip().CreateZip(zipFileName, sourceFolder, true, "-" + Regex.Escape(Path.GetFileName(zipFileName.Replace('\\', '/'))) + "$");
         }
     }
 }

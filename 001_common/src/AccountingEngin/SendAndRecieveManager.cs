@@ -36,7 +36,7 @@ namespace AccountingEngin
         public ZalroNex.CompanyReference.DradarelAccountingWS GetDradarelAccountingWS()
         {
             ZalroNex.CompanyReference.DradarelAccountingWS webService = new ZalroNex.CompanyReference.DradarelAccountingWS();
-            webService.Url = "http://accounting-services.example/WebServices/DradarelAccountingWS.asmx";
+            webService.Url = global::ZalroNex.Properties.Settings.Default.CompanyWebService;
 
             return webService;
         }
