@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SQLite;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
@@ -29,9 +28,14 @@ public class PrintCollection { }
 public class PrintTests : IDisposable
 {
     private readonly string folder;
+    private readonly string installPath;
 
+    /// <summary>
+    /// The fonts and paper file (PrintManagment.GetPrintFontsFileName) goes in a folder of its own.
+    /// </summary>
     public PrintTests()
     {
+        installPath = Functions.InstallPath;
         folder = Path.Combine(Path.GetTempPath(), "PrintTests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         Functions.InstallPath = folder;
@@ -39,7 +43,9 @@ public class PrintTests : IDisposable
 
     public void Dispose()
     {
-        ConnectionSetting.FixConnection = "";
+        // Without MONO_IOMAP the backslash name is a file beside the folder, not in it.
+        try { File.Delete(PrintManagment.GetPrintFontsFileName()); } catch { }
+        Functions.InstallPath = installPath;
         try { Directory.Delete(folder, true); } catch { }
     }
 
@@ -227,15 +233,12 @@ public class PrintTests : IDisposable
     }
 
     /// <summary>
-    /// A school database from the program's schema with docCount documents in fiscal year 1,
-    /// each moving (docNo * 1000) from revenue (800) into cash (100), and one signer row.
+    /// A school database from the program's schema (SchoolDb) with docCount documents in fiscal
+    /// year 1, each moving (docNo * 1000) from revenue (800) into cash (100), and one signer row.
     /// </summary>
-    private void CreateSchoolDb(int docCount)
+    private static void CreateSchoolDb(int docCount)
     {
-        string file = Path.Combine(folder, "school.db");
-        ConnectionSetting.CurrentDatabaseType = DatabaseType.SqLite;
-        ConnectionSetting.FixConnection = "Data Source=" + file;
-        Execute(File.ReadAllText(SchemaFile()));
+        SchoolDb.Create();
         Execute("INSERT INTO Signer (StartDate, Name1, Post1, Name2, Post2) VALUES (14050101, 'علي احمدي', 'مدير', 'رضا كريمي', 'حسابدار')");
         for (int no = 1; no <= docCount; no++)
         {
@@ -246,32 +249,10 @@ public class PrintTests : IDisposable
             Execute("INSERT INTO DocRows (docRowID, ParentRowId, DocID, AccountID, Debtor, Creditor, DailyPageNo, rowOrder, autoAccountItemCode, IsCheque) VALUES (@row, 0, @id, 800, 0, @amount, 0, 2, '', 0)",
                 "@row", no * 10 + 2, "@id", no, "@amount", no * 1000);
         }
-        Accounts.accounts = null;
     }
 
     private static void Execute(string sql, params object[] parameters)
     {
-        using (SQLiteConnection connection = new SQLiteConnection(ConnectionSetting.FixConnection))
-        {
-            connection.Open();
-            using (SQLiteCommand command = new SQLiteCommand(sql, connection))
-            {
-                for (int i = 0; i < parameters.Length; i += 2)
-                    command.Parameters.AddWithValue((string)parameters[i], parameters[i + 1]);
-                command.ExecuteNonQuery();
-            }
-        }
-    }
-
-    private static string SchemaFile()
-    {
-        DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-        while (dir != null)
-        {
-            string file = Path.Combine(dir.FullName, "001_common", "src", "Data", "accountingTemp.sql");
-            if (File.Exists(file)) return file;
-            dir = dir.Parent;
-        }
-        throw new FileNotFoundException("accountingTemp.sql");
+        SchoolDb.Execute(sql, parameters);
     }
 }

@@ -42,13 +42,21 @@ namespace SchoolAccounting
         }
 
         /// <summary>
-        /// دفتر كل of one account, picked by the user, over the whole fiscal year.
+        /// دفتر كل over the whole fiscal year of the main account (the top of the tree) that holds
+        /// the account the user picks; the account picker offers only accounts without sub
+        /// accounts.
         /// </summary>
         public void PrintGeneralBook()
         {
             long accountId = 0;
             if (!SelectPrintAccount(ref accountId))
                 return;
+            common.AccountClass account = Accounts.getAccountById(accountId);
+            while (account != null && account.parentId > 0)
+            {
+                accountId = account.parentId;
+                account = Accounts.getAccountById(accountId);
+            }
             int fiscalYearId = AppSettings.Default.currentFiscalYearId;
             string schoolName = AppSettings.Default.currentOrgTitle;
             long startDate = FiscalYears.getFiscalYearStartDate(fiscalYearId);

@@ -36,6 +36,10 @@ namespace Commons.Print
         private int reportIndex;
         private PrintManager currentReport;
         private int pageCount;
+        /// <summary>
+        /// Set while DrawPages calls the page handler on bitmaps itself.
+        /// </summary>
+        private bool drawingOnBitmaps;
 
         public ReportPrinter(string title, params CreateReport[] reports)
             : this(title, PrintManagment.GetPrintFontsFileName(), reports)
@@ -113,7 +117,7 @@ namespace Commons.Print
             // scaled to hundredths of an inch, both agree. Previews draw on bitmaps and need
             // nothing. The page's Graphics can be the same object from page to page, so the
             // setting is made afresh each time.
-            if (IsMono && !document.PrintController.IsPreview)
+            if (IsMono && !drawingOnBitmaps && !document.PrintController.IsPreview)
             {
                 e.Graphics.PageUnit = GraphicsUnit.Point;
                 e.Graphics.PageScale = 1;
@@ -242,6 +246,7 @@ namespace Commons.Print
                 width - paper.MarginLeft - paper.MarginRight, height - paper.MarginTop - paper.MarginBottom);
             document_BeginPrint(document, new PrintEventArgs());
             bool hasMorePages = true;
+            drawingOnBitmaps = true;
             try
             {
                 while (hasMorePages)
@@ -260,6 +265,7 @@ namespace Commons.Print
             }
             finally
             {
+                drawingOnBitmaps = false;
                 document_EndPrint(document, new PrintEventArgs());
             }
             return pages;
