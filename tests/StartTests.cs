@@ -31,7 +31,14 @@ public class StartTests
         SchoolDb.Create();
         Assert.True(SchoolAccounting.frmLogin.Login("admin", "123"));
         ZalroNex.Properties.Settings.Default.MenuShortcuts = "other_OrderDocs;admin_DocsList";
-        MenuManager manager = new MenuManager();
-        Assert.Equal(new List<string> { "DocsList" }, Keys(new List<NewMenuGroupClass> { manager.GetMyShortcuts(manager.GetAllMenus()) }));
+        try
+        {
+            MenuManager manager = new MenuManager();
+            Assert.Equal(new List<string> { "DocsList" }, Keys(new List<NewMenuGroupClass> { manager.GetMyShortcuts(manager.GetAllMenus()) }));
+        }
+        finally
+        {
+            ZalroNex.Properties.Settings.Default.MenuShortcuts = "";
+        }
     }
 }
