@@ -1,12 +1,8 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 using AccountingEngin;
 using Commons;
-using Commons.Controls;
 using common;
 
 namespace evlara.forms
@@ -15,129 +11,37 @@ namespace evlara.forms
     /// Tax payment voucher, first half: the tax payable account is made debtor for the amount
     /// paid. The payment-type step then adds the cash, bank or cheque row that balances it.
     /// </summary>
-    public class frmCreateDocWizard_Maliat : Form
+    public class frmCreateDocWizard_Maliat : frmCreateDocWizard_AccountStep
     {
-        public Label lblHeader;
-        public Label lblDate;
-        public FaDate dteDate;
-        public Label lblMaliatAccount;
-        public TextBox txtMaliatAccount;
-        public Button btnSelectMaliatAccount;
-        public Label lblAmount;
-        public NumberBox numAmount;
         public Button btnMaliatRemain;
-        public Label lblTitle;
-        public TextBox txtTitle;
-        public Button btnPrevious;
-        public Button btnNext;
-        public Button btnCancel;
-
-        public FormResultTypes FormResult = FormResultTypes.Cancel;
-        public string nextStepName = "";
-        private bool _isPreviousStep = false;
-        public bool isPreviousStep
-        {
-            get { return _isPreviousStep; }
-            set { _isPreviousStep = value; }
-        }
 
         /// <summary>
         /// The account debited with the amount.
         /// </summary>
-        public long MaliatAccountId = -1;
-
-        docClass doc;
-        bool createMode;
-
-        private IContainer components = null;
+        public long MaliatAccountId
+        {
+            get { return AccountId; }
+            set { AccountId = value; }
+        }
+        public Label lblMaliatAccount { get { return lblAccount; } }
+        public TextBox txtMaliatAccount { get { return txtAccount; } }
+        public Button btnSelectMaliatAccount { get { return btnSelectAccount; } }
 
         public frmCreateDocWizard_Maliat(docClass doc, bool createMode)
+            : base(doc, createMode, frmCreateDocWizard_DocType.MaliatDocType, CreateDocWizardSteps.SetPaymentTypeStep)
         {
-            InitializeComponent();
-            this.doc = doc;
-            if (this.doc == null)
-            {
-                this.doc = new docClass();
-                this.doc.docId = -1;
-                this.doc.attachment = "";
-                this.doc.DocType = frmCreateDocWizard_DocType.MaliatDocType;
-            }
-            this.createMode = createMode;
+            accountName = "مالیات پرداختنی";
+            accountFilter = FilterAccountTypes.All;
+            AccountId = Accounts.MaliatPardakhtaniAccountId;
+            InitializeComponent("frmCreateDocWizard_Maliat", "ایجاد سند - پرداخت مالیات",
+                "پرداخت مالیات" + Environment.NewLine + "مبلغ مالیات پرداختی را مشخص نمایید؛ نحوه پرداخت در مرحله بعد تعیین می شود",
+                "MaliatAccount", "مالیات پرداختنی:", "مبلغ (ریال):");
             LoadData();
         }
 
-        void LoadData()
+        protected override string GetDefaultTitle()
         {
-            MaliatAccountId = Accounts.MaliatPardakhtaniAccountId;
-            dteDate.SetDate(DateTimeManager.GetNowDateLong());
-            if (!createMode)
-            {
-                if (doc.issueDate > 0)
-                    dteDate.SetDate(doc.issueDate);
-                txtTitle.Text = doc.title;
-                if (doc.docRows != null)
-                {
-                    long amount = 0;
-                    foreach (docRowClass row in doc.docRows)
-                    {
-                        if (row.debtor > 0)
-                        {
-                            MaliatAccountId = row.accountId;
-                            amount += row.debtor;
-                        }
-                    }
-                    numAmount.Value = amount;
-                }
-            }
-            ShowAccounts();
-        }
-
-        public void ShowAccounts()
-        {
-            txtMaliatAccount.Text = frmCreateDocWizard_DocType.GetAccountTitle(MaliatAccountId);
-        }
-
-        public docClass getDoc()
-        {
-            return doc;
-        }
-
-        public bool IsDataEntryValid()
-        {
-            if (!dteDate.IsValidDate())
-            {
-                FarsiMSG.Show("تاریخ سند معتبر نیست");
-                return false;
-            }
-            if (!frmCreateDocWizard_DocType.CheckAccount(MaliatAccountId, "مالیات پرداختنی")) return false;
-            if (numAmount.Value <= 0)
-            {
-                FarsiMSG.Show("مبلغ را وارد نمایید");
-                return false;
-            }
-            return true;
-        }
-
-        /// <summary>
-        /// Replaces the voucher rows with one debtor row for the amount; the next step balances it.
-        /// </summary>
-        public void FillDoc()
-        {
-            long amount = numAmount.Value;
-            doc.issueDate = dteDate.GetDateLong();
-            doc.title = txtTitle.Text.Trim();
-            if (doc.title.Equals(""))
-                doc.title = "بابت پرداخت مالیات";
-
-            List<docRowClass> rows = new List<docRowClass>();
-            rows.Add(frmCreateDocWizard_DocType.CreateDocRow(MaliatAccountId, amount, 0, 5));
-            doc.docRows = rows;
-            frmCreateDocWizard_DocType.SetDocSums(doc);
-        }
-
-        private void btnSelectMaliatAccount_Click(object sender, EventArgs e)
-        {
-            frmCreateDocWizard_DocType.SelectAccount(ref MaliatAccountId, txtMaliatAccount, FilterAccountTypes.All);
+            return "بابت پرداخت مالیات";
         }
 
         /// <summary>
@@ -153,235 +57,9 @@ namespace evlara.forms
             numAmount.Value = maliatAmount;
         }
 
-        private void btnNext_Click(object sender, EventArgs e)
+        protected override void AddRowsAfterAmount()
         {
-            if (!IsDataEntryValid()) return;
-            FillDoc();
-            isPreviousStep = false;
-            nextStepName = CreateDocWizardSteps.SetPaymentTypeStep;
-            FormResult = FormResultTypes.Next;
-            Close();
-        }
-
-        private void btnPrevious_Click(object sender, EventArgs e)
-        {
-            isPreviousStep = true;
-            nextStepName = "";
-            FormResult = FormResultTypes.Back;
-            Close();
-        }
-
-        private void btnCancel_Click(object sender, EventArgs e)
-        {
-            isPreviousStep = false;
-            nextStepName = "";
-            FormResult = FormResultTypes.Cancel;
-            Close();
-        }
-
-        private void frmCreateDocWizard_Maliat_VisibleChanged(object sender, EventArgs e)
-        {
-            // Each display starts as cancelled, so the close box ends the wizard.
-            if (!Visible) return;
-            FormResult = FormResultTypes.Cancel;
-            nextStepName = "";
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
-        private void InitializeComponent()
-        {
-            this.lblHeader = new Label();
-            this.lblDate = new Label();
-            this.dteDate = new FaDate();
-            this.lblMaliatAccount = new Label();
-            this.txtMaliatAccount = new TextBox();
-            this.btnSelectMaliatAccount = new Button();
-            this.lblAmount = new Label();
-            this.numAmount = new NumberBox();
-            this.btnMaliatRemain = new Button();
-            this.lblTitle = new Label();
-            this.txtTitle = new TextBox();
-            this.btnPrevious = new Button();
-            this.btnNext = new Button();
-            this.btnCancel = new Button();
-            this.SuspendLayout();
-            // The form font is set before any control is added. FaDate resets its own font whenever
-            // its parent's font changes, and under Mono that handler calls itself without end.
-            this.Font = new Font("Tahoma", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(178)));
-            // 
-            // lblHeader
-            // 
-            this.lblHeader.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.lblHeader.BackColor = Color.White;
-            this.lblHeader.Location = new Point(9, 9);
-            this.lblHeader.Name = "lblHeader";
-            this.lblHeader.Size = new Size(502, 46);
-            this.lblHeader.TabIndex = 0;
-            this.lblHeader.Text = "پرداخت مالیات" + Environment.NewLine + "مبلغ مالیات پرداختی را مشخص نمایید؛ نحوه پرداخت در مرحله بعد تعیین می شود";
-            this.lblHeader.TextAlign = ContentAlignment.MiddleLeft;
-            // 
-            // lblDate
-            // 
-            this.lblDate.Location = new Point(400, 70);
-            this.lblDate.Name = "lblDate";
-            this.lblDate.Size = new Size(111, 20);
-            this.lblDate.TabIndex = 1;
-            this.lblDate.Text = "تاریخ سند:";
-            this.lblDate.TextAlign = ContentAlignment.MiddleLeft;
-            // 
-            // dteDate
-            // 
-            this.dteDate.Location = new Point(278, 69);
-            this.dteDate.Name = "dteDate";
-            this.dteDate.Size = new Size(116, 21);
-            this.dteDate.TabIndex = 2;
-            // 
-            // lblMaliatAccount
-            // 
-            this.lblMaliatAccount.Location = new Point(400, 102);
-            this.lblMaliatAccount.Name = "lblMaliatAccount";
-            this.lblMaliatAccount.Size = new Size(111, 20);
-            this.lblMaliatAccount.TabIndex = 3;
-            this.lblMaliatAccount.Text = "مالیات پرداختنی:";
-            this.lblMaliatAccount.TextAlign = ContentAlignment.MiddleLeft;
-            // 
-            // txtMaliatAccount
-            // 
-            this.txtMaliatAccount.Location = new Point(90, 101);
-            this.txtMaliatAccount.Name = "txtMaliatAccount";
-            this.txtMaliatAccount.ReadOnly = true;
-            this.txtMaliatAccount.Size = new Size(304, 22);
-            this.txtMaliatAccount.TabIndex = 4;
-            this.txtMaliatAccount.TabStop = false;
-            // 
-            // btnSelectMaliatAccount
-            // 
-            this.btnSelectMaliatAccount.Location = new Point(50, 100);
-            this.btnSelectMaliatAccount.Name = "btnSelectMaliatAccount";
-            this.btnSelectMaliatAccount.Size = new Size(34, 24);
-            this.btnSelectMaliatAccount.TabIndex = 5;
-            this.btnSelectMaliatAccount.Text = "...";
-            this.btnSelectMaliatAccount.UseVisualStyleBackColor = true;
-            this.btnSelectMaliatAccount.Click += new EventHandler(this.btnSelectMaliatAccount_Click);
-            // 
-            // lblAmount
-            // 
-            this.lblAmount.Location = new Point(400, 134);
-            this.lblAmount.Name = "lblAmount";
-            this.lblAmount.Size = new Size(111, 20);
-            this.lblAmount.TabIndex = 6;
-            this.lblAmount.Text = "مبلغ (ریال):";
-            this.lblAmount.TextAlign = ContentAlignment.MiddleLeft;
-            // 
-            // numAmount
-            // 
-            this.numAmount.BackColor = Color.White;
-            this.numAmount.BorderStyle = BorderStyle.FixedSingle;
-            this.numAmount.Location = new Point(254, 133);
-            this.numAmount.Name = "numAmount";
-            this.numAmount.Size = new Size(140, 22);
-            this.numAmount.TabIndex = 7;
-            // 
-            // btnMaliatRemain
-            // 
-            this.btnMaliatRemain.Location = new Point(150, 132);
-            this.btnMaliatRemain.Name = "btnMaliatRemain";
-            this.btnMaliatRemain.Size = new Size(98, 24);
-            this.btnMaliatRemain.TabIndex = 7;
-            this.btnMaliatRemain.Text = "مانده مالیات";
-            this.btnMaliatRemain.UseVisualStyleBackColor = true;
-            this.btnMaliatRemain.Click += new EventHandler(this.btnMaliatRemain_Click);
-            // 
-            // lblTitle
-            // 
-            this.lblTitle.Location = new Point(400, 166);
-            this.lblTitle.Name = "lblTitle";
-            this.lblTitle.Size = new Size(111, 20);
-            this.lblTitle.TabIndex = 8;
-            this.lblTitle.Text = "شرح سند:";
-            this.lblTitle.TextAlign = ContentAlignment.MiddleLeft;
-            // 
-            // txtTitle
-            // 
-            this.txtTitle.Location = new Point(50, 165);
-            this.txtTitle.Name = "txtTitle";
-            this.txtTitle.Size = new Size(344, 22);
-            this.txtTitle.TabIndex = 9;
-            // 
-            // btnPrevious
-            // 
-            this.btnPrevious.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnPrevious.Location = new Point(419, 226);
-            this.btnPrevious.Name = "btnPrevious";
-            this.btnPrevious.Size = new Size(92, 28);
-            this.btnPrevious.TabIndex = 12;
-            this.btnPrevious.Text = "قبلی";
-            this.btnPrevious.UseVisualStyleBackColor = true;
-            this.btnPrevious.Click += new EventHandler(this.btnPrevious_Click);
-            // 
-            // btnNext
-            // 
-            this.btnNext.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnNext.Location = new Point(321, 226);
-            this.btnNext.Name = "btnNext";
-            this.btnNext.Size = new Size(92, 28);
-            this.btnNext.TabIndex = 10;
-            this.btnNext.Text = "بعدی";
-            this.btnNext.UseVisualStyleBackColor = true;
-            this.btnNext.Click += new EventHandler(this.btnNext_Click);
-            // 
-            // btnCancel
-            // 
-            this.btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnCancel.Location = new Point(236, 226);
-            this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new Size(79, 28);
-            this.btnCancel.TabIndex = 11;
-            this.btnCancel.Text = "انصراف";
-            this.btnCancel.UseVisualStyleBackColor = true;
-            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
-            // 
-            // frmCreateDocWizard_Maliat
-            // 
-            this.AutoScaleDimensions = new SizeF(7F, 14F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.BackColor = Color.LightSteelBlue;
-            this.CancelButton = this.btnCancel;
-            this.ClientSize = new Size(520, 264);
-            this.Controls.Add(this.lblHeader);
-            this.Controls.Add(this.lblDate);
-            this.Controls.Add(this.dteDate);
-            this.Controls.Add(this.lblMaliatAccount);
-            this.Controls.Add(this.txtMaliatAccount);
-            this.Controls.Add(this.btnSelectMaliatAccount);
-            this.Controls.Add(this.lblAmount);
-            this.Controls.Add(this.numAmount);
-            this.Controls.Add(this.btnMaliatRemain);
-            this.Controls.Add(this.lblTitle);
-            this.Controls.Add(this.txtTitle);
-            this.Controls.Add(this.btnNext);
-            this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.btnPrevious);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.KeyPreview = true;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "frmCreateDocWizard_Maliat";
-            this.RightToLeft = RightToLeft.Yes;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterScreen;
-            this.Text = "ایجاد سند - پرداخت مالیات";
-            this.VisibleChanged += new EventHandler(this.frmCreateDocWizard_Maliat_VisibleChanged);
-            this.ResumeLayout(false);
-            this.PerformLayout();
+            this.btnMaliatRemain = AddAmountButton("btnMaliatRemain", "مانده مالیات", new EventHandler(this.btnMaliatRemain_Click));
         }
     }
 }

@@ -1,12 +1,8 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 using AccountingEngin;
 using Commons;
-using Commons.Controls;
 using common;
 
 namespace evlara.forms
@@ -16,161 +12,37 @@ namespace evlara.forms
     /// bank account is debtor and the petty-cash account is creditor. This is the last step of its
     /// kind.
     /// </summary>
-    public class frmCreateDocWizard_ReturnTankhahRemain : Form
+    public class frmCreateDocWizard_ReturnTankhahRemain : frmCreateDocWizard_DepositStep
     {
-        public Label lblHeader;
-        public Label lblDate;
-        public FaDate dteDate;
-        public Label lblTankhahAccount;
-        public TextBox txtTankhahAccount;
-        public Button btnSelectTankhahAccount;
-        public Label lblDepositAccount;
-        public TextBox txtDepositAccount;
-        public Button btnSelectDepositAccount;
-        public Label lblAmount;
-        public NumberBox numAmount;
         public Button btnRemain;
-        public Label lblBillNo;
-        public TextBox txtBillNo;
-        public Label lblTitle;
-        public TextBox txtTitle;
-        public Button btnPrevious;
-        public Button btnNext;
-        public Button btnCancel;
-
-        public FormResultTypes FormResult = FormResultTypes.Cancel;
-        public string nextStepName = "";
-        private bool _isPreviousStep = false;
-        public bool isPreviousStep
-        {
-            get { return _isPreviousStep; }
-            set { _isPreviousStep = value; }
-        }
 
         /// <summary>
         /// The account credited with the amount.
         /// </summary>
-        public long TankhahAccountId = -1;
-        /// <summary>
-        /// The cash or bank account the money goes into (debtor row).
-        /// </summary>
-        public long DepositAccountId = -1;
-
-        docClass doc;
-        bool createMode;
-
-        private IContainer components = null;
+        public long TankhahAccountId
+        {
+            get { return AccountId; }
+            set { AccountId = value; }
+        }
+        public Label lblTankhahAccount { get { return lblAccount; } }
+        public TextBox txtTankhahAccount { get { return txtAccount; } }
+        public Button btnSelectTankhahAccount { get { return btnSelectAccount; } }
 
         public frmCreateDocWizard_ReturnTankhahRemain(docClass doc, bool createMode)
+            : base(doc, createMode, frmCreateDocWizard_DocType.ReturnTankhahRemainDocType)
         {
-            InitializeComponent();
-            this.doc = doc;
-            if (this.doc == null)
-            {
-                this.doc = new docClass();
-                this.doc.docId = -1;
-                this.doc.attachment = "";
-                this.doc.DocType = frmCreateDocWizard_DocType.ReturnTankhahRemainDocType;
-            }
-            this.createMode = createMode;
+            accountName = "تنخواه";
+            accountFilter = FilterAccountTypes.All;
+            AccountId = Accounts.TankhahAccountId;
+            InitializeComponent("frmCreateDocWizard_ReturnTankhahRemain", "ایجاد سند - برگشت مانده تنخواه",
+                "برگشت مانده تنخواه" + Environment.NewLine + "حساب تنخواه و صندوق یا بانکی که مانده تنخواه به آن برگشت داده شده را مشخص نمایید",
+                "TankhahAccount", "حساب تنخواه:", "مبلغ (ریال):");
             LoadData();
         }
 
-        void LoadData()
+        protected override string GetDefaultTitle()
         {
-            DepositAccountId = Accounts.SandooghAccountId;
-            TankhahAccountId = Accounts.TankhahAccountId;
-            dteDate.SetDate(DateTimeManager.GetNowDateLong());
-            if (!createMode)
-            {
-                if (doc.issueDate > 0)
-                    dteDate.SetDate(doc.issueDate);
-                txtTitle.Text = doc.title;
-                if (doc.docRows != null)
-                {
-                    long amount = 0;
-                    foreach (docRowClass row in doc.docRows)
-                    {
-                        if (row.debtor > 0)
-                            DepositAccountId = row.accountId;
-                        else if (row.creditor > 0)
-                        {
-                            TankhahAccountId = row.accountId;
-                            amount += row.creditor;
-                            if (row.docRowDetails != null && row.docRowDetails.Count > 0)
-                                txtBillNo.Text = row.docRowDetails[0].billNo;
-                        }
-                    }
-                    numAmount.Value = amount;
-                }
-            }
-            ShowAccounts();
-        }
-
-        public void ShowAccounts()
-        {
-            txtTankhahAccount.Text = frmCreateDocWizard_DocType.GetAccountTitle(TankhahAccountId);
-            txtDepositAccount.Text = frmCreateDocWizard_DocType.GetAccountTitle(DepositAccountId);
-        }
-
-        public docClass getDoc()
-        {
-            return doc;
-        }
-
-        public bool IsDataEntryValid()
-        {
-            if (!dteDate.IsValidDate())
-            {
-                FarsiMSG.Show("تاریخ سند معتبر نیست");
-                return false;
-            }
-            if (!frmCreateDocWizard_DocType.CheckAccount(TankhahAccountId, "تنخواه")) return false;
-            if (!frmCreateDocWizard_DocType.CheckAccount(DepositAccountId, "واریز به")) return false;
-            if (TankhahAccountId == DepositAccountId)
-            {
-                FarsiMSG.Show("حساب تنخواه و حساب واریز به نباید یکی باشند");
-                return false;
-            }
-            if (numAmount.Value <= 0)
-            {
-                FarsiMSG.Show("مبلغ را وارد نمایید");
-                return false;
-            }
-            return true;
-        }
-
-        /// <summary>
-        /// Replaces the voucher rows with: debtor cash/bank, creditor the paying account, both for
-        /// the amount. The bill number, when given, becomes a detail of the creditor row.
-        /// </summary>
-        public void FillDoc()
-        {
-            long amount = numAmount.Value;
-            doc.issueDate = dteDate.GetDateLong();
-            doc.title = txtTitle.Text.Trim();
-            if (doc.title.Equals(""))
-                doc.title = "بابت برگشت مانده تنخواه " + frmCreateDocWizard_DocType.GetAccountTitle(TankhahAccountId);
-
-            List<docRowClass> rows = new List<docRowClass>();
-            docRowClass item = frmCreateDocWizard_DocType.CreateDocRow(DepositAccountId, amount, 0, 5);
-            rows.Add(item);
-            item = frmCreateDocWizard_DocType.CreateDocRow(TankhahAccountId, 0, amount, 10);
-            if (!txtBillNo.Text.Trim().Equals(""))
-                frmCreateDocWizard_DocType.AddDocRowDetail(item, "فیش شماره " + txtBillNo.Text.Trim(), amount, txtBillNo.Text.Trim());
-            rows.Add(item);
-            doc.docRows = rows;
-            frmCreateDocWizard_DocType.SetDocSums(doc);
-        }
-
-        private void btnSelectTankhahAccount_Click(object sender, EventArgs e)
-        {
-            frmCreateDocWizard_DocType.SelectAccount(ref TankhahAccountId, txtTankhahAccount, FilterAccountTypes.All);
-        }
-
-        private void btnSelectDepositAccount_Click(object sender, EventArgs e)
-        {
-            frmCreateDocWizard_DocType.SelectAccount(ref DepositAccountId, txtDepositAccount, FilterAccountTypes.All);
+            return "بابت برگشت مانده تنخواه " + frmCreateDocWizard_DocType.GetAccountTitle(AccountId);
         }
 
         /// <summary>
@@ -178,298 +50,19 @@ namespace evlara.forms
         /// </summary>
         private void btnRemain_Click(object sender, EventArgs e)
         {
-            if (!frmCreateDocWizard_DocType.CheckAccount(TankhahAccountId, "تنخواه")) return;
+            if (!frmCreateDocWizard_DocType.CheckAccount(AccountId, "تنخواه")) return;
             DocManager man = new DocManager();
-            amountSumClass sum = man.getAccountSum(ZalroNex.Properties.Settings.Default.currentFiscalYearId, TankhahAccountId);
+            amountSumClass sum = man.getAccountSum(ZalroNex.Properties.Settings.Default.currentFiscalYearId, AccountId);
             if (sum == null)
                 numAmount.Value = 0;
             else
                 numAmount.Value = sum.DebtorRemainder;
         }
 
-        private void btnNext_Click(object sender, EventArgs e)
+        protected override void AddRowsAfterAmount()
         {
-            if (!IsDataEntryValid()) return;
-            FillDoc();
-            isPreviousStep = false;
-            nextStepName = "";
-            FormResult = FormResultTypes.OK;
-            Close();
-        }
-
-        private void btnPrevious_Click(object sender, EventArgs e)
-        {
-            isPreviousStep = true;
-            nextStepName = "";
-            FormResult = FormResultTypes.Back;
-            Close();
-        }
-
-        private void btnCancel_Click(object sender, EventArgs e)
-        {
-            isPreviousStep = false;
-            nextStepName = "";
-            FormResult = FormResultTypes.Cancel;
-            Close();
-        }
-
-        private void frmCreateDocWizard_ReturnTankhahRemain_VisibleChanged(object sender, EventArgs e)
-        {
-            // Each display starts as cancelled, so the close box ends the wizard.
-            if (!Visible) return;
-            FormResult = FormResultTypes.Cancel;
-            nextStepName = "";
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
-        private void InitializeComponent()
-        {
-            this.lblHeader = new Label();
-            this.lblDate = new Label();
-            this.dteDate = new FaDate();
-            this.lblTankhahAccount = new Label();
-            this.txtTankhahAccount = new TextBox();
-            this.btnSelectTankhahAccount = new Button();
-            this.lblDepositAccount = new Label();
-            this.txtDepositAccount = new TextBox();
-            this.btnSelectDepositAccount = new Button();
-            this.lblAmount = new Label();
-            this.numAmount = new NumberBox();
-            this.btnRemain = new Button();
-            this.lblBillNo = new Label();
-            this.txtBillNo = new TextBox();
-            this.lblTitle = new Label();
-            this.txtTitle = new TextBox();
-            this.btnPrevious = new Button();
-            this.btnNext = new Button();
-            this.btnCancel = new Button();
-            this.SuspendLayout();
-            // The form font is set before any control is added. FaDate resets its own font whenever
-            // its parent's font changes, and under Mono that handler calls itself without end.
-            this.Font = new Font("Tahoma", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(178)));
-            // 
-            // lblHeader
-            // 
-            this.lblHeader.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.lblHeader.BackColor = Color.White;
-            this.lblHeader.Location = new Point(9, 9);
-            this.lblHeader.Name = "lblHeader";
-            this.lblHeader.Size = new Size(502, 46);
-            this.lblHeader.TabIndex = 0;
-            this.lblHeader.Text = "برگشت مانده تنخواه" + Environment.NewLine + "حساب تنخواه و صندوق یا بانکی که مانده تنخواه به آن برگشت داده شده را مشخص نمایید";
-            this.lblHeader.TextAlign = ContentAlignment.MiddleLeft;
-            // 
-            // lblDate
-            // 
-            this.lblDate.Location = new Point(400, 70);
-            this.lblDate.Name = "lblDate";
-            this.lblDate.Size = new Size(111, 20);
-            this.lblDate.TabIndex = 1;
-            this.lblDate.Text = "تاریخ سند:";
-            this.lblDate.TextAlign = ContentAlignment.MiddleLeft;
-            // 
-            // dteDate
-            // 
-            this.dteDate.Location = new Point(278, 69);
-            this.dteDate.Name = "dteDate";
-            this.dteDate.Size = new Size(116, 21);
-            this.dteDate.TabIndex = 2;
-            // 
-            // lblTankhahAccount
-            // 
-            this.lblTankhahAccount.Location = new Point(400, 102);
-            this.lblTankhahAccount.Name = "lblTankhahAccount";
-            this.lblTankhahAccount.Size = new Size(111, 20);
-            this.lblTankhahAccount.TabIndex = 3;
-            this.lblTankhahAccount.Text = "حساب تنخواه:";
-            this.lblTankhahAccount.TextAlign = ContentAlignment.MiddleLeft;
-            // 
-            // txtTankhahAccount
-            // 
-            this.txtTankhahAccount.Location = new Point(90, 101);
-            this.txtTankhahAccount.Name = "txtTankhahAccount";
-            this.txtTankhahAccount.ReadOnly = true;
-            this.txtTankhahAccount.Size = new Size(304, 22);
-            this.txtTankhahAccount.TabIndex = 4;
-            this.txtTankhahAccount.TabStop = false;
-            // 
-            // btnSelectTankhahAccount
-            // 
-            this.btnSelectTankhahAccount.Location = new Point(50, 100);
-            this.btnSelectTankhahAccount.Name = "btnSelectTankhahAccount";
-            this.btnSelectTankhahAccount.Size = new Size(34, 24);
-            this.btnSelectTankhahAccount.TabIndex = 5;
-            this.btnSelectTankhahAccount.Text = "...";
-            this.btnSelectTankhahAccount.UseVisualStyleBackColor = true;
-            this.btnSelectTankhahAccount.Click += new EventHandler(this.btnSelectTankhahAccount_Click);
-            // 
-            // lblDepositAccount
-            // 
-            this.lblDepositAccount.Location = new Point(400, 134);
-            this.lblDepositAccount.Name = "lblDepositAccount";
-            this.lblDepositAccount.Size = new Size(111, 20);
-            this.lblDepositAccount.TabIndex = 6;
-            this.lblDepositAccount.Text = "واریز به حساب:";
-            this.lblDepositAccount.TextAlign = ContentAlignment.MiddleLeft;
-            // 
-            // txtDepositAccount
-            // 
-            this.txtDepositAccount.Location = new Point(90, 133);
-            this.txtDepositAccount.Name = "txtDepositAccount";
-            this.txtDepositAccount.ReadOnly = true;
-            this.txtDepositAccount.Size = new Size(304, 22);
-            this.txtDepositAccount.TabIndex = 7;
-            this.txtDepositAccount.TabStop = false;
-            // 
-            // btnSelectDepositAccount
-            // 
-            this.btnSelectDepositAccount.Location = new Point(50, 132);
-            this.btnSelectDepositAccount.Name = "btnSelectDepositAccount";
-            this.btnSelectDepositAccount.Size = new Size(34, 24);
-            this.btnSelectDepositAccount.TabIndex = 8;
-            this.btnSelectDepositAccount.Text = "...";
-            this.btnSelectDepositAccount.UseVisualStyleBackColor = true;
-            this.btnSelectDepositAccount.Click += new EventHandler(this.btnSelectDepositAccount_Click);
-            // 
-            // lblAmount
-            // 
-            this.lblAmount.Location = new Point(400, 166);
-            this.lblAmount.Name = "lblAmount";
-            this.lblAmount.Size = new Size(111, 20);
-            this.lblAmount.TabIndex = 9;
-            this.lblAmount.Text = "مبلغ (ریال):";
-            this.lblAmount.TextAlign = ContentAlignment.MiddleLeft;
-            // 
-            // numAmount
-            // 
-            this.numAmount.BackColor = Color.White;
-            this.numAmount.BorderStyle = BorderStyle.FixedSingle;
-            this.numAmount.Location = new Point(254, 165);
-            this.numAmount.Name = "numAmount";
-            this.numAmount.Size = new Size(140, 22);
-            this.numAmount.TabIndex = 10;
-            // 
-            // btnRemain
-            // 
-            this.btnRemain.Location = new Point(150, 164);
-            this.btnRemain.Name = "btnRemain";
-            this.btnRemain.Size = new Size(98, 24);
-            this.btnRemain.TabIndex = 10;
-            this.btnRemain.Text = "مانده تنخواه";
-            this.btnRemain.UseVisualStyleBackColor = true;
-            this.btnRemain.Click += new EventHandler(this.btnRemain_Click);
-            // 
-            // lblBillNo
-            // 
-            this.lblBillNo.Location = new Point(400, 198);
-            this.lblBillNo.Name = "lblBillNo";
-            this.lblBillNo.Size = new Size(111, 20);
-            this.lblBillNo.TabIndex = 11;
-            this.lblBillNo.Text = "شماره فیش:";
-            this.lblBillNo.TextAlign = ContentAlignment.MiddleLeft;
-            // 
-            // txtBillNo
-            // 
-            this.txtBillNo.Location = new Point(254, 197);
-            this.txtBillNo.Name = "txtBillNo";
-            this.txtBillNo.Size = new Size(140, 22);
-            this.txtBillNo.TabIndex = 12;
-            // 
-            // lblTitle
-            // 
-            this.lblTitle.Location = new Point(400, 230);
-            this.lblTitle.Name = "lblTitle";
-            this.lblTitle.Size = new Size(111, 20);
-            this.lblTitle.TabIndex = 13;
-            this.lblTitle.Text = "شرح سند:";
-            this.lblTitle.TextAlign = ContentAlignment.MiddleLeft;
-            // 
-            // txtTitle
-            // 
-            this.txtTitle.Location = new Point(50, 229);
-            this.txtTitle.Name = "txtTitle";
-            this.txtTitle.Size = new Size(344, 22);
-            this.txtTitle.TabIndex = 14;
-            // 
-            // btnPrevious
-            // 
-            this.btnPrevious.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnPrevious.Location = new Point(419, 290);
-            this.btnPrevious.Name = "btnPrevious";
-            this.btnPrevious.Size = new Size(92, 28);
-            this.btnPrevious.TabIndex = 17;
-            this.btnPrevious.Text = "قبلی";
-            this.btnPrevious.UseVisualStyleBackColor = true;
-            this.btnPrevious.Click += new EventHandler(this.btnPrevious_Click);
-            // 
-            // btnNext
-            // 
-            this.btnNext.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnNext.Location = new Point(321, 290);
-            this.btnNext.Name = "btnNext";
-            this.btnNext.Size = new Size(92, 28);
-            this.btnNext.TabIndex = 15;
-            this.btnNext.Text = "پایان";
-            this.btnNext.UseVisualStyleBackColor = true;
-            this.btnNext.Click += new EventHandler(this.btnNext_Click);
-            // 
-            // btnCancel
-            // 
-            this.btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnCancel.Location = new Point(236, 290);
-            this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new Size(79, 28);
-            this.btnCancel.TabIndex = 16;
-            this.btnCancel.Text = "انصراف";
-            this.btnCancel.UseVisualStyleBackColor = true;
-            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
-            // 
-            // frmCreateDocWizard_ReturnTankhahRemain
-            // 
-            this.AutoScaleDimensions = new SizeF(7F, 14F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.BackColor = Color.LightSteelBlue;
-            this.CancelButton = this.btnCancel;
-            this.ClientSize = new Size(520, 328);
-            this.Controls.Add(this.lblHeader);
-            this.Controls.Add(this.lblDate);
-            this.Controls.Add(this.dteDate);
-            this.Controls.Add(this.lblTankhahAccount);
-            this.Controls.Add(this.txtTankhahAccount);
-            this.Controls.Add(this.btnSelectTankhahAccount);
-            this.Controls.Add(this.lblDepositAccount);
-            this.Controls.Add(this.txtDepositAccount);
-            this.Controls.Add(this.btnSelectDepositAccount);
-            this.Controls.Add(this.lblAmount);
-            this.Controls.Add(this.numAmount);
-            this.Controls.Add(this.btnRemain);
-            this.Controls.Add(this.lblBillNo);
-            this.Controls.Add(this.txtBillNo);
-            this.Controls.Add(this.lblTitle);
-            this.Controls.Add(this.txtTitle);
-            this.Controls.Add(this.btnNext);
-            this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.btnPrevious);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.KeyPreview = true;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "frmCreateDocWizard_ReturnTankhahRemain";
-            this.RightToLeft = RightToLeft.Yes;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterScreen;
-            this.Text = "ایجاد سند - برگشت مانده تنخواه";
-            this.VisibleChanged += new EventHandler(this.frmCreateDocWizard_ReturnTankhahRemain_VisibleChanged);
-            this.ResumeLayout(false);
-            this.PerformLayout();
+            this.btnRemain = AddAmountButton("btnRemain", "مانده تنخواه", new EventHandler(this.btnRemain_Click));
+            base.AddRowsAfterAmount();
         }
     }
 }
