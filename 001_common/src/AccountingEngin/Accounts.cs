@@ -742,6 +742,16 @@ namespace AccountingEngin
 
 
         /// <summary>
+        /// The operator that joins two texts in SQL: "||" on SQLite, "+" on Access and SQL Server.
+        /// </summary>
+        private static string TextJoin()
+        {
+            if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.SqLite)
+                return " || ";
+            return " + ";
+        }
+
+        /// <summary>
         /// Cost items come from AutoAccountSetting joined with Account, and SearchSql replaces the
         /// table.
         /// </summary>
@@ -757,7 +767,7 @@ namespace AccountingEngin
             {
                 // For Mojtama, the Title column is the parent title, a space, then the account
                 // title, so school sub-accounts with the same name can be told apart.
-                sf.SearchSql = "SELECT DISTINCT Account.ParentID, AutoAccountSetting.accountId,  (SELECT acc.Title FROM Account as acc where acc.id=account.parentid )+ ' ' + Account.Title AS Title  FROM Account INNER JOIN AutoAccountSetting ON Account.ID = AutoAccountSetting.accountId ";
+                sf.SearchSql = "SELECT DISTINCT Account.ParentID, AutoAccountSetting.accountId,  (SELECT acc.Title FROM Account as acc where acc.id=account.parentid )" + TextJoin() + "' '" + TextJoin() + "Account.Title AS Title  FROM Account INNER JOIN AutoAccountSetting ON Account.ID = AutoAccountSetting.accountId ";
             }
             else
             {
@@ -800,7 +810,7 @@ namespace AccountingEngin
             sf.table = "";
             if (STVariables.VabastegiType == VabastegiTypes.Mojtama)
             {
-                sf.SearchSql = "SELECT DISTINCT Account.ParentID, AutoAccountSetting.accountId,  (SELECT acc.Title FROM Account as acc where acc.id=account.parentid )+ ' ' + Account.Title AS Title  FROM Account INNER JOIN AutoAccountSetting ON Account.ID = AutoAccountSetting.accountId ";
+                sf.SearchSql = "SELECT DISTINCT Account.ParentID, AutoAccountSetting.accountId,  (SELECT acc.Title FROM Account as acc where acc.id=account.parentid )" + TextJoin() + "' '" + TextJoin() + "Account.Title AS Title  FROM Account INNER JOIN AutoAccountSetting ON Account.ID = AutoAccountSetting.accountId ";
             }
             else
             {

@@ -2372,7 +2372,7 @@ namespace StudentTeacherManagment
 				res.Maliat = res.Maliat + em.Maliat;
                 if(em.IsPaymented)
                 {
-                    res.Payment= em.Amount - em.Insurance - em.Maliat - em.Reduce - em.Payment;
+                    res.Payment = res.Payment + em.Amount - em.Insurance - em.Maliat - em.Reduce - em.Payment;
                 }
                 else
                 {

@@ -91,8 +91,8 @@ namespace StudentTeacherManagment
                     // Doubling single quotes keeps a type name containing an apostrophe from
                     // ending the SQL literal early.
                     string safeType = type == null ? null : type.Replace("'", "''");
-                    // Access does not accept the N prefix on string literals, while other
-                    // providers use it to pass Unicode type names intact.
+                    // Access does not accept the N prefix on string literals. The other providers
+                    // get DBAccess.NN, which is N on SQL Server only.
                     if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     {
 
@@ -104,9 +104,9 @@ namespace StudentTeacherManagment
                     else
                     {
                         if (typeConditionString.Equals(""))
-                            typeConditionString = "(DocType=N'" + safeType + "')";
+                            typeConditionString = "(DocType=" + DBAccess.NN + "'" + safeType + "')";
                         else
-                            typeConditionString = typeConditionString + "" + "OR" + "" + "(DocType=N'" + safeType + "')";
+                            typeConditionString = typeConditionString + "" + "OR" + "" + "(DocType=" + DBAccess.NN + "'" + safeType + "')";
                     
                     }
                 }
@@ -176,9 +176,9 @@ namespace StudentTeacherManagment
                     else
                     {
                         if (typeConditionString.Equals(""))
-                            typeConditionString = "(DocType=N'" + type + "')";
+                            typeConditionString = "(DocType=" + DBAccess.NN + "'" + type + "')";
                         else
-                            typeConditionString = typeConditionString + "" + "OR" + "" + "(DocType=N'" + type + "')";
+                            typeConditionString = typeConditionString + "" + "OR" + "" + "(DocType=" + DBAccess.NN + "'" + type + "')";
 
                     }
                 }

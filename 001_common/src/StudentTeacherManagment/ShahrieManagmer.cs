@@ -273,8 +273,9 @@ namespace StudentTeacherManagment
                 p.ChequeDate = Convert.ToInt64(row["ChequeDate"].ToString());
                 p.PassDate = 0;
                 p.SerialNo = Convert.ToInt64(row["SerialNo"].ToString());
-                // IsZemanati is true only when the raw field value equals the string "1".
-                p.IsZemanati = row["IsZemanati"].Equals("1");
+                // The flag comes back as a number (1 for a guarantee cheque), so it is compared as
+                // text, as the other flags are.
+                p.IsZemanati = row["IsZemanati"].ToString().Equals("1");
                 if (row["PassDate"] != null)
                 {
                     if (!row["PassDate"].ToString().Equals(""))
@@ -1441,7 +1442,7 @@ namespace StudentTeacherManagment
                 {
                     db.ResetDB();
                     db.TableName = "Docs";
-                    db.Condition = "(FiscalYearID=" + FiscalYearRowId + ")AND(DocType=N'" + evlara.forms.frmCreateDocWizard_DocType.FirstDocType + "')";
+                    db.Condition = "(FiscalYearID=" + FiscalYearRowId + ")AND(DocType=" + DBAccess.NN + "'" + evlara.forms.frmCreateDocWizard_DocType.FirstDocType + "')";
                     if (db.GetCount() == 1)
                     {
                         FirstFiscalYearId = Convert.ToInt64(row["ID"].ToString());

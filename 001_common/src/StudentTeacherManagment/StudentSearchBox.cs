@@ -148,6 +148,7 @@ namespace StudentTeacherManagment
             // imageList1
             // 
             this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            if (this.imageList1.Images.Count == 0) for (int i = 0; i < 8; i++) this.imageList1.Images.Add(new System.Drawing.Bitmap(16, 16)); // the images are blank placeholders
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList1.Images.SetKeyName(0, "Delete, Cancel-16.png");
             this.imageList1.Images.SetKeyName(1, "Edit3.png");
@@ -579,7 +580,7 @@ namespace StudentTeacherManagment
                 // Reverses the getter's mapping. A value of 90 or more lands on position 4 and up,
                 // and 2 to 5 land on positions 0 to 3. Values below 2 leave the current selection
                 // unchanged.
-                if (value > 4L)
+                if (value >= 90L)
                 {
                     cmbLevel.SelectedIndex = (int)value - 90 + 4;
                 }

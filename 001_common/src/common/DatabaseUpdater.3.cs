@@ -27,7 +27,7 @@ namespace common
             // This assumes the value has at least four digits. A shorter value makes Substring
             // throw.
             int yr = System.Convert.ToInt32(fsStartDate.ToString().Substring(0, 4));
-            if(fsStartDate.ToString().IndexOf("0101")==4)
+            if(fsStartDate.ToString().Substring(4, 4).Equals("0101"))
                 yr--;
             return yr;
         }

@@ -135,6 +135,7 @@ namespace common
             // Deletes with the same condition that was just loaded, so every older voucher of this
             // type for the year goes, not just the first.
             db.Delete();
+            DocManager.DeleteLostDocRows(db);
 
             DocManager man = new DocManager();
             long DocId = 0, DocNo = 0, IssueDate = 0;
@@ -420,6 +421,7 @@ namespace common
                 // The old correction voucher is deleted before it is rebuilt. Only its number,
                 // issue date and title carry over to the new one.
                 db.Delete();
+                DocManager.DeleteLostDocRows(db);
 
                 //کپی ردیفهای سند پاک شده در لیست
                 foreach (DataRow row in dt.Rows)
@@ -702,6 +704,7 @@ namespace common
             db.Condition = "(DocType=" + DBAccess.NN + "'" + StudentTeacherManagment.StudentDocTypes.DocType_SaveStudentRebate + "')AND(EduYearId=" + EduYearId + ")";
             System.Data.DataTable dt = db.LoadRecords();
             db.Delete();
+            DocManager.DeleteLostDocRows(db);
 
             DocManager man = new DocManager();
             long DocId = 0, DocNo = 0, IssueDate = 0;
@@ -932,6 +935,7 @@ namespace common
                 db.ResetDB();
                 db.Condition = "docId=" + DocId;
                 db.Delete();
+                DocManager.DeleteLostDocRows(db);
 
                 //کپی ردیفهای سند پاک شده در لیست
                 foreach (DataRow row in dt.Rows)
@@ -1182,6 +1186,9 @@ namespace common
             DocsWorker worker = new DocsWorker();
             STDocClass strDoc = worker.GetStudentsPaymentDoc(db, PayDate, IsPishPardakht, AccountingType);
             AccountClass[] account = Accounts.getBankAccounts();
+            // A school with no bank account still takes cash, and getBankAccounts gives null then.
+            if (account == null)
+                account = new AccountClass[0];
             DocManager man = new DocManager();
 
             db.TableName = "StudentPayments";
@@ -1233,8 +1240,8 @@ namespace common
             //delete docs that don't have any StudentPayment item
             db.Condition = "";
             string cmd;
-            // Access takes plain quoted literals. Other engines get the N prefix so that Unicode
-            // doc types compare correctly.
+            // Access takes plain quoted literals. The other engines get DBAccess.NN, the N prefix
+            // that SQL Server needs for Unicode literals and nothing on SQLite.
             if (Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access || Commons.ConnectionSetting.CurrentDatabaseType == Commons.DatabaseType.Access2010)
             {
                 cmd = @"DELETE  FROM Docs WHERE ((DocType='" + StudentDocTypes.DocType_SaveStudentPayment + @"')OR(DocType='" + StudentDocTypes.DocType_SaveStudentPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentPayments WHERE NOT(StudentPayments.docId IS NULL)))";
@@ -1242,9 +1249,10 @@ namespace common
             }
             else
             {
-                cmd = @"DELETE  FROM Docs WHERE ((DocType=N'" + StudentDocTypes.DocType_SaveStudentPayment + @"')OR(DocType=N'" + StudentDocTypes.DocType_SaveStudentPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentPayments WHERE NOT(StudentPayments.docId IS NULL)))";
+                cmd = @"DELETE  FROM Docs WHERE ((DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentPayment + @"')OR(DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentPayments WHERE NOT(StudentPayments.docId IS NULL)))";
                 db.RunSQL(cmd);//            ok
             }
+            DocManager.DeleteLostDocRows(db);
             db.DisConnect();
             // DocsCounter counts vouchers created in this session. The setting is only raised
             // here, not saved.
@@ -1492,9 +1500,10 @@ namespace common
             }
             else
             {
-                cmd = @"DELETE  FROM Docs WHERE ((DocType=N'" + StudentDocTypes.DocType_SaveStudentPayment + @"')OR(DocType=N'" + StudentDocTypes.DocType_SaveStudentPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentPayments WHERE NOT(StudentPayments.docId IS NULL)))";
+                cmd = @"DELETE  FROM Docs WHERE ((DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentPayment + @"')OR(DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentPayments WHERE NOT(StudentPayments.docId IS NULL)))";
                 db.RunSQL(cmd);//            ok
             }
+            DocManager.DeleteLostDocRows(db);
             db.DisConnect();
             
             Properties.Settings.Default.DocsCounter++;
@@ -1711,7 +1720,7 @@ namespace common
             }
             else
             {
-                con = "(docs.DocType=N'" + StudentDocTypes.DocType_SaveStudentSpecificPayment + "') AND(docs.IssueDate=" + PayDate + @")";
+                con = "(docs.DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentSpecificPayment + "') AND(docs.IssueDate=" + PayDate + @")";
             }
             // Every specific-payment voucher dated on this pay date is deleted, not only the one
             // linked to the row read above.
@@ -1891,6 +1900,9 @@ namespace common
             DocsWorker worker = new DocsWorker();
             STDocClass strDoc = worker.GetStudentGhestPassedDoc(db, GhestId);
             AccountClass[] account = Accounts.getBankAccounts();
+            // A school with no bank account still takes cash, and getBankAccounts gives null then.
+            if (account == null)
+                account = new AccountClass[0];
             DocManager man = new DocManager();
 
             db.OrderBy = "";
@@ -2158,9 +2170,10 @@ namespace common
             }
             else
             {
-                cmd = @"DELETE  FROM Docs WHERE ((DocType=N'" + StudentDocTypes.DocType_SaveStudentCheques + @"')OR(DocType=N'" + StudentDocTypes.DocType_SaveStudentChequesPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentCheques WHERE NOT(StudentCheques.docId IS NULL)))";
+                cmd = @"DELETE  FROM Docs WHERE ((DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentCheques + @"')OR(DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentChequesPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentCheques WHERE NOT(StudentCheques.docId IS NULL)))";
                 db.RunSQL(cmd);//            ok
             }
+            DocManager.DeleteLostDocRows(db);
 
             db.DisConnect();
             Properties.Settings.Default.DocsCounter++;
@@ -2325,9 +2338,10 @@ namespace common
             }
             else
             {
-                cmd = @"DELETE  FROM Docs WHERE ((DocType=N'" + StudentDocTypes.DocType_SaveStudentCheques + @"')OR(DocType=N'" + StudentDocTypes.DocType_SaveStudentChequesPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentCheques WHERE NOT(StudentCheques.docId IS NULL)))";
+                cmd = @"DELETE  FROM Docs WHERE ((DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentCheques + @"')OR(DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentChequesPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentCheques WHERE NOT(StudentCheques.docId IS NULL)))";
                 db.RunSQL(cmd);//            ok
             }
+            DocManager.DeleteLostDocRows(db);
 
             db.DisConnect();
             Properties.Settings.Default.DocsCounter++;
@@ -2448,9 +2462,10 @@ namespace common
             }
             else
             {
-                cmd = @"DELETE  FROM Docs WHERE (DocType=N'" + doc.DocType + @"')AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId2 FROM StudentCheques WHERE NOT(StudentCheques.docId2 IS NULL)))";
+                cmd = @"DELETE  FROM Docs WHERE (DocType=" + DBAccess.NN + "'" + doc.DocType + @"')AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId2 FROM StudentCheques WHERE NOT(StudentCheques.docId2 IS NULL)))";
                 db.RunSQL(cmd);//            ok
             }
+            DocManager.DeleteLostDocRows(db);
 
 
             db.DisConnect();
@@ -2824,9 +2839,8 @@ namespace common
 
             db.OrderBy = "";
             db.TableName = "StudentCheques";
-            // Only cheques already linked to a sale voucher on this date are read. With none,
-            // creditorAccounts is empty, no creditor is debited, and the voucher carries only its
-            // receivable notes credit.
+            // Only cheques already linked to a sale voucher on this date are read, to find the
+            // voucher that is rebuilt.
             db.Condition = "(ForooshDate=" + ForooshDate + ")AND(docId4>0)";
             DataTable dt = db.LoadRecords();
 
@@ -2845,12 +2859,14 @@ namespace common
                             man.DeleteDoc(long.Parse(row["docId4"].ToString()), false);
                         }
             }
+            // The creditors debited are those of the cheques in the new voucher, so a first sale
+            // on this date, not yet linked to any voucher, is debited too.
             List<long> creditorAccounts = new List<long>();
-            foreach (DataRow row in dt.Rows)
+            foreach (STDocRowClass r in strDoc.Rows)
             {
-                if (creditorAccounts.IndexOf(long.Parse(row["CreditorAccountId"].ToString())) == -1)
+                if (creditorAccounts.IndexOf(r.AccountId) == -1)
                 {
-                    creditorAccounts.Add(long.Parse(row["CreditorAccountId"].ToString()));
+                    creditorAccounts.Add(r.AccountId);
                 }
             }
             docClass doc = ConvertStudentsChequesForoosh(strDoc, docNo, creditorAccounts);

@@ -22,20 +22,20 @@ namespace evlara.forms
         /// Values stored in Docs.DocType. They are compared with saved vouchers, so a value must not
         /// change once vouchers of that type exist.
         /// </summary>
-        public static string FirstDocType = "سند افتتاحیه";
-        public static string LastDocType = "سند اختتامیه";
-        public static string CloseTemporaryAccountsDocType = "سند بستن حسابهای موقت";
-        public static string SaveRecievesDocType = "سند دریافت";
-        public static string GetStudentPaymentsDocType = "سند دریافت از دانش آموزان";
+        public static string FirstDocType = "سند افتتاحيه";
+        public static string LastDocType = "سند اختتاميه";
+        public static string CloseTemporaryAccountsDocType = "سند بستن حسابهاي موقت";
+        public static string SaveRecievesDocType = "سند دريافت";
+        public static string GetStudentPaymentsDocType = "سند دريافت از دانش آموزان";
         public static string PaymentDocType = "سند پرداخت";
         public static string GetMonyForTankhahDocType = "سند پرداخت تنخواه";
         public static string ReturnTankhahRemainDocType = "سند برگشت مانده تنخواه";
-        public static string MaliatDocType = "سند پرداخت مالیات";
-        public static string DaryaftVamDocType = "سند دریافت وام";
+        public static string MaliatDocType = "سند پرداخت ماليات";
+        public static string DaryaftVamDocType = "سند دريافت وام";
         public static string PardakhtGhestVamDocType = "سند پرداخت قسط وام";
-        public static string ReturnBackCostDocType = "سند برگشت هزینه";
-        public static string BestankarChequeDocType = "سند تحویل چک به بستانکار";
-        public static string BestankarChequePassedDocType = "سند وصول چک تحویلی به بستانکار";
+        public static string ReturnBackCostDocType = "سند برگشت هزينه";
+        public static string BestankarChequeDocType = "سند تحويل چک به بستانکار";
+        public static string BestankarChequePassedDocType = "سند وصول چک تحويلي به بستانکار";
         public static string BestankarChequeReturnBackDocType = "سند برگشت چک از بستانکار";
 
         public Label lblHeader;
