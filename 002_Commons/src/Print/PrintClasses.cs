@@ -98,6 +98,11 @@ namespace Commons.Print
                 table.Columns.Add("FontName");
                 table.Columns.Add("FontSize");
                 table.Columns.Add("IsBold");
+                // Nothing saved yet: the settings form starts from the fonts in use.
+                string[] positions = { "MainTitle", "ListTitle", "ListText", "Date", "Price", "Signer", "AllText" };
+                Font[] fonts = { fontMainTitle, fontListTitle, fontListText, fontDate, fontPrice, fontSigner, fontAllText };
+                for (int i = 0; i < positions.Length; i++)
+                    table.Rows.Add(positions[i], fonts[i].Name, ((int)fonts[i].Size).ToString(), fonts[i].Bold ? "1" : "0");
             }
             foreach (DataRow row in table.Rows)
             {
