@@ -41,4 +41,21 @@ public class StartTests
             ZalroNex.Properties.Settings.Default.MenuShortcuts = "";
         }
     }
+
+    [Fact]
+    public void StartUpdate_on_an_older_database_runs_the_repairs_and_leaves_the_current_version()
+    {
+        SchoolDb.Create();
+        SchoolDb.Execute("UPDATE Setting SET dbVersion=13950101");
+        object accounts = SchoolDb.Scalar("SELECT COUNT(*) FROM Account");
+        object sandoogh = SchoolDb.Scalar("SELECT SandooghAccountId FROM Setting");
+
+        common.DatabaseUpdater updater = new common.DatabaseUpdater();
+        updater.StartUpdate();
+
+        Assert.Equal(common.MyVariables.dbVersion, updater.GetDatabaseVersion());
+        Assert.Equal(accounts, SchoolDb.Scalar("SELECT COUNT(*) FROM Account"));
+        Assert.Equal(sandoogh, SchoolDb.Scalar("SELECT SandooghAccountId FROM Setting"));
+        Assert.False(updater.ExistColumn("Account", "NoSuchColumn"));
+    }
 }

@@ -521,7 +521,10 @@ public class AccessDB : DBAccess
             cmd.Dispose();
             if (!this.KeepConnection) DisConnect();
 
-            ErrorMessage em = new ErrorMessage("AccessDB", "LoadRecords", e.Message, "عدم دريافت رکوردها از بانک اکسس", e.StackTrace + ">>>" + _ExecutedSql);
+            if (ShowException)
+                new ErrorMessage("AccessDB", "LoadRecords", e.Message, "عدم دريافت رکوردها از بانک اکسس", e.StackTrace + ">>>" + _ExecutedSql);
+            else
+                throw new Exception("عدم دريافت رکوردها از بانک اکسس>>>" + _ExecutedSql);
             return null;
         }
     }

@@ -134,7 +134,10 @@ namespace Commons
                 da.Dispose();
                 cmd.Dispose();
                 if (!this.KeepConnection) this.DisConnect();
-                new ErrorMessage("SQLDB", "LoadRecords", ex.Message, "عدم دريافت رکوردها از دیتابیس", ex.StackTrace + ">>>" + this._ExecutedSql);
+                if (ShowException)
+                    new ErrorMessage("SQLDB", "LoadRecords", ex.Message, "عدم دريافت رکوردها از دیتابیس", ex.StackTrace + ">>>" + this._ExecutedSql);
+                else
+                    throw new Exception("عدم دريافت رکوردها از دیتابیس>>>" + this._ExecutedSql);
                 return null;
             }
         }

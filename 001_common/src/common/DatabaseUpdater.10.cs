@@ -131,7 +131,7 @@ namespace common
                 db.RunSQL("ALTER TABLE SentTables Alter COLUMN MinPkValue decimal(18,0) NULL ");
 
             }
-            else
+            else if (ConnectionSetting.CurrentDatabaseType != DatabaseType.SqLite) // SQLite takes any value in a column; it has no ALTER COLUMN
             {
                 db.RunSQL("ALTER TABLE SentTables Alter COLUMN MinPkValue bigint NULL ");
 

@@ -159,7 +159,7 @@ namespace common
                             // The N prefix makes the Persian title a Unicode literal for SQL
                             // Server. Without it, the text would pass through the database's code
                             // page.
-                            query += " VALUES(8020, " + ParentID + ", N'" + Title + "', 1, 1, 2, 0, 1, 0, 0, 0, 1, " + SchoolID + ") ";
+                            query += " VALUES(8020, " + ParentID + ", " + DBAccess.NN + "'" + Title + "', 1, 1, 2, 0, 1, 0, 0, 0, 1, " + SchoolID + ") ";
                         }
                         db.RunSQL(query);
                         db.RunSQL("UPDATE " + SettingTitle + " SET StudentTasvieDaramadAccountId=8020");
@@ -202,7 +202,7 @@ namespace common
                         }
                         else
                         {
-                            query += " VALUES(8020, " + ParentID + ", N'" + Title + "', 1, 1, 2, 0, 1, 0, 0, 1, 1, " + 0 + ") ";
+                            query += " VALUES(8020, " + ParentID + ", " + DBAccess.NN + "'" + Title + "', 1, 1, 2, 0, 1, 0, 0, 1, 1, " + 0 + ") ";
                         }
                         db.RunSQL(query);
                         db.RunSQL("UPDATE " + SettingTitle + " SET StudentTasvieDaramadAccountId=8020");
@@ -226,7 +226,7 @@ namespace common
                             }
                             else
                             {
-                                query += " VALUES(" + ChildID + ", " + ParentID + ", N'" + subClass.Title.Replace("'", "''") + "', 1, 1, 2, 0, 1, 0, 0, 0, 4, " + subClass.ID + ") ";
+                                query += " VALUES(" + ChildID + ", " + ParentID + ", " + DBAccess.NN + "'" + subClass.Title.Replace("'", "''") + "', 1, 1, 2, 0, 1, 0, 0, 0, 4, " + subClass.ID + ") ";
                             }
                             db.RunSQL(query);
                             ChildID++;
@@ -274,7 +274,7 @@ namespace common
                         }
                         else
                         {
-                            query += " VALUES(750, 0, N'" + Title + "', 1, 1, 1, 0, 0, 1, 0, 0, 1, " + SchoolID + ") ";
+                            query += " VALUES(750, 0, " + DBAccess.NN + "'" + Title + "', 1, 1, 1, 0, 0, 1, 0, 0, 1, " + SchoolID + ") ";
                         }
                         db.RunSQL(query);
                         db.RunSQL("UPDATE " + SettingTitle + " SET VamDaryaftiAccountId=750");
@@ -290,7 +290,7 @@ namespace common
                         }
                         else
                         {
-                            query += " VALUES(750, 0, N'" + Title + "', 1, 1, 1, 0, 0, 1, 0, 1, 1, 0) ";
+                            query += " VALUES(750, 0, " + DBAccess.NN + "'" + Title + "', 1, 1, 1, 0, 0, 1, 0, 1, 1, 0) ";
                         }
                         db.RunSQL(query);
                         db.RunSQL("UPDATE " + SettingTitle + " SET VamDaryaftiAccountId=90174");
@@ -309,7 +309,7 @@ namespace common
                             }
                             else
                             {
-                                query += " VALUES(" + ChildID + ", " + ParentID + ", N'" + subClass.Title.Replace("'", "''") + "', 1, 1, 1, 0, 0, 1, 0, 0, 4, " + subClass.ID + ") ";
+                                query += " VALUES(" + ChildID + ", " + ParentID + ", " + DBAccess.NN + "'" + subClass.Title.Replace("'", "''") + "', 1, 1, 1, 0, 0, 1, 0, 0, 4, " + subClass.ID + ") ";
                             }
                             db.RunSQL(query);
                             ChildID++;
@@ -385,7 +385,7 @@ namespace common
                     }
                     else
                     {
-                        query += " VALUES(" + NewID + ", 410, N'" + Title + "', 1, 1, 1, 0, 0, 1, 0, 0, 1, " + SchoolID + ") ";
+                        query += " VALUES(" + NewID + ", 410, " + DBAccess.NN + "'" + Title + "', 1, 1, 1, 0, 0, 1, 0, 0, 1, " + SchoolID + ") ";
                     }
                     db.RunSQL(query);
                     db.RunSQL("UPDATE " + SettingTitle + " SET StudentBestankaranAccountId=" + NewID);
@@ -413,7 +413,7 @@ namespace common
                             }
                             else
                             {
-                                query += " VALUES(" + NewAccID + ", " + NewID + ", N'" + Title + "', 1, 1, 1, 0, 0, 1, 0, 0, 1, " + SchoolID + ") ";
+                                query += " VALUES(" + NewAccID + ", " + NewID + ", " + DBAccess.NN + "'" + Title + "', 1, 1, 1, 0, 0, 1, 0, 0, 1, " + SchoolID + ") ";
                             }
                             db.RunSQL(query);
                             // CreditorAccountId is overwritten for every student with a row in
@@ -446,7 +446,7 @@ namespace common
                     }
                     else
                     {
-                        query += " VALUES(" + NewID + ", 410, N'" + Title + "', 1, 1, 1, 0, 0, 1, 0, 1, 1, 0) ";
+                        query += " VALUES(" + NewID + ", 410, " + DBAccess.NN + "'" + Title + "', 1, 1, 1, 0, 0, 1, 0, 1, 1, 0) ";
                     }
                     db.RunSQL(query);
                     db.RunSQL("UPDATE " + SettingTitle + " SET StudentBestankaranAccountId=" + NewID);
@@ -466,7 +466,7 @@ namespace common
                         }
                         else
                         {
-                            query += " VALUES(" + ChildID + ", " + ParentID + ", N'" + subClass.Title.Replace("'", "''") + "', 1, 1, 1, 0, 0, 1, 0, 0, 4, " + subClass.ID + ") ";
+                            query += " VALUES(" + ChildID + ", " + ParentID + ", " + DBAccess.NN + "'" + subClass.Title.Replace("'", "''") + "', 1, 1, 1, 0, 0, 1, 0, 0, 4, " + subClass.ID + ") ";
                         }
                         db.RunSQL(query);
 
@@ -492,7 +492,7 @@ namespace common
                                 }
                                 else
                                 {
-                                    query += " VALUES(" + NewAccID + ", " + ChildID + ", N'" + Title + "', 1, 1, 1, 0, 0, 1, 0, 0, 1, " + subClass.ID + ") ";
+                                    query += " VALUES(" + NewAccID + ", " + ChildID + ", " + DBAccess.NN + "'" + Title + "', 1, 1, 1, 0, 0, 1, 0, 0, 1, " + subClass.ID + ") ";
                                 }
                                 db.RunSQL(query);
                                 db.RunSQL("UPDATE Student SET CreditorAccountId=" + NewAccID + " WHERE ID=" + drow["ID"].ToString());
@@ -531,21 +531,21 @@ namespace common
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("UPDATE " + SettingTitle + " SET CompanyWebService='" + SelStr + "'");
                 else
-                    db.RunSQL("UPDATE " + SettingTitle + " SET CompanyWebService=N'" + SelStr + "'");
+                    db.RunSQL("UPDATE " + SettingTitle + " SET CompanyWebService=" + DBAccess.NN + "'" + SelStr + "'");
 
                 SelStr = ZalroNex.Properties.Settings.Default.UpdaterWebService;
                 SelStr = SelStr.Substring(0, SelStr.LastIndexOf("/"));
                 if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                     db.RunSQL("UPDATE " + SettingTitle + " SET UpdaterWebService='" + SelStr + "'");
                 else
-                    db.RunSQL("UPDATE " + SettingTitle + " SET UpdaterWebService=N'" + SelStr + "'");
+                    db.RunSQL("UPDATE " + SettingTitle + " SET UpdaterWebService=" + DBAccess.NN + "'" + SelStr + "'");
             }
 
             // PortalAddress is overwritten on every run, even when a user has changed it.
             if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 db.RunSQL("UPDATE " + SettingTitle + " SET PortalAddress='http://www.portal.example/service/Accounting.asmx'");
             else
-                db.RunSQL("UPDATE " + SettingTitle + " SET PortalAddress=N'http://www.portal.example/service/Accounting.asmx'");
+                db.RunSQL("UPDATE " + SettingTitle + " SET PortalAddress=" + DBAccess.NN + "'http://www.portal.example/service/Accounting.asmx'");
 
             if (!ExistColumn(SettingTitle, "HeaderImage"))
             {
@@ -569,7 +569,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD SmsStudentBill nvarchar(250)");
-                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentBill=N'صورتحساب مدرسه sch دانش آموز: stu  بدهکار: bed بستانکار: bes مانده: mande'");
+                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentBill=" + DBAccess.NN + "'صورتحساب مدرسه sch دانش آموز: stu  بدهکار: bed بستانکار: bes مانده: mande'");
                 }
             }
 
@@ -583,7 +583,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD SmsStudentDebtor nvarchar(250)");
-                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentDebtor=N'بدهي در sch دانش آموز: stu  بدهکار: bed'");
+                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentDebtor=" + DBAccess.NN + "'بدهي در sch دانش آموز: stu  بدهکار: bed'");
                 }
             }
 
@@ -597,7 +597,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD SmsStudentChequeToPass nvarchar(250)");
-                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentChequeToPass=N'سررسيد چک در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date سريال چک: serial'");
+                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentChequeToPass=" + DBAccess.NN + "'سررسيد چک در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date سريال چک: serial'");
                 }
             }
 
@@ -611,7 +611,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD SmsStudentChequeNotPass nvarchar(250)");
-                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentChequeNotPass=N'وصول نشدن چک در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date سريال چک: serial'");
+                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentChequeNotPass=" + DBAccess.NN + "'وصول نشدن چک در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date سريال چک: serial'");
                 }
             }
 
@@ -625,7 +625,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD SmsStudentChequePassed nvarchar(250)");
-                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentChequePassed=N'وصول چک در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date سريال چک: Serial'");
+                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentChequePassed=" + DBAccess.NN + "'وصول چک در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date سريال چک: Serial'");
                 }
             }
 
@@ -639,7 +639,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD SmsStudentShahrieGhest nvarchar(250)");
-                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentShahrieGhest=N'سررسيد قسط شهريه در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date مانده: mande'");
+                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentShahrieGhest=" + DBAccess.NN + "'سررسيد قسط شهريه در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date مانده: mande'");
                 }
             }
 
@@ -653,7 +653,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD SmsStudentShahrieGhestPassed nvarchar(250)");
-                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentShahrieGhestPassed=N'وصول قسط شهريه در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date مانده: mande'");
+                    db.RunSQL("UPDATE " + SettingTitle + " SET SmsStudentShahrieGhestPassed=" + DBAccess.NN + "'وصول قسط شهريه در sch دانش آموز: stu  مبلغ: mablagh تاريخ: date مانده: mande'");
                 }
             }
 
@@ -675,7 +675,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD TarazEftetahieAccountId bigint");
-                    db.SelectSql = "SELECT * FROM Account WHERE (ID=945)AND(Title=N'تراز افتتاحي')";
+                    db.SelectSql = "SELECT * FROM Account WHERE (ID=945)AND(Title=" + DBAccess.NN + "'تراز افتتاحي')";
                 }
                 System.Data.DataTable TableID = db.LoadRecords();
                 if (!db.IsEmptyTable(TableID))
@@ -700,7 +700,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD TarazEkhtetamieAccountId bigint");
-                    db.SelectSql = "SELECT * FROM Account WHERE (ID=944)AND(Title=N'تراز اختتامي')";
+                    db.SelectSql = "SELECT * FROM Account WHERE (ID=944)AND(Title=" + DBAccess.NN + "'تراز اختتامي')";
                 }
                 System.Data.DataTable TableID = db.LoadRecords();
                 if (!db.IsEmptyTable(TableID))
@@ -725,7 +725,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE " + SettingTitle + " ADD SoodZianSanavatiAccountId bigint");
-                    db.SelectSql = "SELECT * FROM Account WHERE (ID=942)AND(Title=N'سود و زيان سنواتي')";
+                    db.SelectSql = "SELECT * FROM Account WHERE (ID=942)AND(Title=" + DBAccess.NN + "'سود و زيان سنواتي')";
                 }
                 System.Data.DataTable TableID = db.LoadRecords();
                 if (!db.IsEmptyTable(TableID))

@@ -300,7 +300,7 @@ namespace common
                 }
                 else
                 {
-                    sql += " VALUES(9014, 900, N'" + tit + "', 1, 0, 2, 1, 0, 0, 0, 0) ";
+                    sql += " VALUES(9014, 900, " + DBAccess.NN + "'" + tit + "', 1, 0, 2, 1, 0, 0, 0, 0) ";
                 }
                 db.RunSQL(sql);
                 
@@ -319,7 +319,7 @@ namespace common
                 }
                 else
                 {
-                    sql += " VALUES(9015, 900, N'" + tit + "', 1, 0, 2, 1, 0, 0, 0, 0) ";
+                    sql += " VALUES(9015, 900, " + DBAccess.NN + "'" + tit + "', 1, 0, 2, 1, 0, 0, 0, 0) ";
                 }
                 db.RunSQL(sql);
 
@@ -406,7 +406,7 @@ namespace common
                             }
                             else
                             {
-                                sql += " VALUES(" + accId + ", 942, N'" + safeTitle + "', 1, 2, 2, 0, 0, 1, 0, 0, " + scs[i].ID + ") ";
+                                sql += " VALUES(" + accId + ", 942, " + DBAccess.NN + "'" + safeTitle + "', 1, 2, 2, 0, 0, 1, 0, 0, " + scs[i].ID + ") ";
                             }
                             db.RunSQL(sql);
                             // Ledger rows are moved only when the first school's sub-account is
@@ -637,7 +637,7 @@ namespace common
                 }
                 else
                 {
-                    db.RunSQL("UPDATE " + tblName + " SET Title=N'\u0081وام مساعده'");
+                    db.RunSQL("UPDATE " + tblName + " SET Title=" + DBAccess.NN + "'\u0081وام مساعده'");
                 }
             }
         }

@@ -79,9 +79,9 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD BankId int");
-                    // The N prefix makes the literal a Unicode string, to suit the nvarchar
-                    // columns used on this engine.
-                    db.RunSQL("UPDATE "+TableName+" SET BankBranch=N'0'");
+                    // DBAccess.NN gives the N prefix on SQL Server, making the literal a Unicode
+                    // string to suit its nvarchar columns.
+                    db.RunSQL("UPDATE "+TableName+" SET BankBranch=" + DBAccess.NN + "'0'");
                 }
             }
             if (!ExistColumn(TableName,"TankhahAccountId"))
@@ -186,12 +186,12 @@ namespace common
             if (!ExistColumn(TableName,"Phone"))
             {
                 db.RunSQL("ALTER TABLE "+TableName+" ADD COLUMN Phone text(50)");
-                // Existing rows get an empty string instead of NULL. The N'' form is used on
-                // engines other than Access and MsSQLServer.
+                // Existing rows get an empty string instead of NULL. Outside Access the literal
+                // carries DBAccess.NN (N'' on SQL Server only).
                 if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("UPDATE "+TableName+" SET Phone=''");
                 else
-                    db.RunSQL("UPDATE "+TableName+" SET Phone=N''");
+                    db.RunSQL("UPDATE "+TableName+" SET Phone=" + DBAccess.NN + "''");
             }
             if (!ExistColumn(TableName,"Mobile"))
             {
@@ -199,7 +199,7 @@ namespace common
                 if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("UPDATE "+TableName+" SET Mobile=''");
                 else
-                    db.RunSQL("UPDATE "+TableName+" SET Mobile=N''");
+                    db.RunSQL("UPDATE "+TableName+" SET Mobile=" + DBAccess.NN + "''");
             }
             if (!ExistColumn(TableName,"Address"))
             {
@@ -207,7 +207,7 @@ namespace common
                 if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                     db.RunSQL("UPDATE "+TableName+" SET Address=''");
                 else
-                    db.RunSQL("UPDATE "+TableName+" SET Address=N''");
+                    db.RunSQL("UPDATE "+TableName+" SET Address=" + DBAccess.NN + "''");
             }
             if (!ExistColumn(TableName,"MeliCode"))
             {
@@ -219,7 +219,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD MeliCode nvarchar(10)");
-                    db.RunSQL("UPDATE "+TableName+" SET MeliCode=N''");
+                    db.RunSQL("UPDATE "+TableName+" SET MeliCode=" + DBAccess.NN + "''");
                 }
             }
             if (!ExistColumn(TableName,"IDNo"))
@@ -232,7 +232,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD IDNo nvarchar(10)");
-                    db.RunSQL("UPDATE "+TableName+" SET IDNo=N''");
+                    db.RunSQL("UPDATE "+TableName+" SET IDNo=" + DBAccess.NN + "''");
                 }
             }
             if (!ExistColumn(TableName,"BirthPlace"))
@@ -245,7 +245,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD BirthPlace nvarchar(30)");
-                    db.RunSQL("UPDATE "+TableName+" SET BirthPlace=N''");
+                    db.RunSQL("UPDATE "+TableName+" SET BirthPlace=" + DBAccess.NN + "''");
                 }
             }
             if (!ExistColumn(TableName,"BirthDate"))
@@ -323,7 +323,7 @@ namespace common
             // created at 10 in the block above.
             if (ConnectionSetting.CurrentDatabaseType==DatabaseType.Access || ConnectionSetting.CurrentDatabaseType==DatabaseType.Access2010)
                 db.RunSQL("ALTER TABLE "+TableName+" Alter COLUMN IDNo text(15) ");
-            else
+            else if (ConnectionSetting.CurrentDatabaseType != DatabaseType.SqLite) // SQLite takes any value in a column; it has no ALTER COLUMN
                 db.RunSQL("ALTER TABLE "+TableName+" Alter COLUMN IDNo nvarchar(15) ");
             if (!ExistColumn(TableName,"SchoolId"))
             {
@@ -367,7 +367,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD FatherMobile nvarchar(12)");
-                    db.RunSQL("UPDATE "+TableName+" SET FatherMobile=N''");
+                    db.RunSQL("UPDATE "+TableName+" SET FatherMobile=" + DBAccess.NN + "''");
                 }
             }
             if (!ExistColumn(TableName,"MotherMobile"))
@@ -380,7 +380,7 @@ namespace common
                 else
                 {
                     db.RunSQL("ALTER TABLE "+TableName+" ADD MotherMobile nvarchar(12)");
-                    db.RunSQL("UPDATE "+TableName+" SET MotherMobile=N''");
+                    db.RunSQL("UPDATE "+TableName+" SET MotherMobile=" + DBAccess.NN + "''");
                 }
             }
         }

@@ -28,8 +28,8 @@ namespace common
             db.TableName = "MenuGroups";
 
 
-            // Access gets plain quoted literals, and every other database gets N'' literals so the
-            // non-Latin title is stored as Unicode. This same split repeats through the whole
+            // Access gets plain quoted literals, and every other database prefixes them with
+            // DBAccess.NN (N'' on SQL Server, so the non-Latin title is stored as Unicode). This same split repeats through the whole
             // method.
             if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
                 || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
@@ -41,7 +41,7 @@ namespace common
             else
             {
                 //حل باگ اشتباه در نوشن عنوان
-                db.RunSQL("UPDATE Menus SET Title=N'ثبت اسناد بدهي و تخفيف دانش آموزان' WHERE MenuKey='CreateStudentEmployeeDocs'");
+                db.RunSQL("UPDATE Menus SET Title=" + DBAccess.NN + "'ثبت اسناد بدهي و تخفيف دانش آموزان' WHERE MenuKey='CreateStudentEmployeeDocs'");
             }
 
 
@@ -228,53 +228,53 @@ namespace common
             {
                 //Add new Groups
 
-                db.Condition = "GroupKey=N'Accounting'";
+                db.Condition = "GroupKey=" + DBAccess.NN + "'Accounting'";
 
                 if (db.GetCount() == 0)
                 {
                     sql = "INSERT INTO MenuGroups (GroupKey,Title,ToolTipText,RowOrder)" +
-                "VALUES(N'Accounting',N'عمليات حسابداري'" +
-                ",N'عمليات حسابداري',0) ";
+                "VALUES(" + DBAccess.NN + "'Accounting'," + DBAccess.NN + "'عمليات حسابداري'" +
+                "," + DBAccess.NN + "'عمليات حسابداري',0) ";
                     db.RunSQL(sql);
                 }
 
-                db.Condition = "GroupKey=N'StudentAndTeachers'";
+                db.Condition = "GroupKey=" + DBAccess.NN + "'StudentAndTeachers'";
 
                 if (db.GetCount() == 0)
                 {
                     sql = "INSERT INTO MenuGroups (GroupKey,Title,ToolTipText,RowOrder)" +
-                "VALUES(N'StudentAndTeachers',N'ليست دانش آموزان و پرسنل'" +
-                ",N'ليست دانش آموزان و پرسنل',4) ";
+                "VALUES(" + DBAccess.NN + "'StudentAndTeachers'," + DBAccess.NN + "'ليست دانش آموزان و پرسنل'" +
+                "," + DBAccess.NN + "'ليست دانش آموزان و پرسنل',4) ";
                     db.RunSQL(sql);
                 }
 
-                db.Condition = "GroupKey=N'PaymentAndReceive'";
+                db.Condition = "GroupKey=" + DBAccess.NN + "'PaymentAndReceive'";
 
                 if (db.GetCount() == 0)
                 {
                     sql = "INSERT INTO MenuGroups (GroupKey,Title,ToolTipText,RowOrder)" +
-                "VALUES(N'PaymentAndReceive',N'دريافت ها و پرداخت ها'" +
-                ",N'دريافت ها و پرداخت ها',5) ";
+                "VALUES(" + DBAccess.NN + "'PaymentAndReceive'," + DBAccess.NN + "'دريافت ها و پرداخت ها'" +
+                "," + DBAccess.NN + "'دريافت ها و پرداخت ها',5) ";
                     db.RunSQL(sql);
                 }
 
-                db.Condition = "GroupKey=N'ShahrieSetting'";
+                db.Condition = "GroupKey=" + DBAccess.NN + "'ShahrieSetting'";
 
                 if (db.GetCount() == 0)
                 {
                     sql = "INSERT INTO MenuGroups (GroupKey,Title,ToolTipText,RowOrder)" +
-                "VALUES(N'ShahrieSetting',N'تنظيمات شهريه و تخفيف ها'" +
-                ",N'تنظيمات شهريه و تخفيف ها',6) ";
+                "VALUES(" + DBAccess.NN + "'ShahrieSetting'," + DBAccess.NN + "'تنظيمات شهريه و تخفيف ها'" +
+                "," + DBAccess.NN + "'تنظيمات شهريه و تخفيف ها',6) ";
                     db.RunSQL(sql);
                 }
 
-                db.Condition = "GroupKey=N'PaymentSetting'";
+                db.Condition = "GroupKey=" + DBAccess.NN + "'PaymentSetting'";
 
                 if (db.GetCount() == 0)
                 {
                     sql = "INSERT INTO MenuGroups (GroupKey,Title,ToolTipText,RowOrder)" +
-                "VALUES(N'PaymentSetting',N'تنظيمات پرداخت حقوق'" +
-                ",N'تنظيمات پرداخت حقوق',7) ";
+                "VALUES(" + DBAccess.NN + "'PaymentSetting'," + DBAccess.NN + "'تنظيمات پرداخت حقوق'" +
+                "," + DBAccess.NN + "'تنظيمات پرداخت حقوق',7) ";
                     db.RunSQL(sql);
                 }
                 //----------- Add or update Menus
@@ -292,9 +292,9 @@ namespace common
                 {
                     MenuClass mn = item;
                     db.TableName = menuTableName;
-                    // The existence check uses the same N'' key form as the insert, so both refer
+                    // The existence check uses the same key literal as the insert, so both refer
                     // to the same MenuKey.
-                    db.Condition = "MenuKey=N'" + mn.Key + "'";
+                    db.Condition = "MenuKey=" + DBAccess.NN + "'" + mn.Key + "'";
                     if (db.GetCount() == 0)
                     {
                         db.Condition = "";
@@ -306,9 +306,9 @@ namespace common
                     + "     ,[ToolTipText] "
                     + "     ,[RowOrder] "
                     + "     ,[IsExplorerMenu])"
-                    + "  VALUES   (N'" + mn.GroupKey + "', N'" + mn.Key + "'"
-                    + "     ,N'" + mn.Title + "'"
-                    + "     ,N'" + mn.ToolTipText + "'"
+                    + "  VALUES   (" + DBAccess.NN + "'" + mn.GroupKey + "', " + DBAccess.NN + "'" + mn.Key + "'"
+                    + "     ," + DBAccess.NN + "'" + mn.Title + "'"
+                    + "     ," + DBAccess.NN + "'" + mn.ToolTipText + "'"
                     + "     ,30,1) ";
 
                         db.RunSQL(sql);
@@ -316,14 +316,14 @@ namespace common
                         // Roles 1 and 2 and the current user receive the new menu, exactly as in
                         // the Access branch.
                         sql = "INSERT INTO RuleDefaultMenus (RuleId,MenuKey)"
-                                          + "VALUES(" + 1 + ",N'" + mn.Key + "') ";
+                                          + "VALUES(" + 1 + "," + DBAccess.NN + "'" + mn.Key + "') ";
                         db.RunSQL(sql);
                         sql = "INSERT INTO RuleDefaultMenus (RuleId,MenuKey)"
-                                          + "VALUES(" + 2 + ",N'" + mn.Key + "') ";
+                                          + "VALUES(" + 2 + "," + DBAccess.NN + "'" + mn.Key + "') ";
                         db.RunSQL(sql);
 
                         sql = "INSERT INTO UserMenus (Username,MenuKey)"
-                              + "VALUES(N'" + cUsername + "',N'" + mn.Key + "') ";
+                              + "VALUES(" + DBAccess.NN + "'" + cUsername + "'," + DBAccess.NN + "'" + mn.Key + "') ";
                         db.RunSQL(sql);
                     }
                 }
@@ -337,7 +337,7 @@ namespace common
                 {
                     MenuClass mn = item;
                     db.TableName = menuTableName;
-                    db.Condition = "MenuKey=N'" + mn.Key + "'";
+                    db.Condition = "MenuKey=" + DBAccess.NN + "'" + mn.Key + "'";
                     if (db.GetCount() == 0)
                     {
                         db.Condition = "";
@@ -349,22 +349,22 @@ namespace common
                                        + "     ,[ToolTipText] "
                                        + "     ,[RowOrder] "
                                        + "     ,[IsExplorerMenu])"
-                                       + "  VALUES   (N'" + mn.GroupKey + "', N'" + mn.Key + "'"
-                                       + "     ,N'" + mn.Title + "'"
-                                       + "     ,N'" + mn.ToolTipText + "'"
+                                       + "  VALUES   (" + DBAccess.NN + "'" + mn.GroupKey + "', " + DBAccess.NN + "'" + mn.Key + "'"
+                                       + "     ," + DBAccess.NN + "'" + mn.Title + "'"
+                                       + "     ," + DBAccess.NN + "'" + mn.ToolTipText + "'"
                                        + "     ,10,0) ";
 
                         db.RunSQL(sql);
 
                         sql = "INSERT INTO RuleDefaultMenus (RuleId,MenuKey)"
-                                       + "VALUES(" + 1 + ",N'" + mn.Key + "') ";
+                                       + "VALUES(" + 1 + "," + DBAccess.NN + "'" + mn.Key + "') ";
                         db.RunSQL(sql);
                         sql = "INSERT INTO RuleDefaultMenus (RuleId,MenuKey)"
-                                              + "VALUES(" + 2 + ",N'" + mn.Key + "') ";
+                                              + "VALUES(" + 2 + "," + DBAccess.NN + "'" + mn.Key + "') ";
                         db.RunSQL(sql);
 
                         sql = "INSERT INTO UserMenus (Username,MenuKey)"
-                         + "VALUES(N'" + cUsername + "',N'" + mn.Key + "') ";
+                         + "VALUES(" + DBAccess.NN + "'" + cUsername + "'," + DBAccess.NN + "'" + mn.Key + "') ";
                         db.RunSQL(sql);
                     }
                 }
@@ -382,7 +382,7 @@ namespace common
                     // GroupKey.
                     db.ResetDB();
                     db.TableName = menuTableName;
-                    db.Condition = "MenuKey=N'" + mn.Key + "'";
+                    db.Condition = "MenuKey=" + DBAccess.NN + "'" + mn.Key + "'";
                     db.AddFieldValue("GroupKey", mn.GroupKey);
                     db.Update();
                 }
@@ -403,7 +403,7 @@ namespace common
             db.TableName = menuGroupsTableName;
 
             ////Add SpecialReports Menu Group
-            db.Condition = "GroupKey=N'SpecialReports'";
+            db.Condition = "GroupKey=" + DBAccess.NN + "'SpecialReports'";
             if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
                || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
@@ -414,7 +414,7 @@ namespace common
             {
                 string titleStr = "گزارشات ويژه";
                 string sql="INSERT INTO MenuGroups ([GroupKey],[Title],[ToolTipText],[RowOrder]) "
-                +"VALUES(N'SpecialReports',N'"+titleStr+"',N'"+titleStr+"',91)";
+                +"VALUES(" + DBAccess.NN + "'SpecialReports'," + DBAccess.NN + "'"+titleStr+"'," + DBAccess.NN + "'"+titleStr+"',91)";
 
 
 
@@ -480,7 +480,7 @@ namespace common
             {
                 db.RunSQL("ALTER TABLE " + cTableName + " ALTER COLUMN CreditorAccountId decimal(18,0)");
             }
-            else
+            else if (ConnectionSetting.CurrentDatabaseType != DatabaseType.SqLite) // SQLite takes any value in a column; it has no ALTER COLUMN
             {
                 db.RunSQL("ALTER TABLE " + cTableName + " ALTER COLUMN CreditorAccountId bigint");
             }
@@ -505,7 +505,7 @@ namespace common
             }
 
             // The three Mosalsal columns start as empty strings rather than NULL on existing rows.
-            // On non-Access databases the empty literal is written as N''.
+            // On non-Access databases the empty literal carries DBAccess.NN (N'' on SQL Server).
             if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access
                 || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
@@ -534,19 +534,19 @@ namespace common
                 if (!ExistColumn(cTableName, "MosalsalHarf"))
                 {
                     db.RunSQL("ALTER TABLE " + cTableName + " ADD COLUMN MosalsalHarf text(3)");
-                    db.RunSQL("UPDATE " + cTableName + " SET MosalsalHarf=N''");
+                    db.RunSQL("UPDATE " + cTableName + " SET MosalsalHarf=" + DBAccess.NN + "''");
                 }
 
                 if (!ExistColumn(cTableName, "MosalsalAdad"))
                 {
                     db.RunSQL("ALTER TABLE " + cTableName + " ADD COLUMN MosalsalAdad text(4)");
-                    db.RunSQL("UPDATE " + cTableName + " SET MosalsalAdad=N''");
+                    db.RunSQL("UPDATE " + cTableName + " SET MosalsalAdad=" + DBAccess.NN + "''");
                 }
 
                 if (!ExistColumn(cTableName, "MosalsalSerial"))
                 {
                     db.RunSQL("ALTER TABLE " + cTableName + " ADD COLUMN MosalsalSerial text(10)");
-                    db.RunSQL("UPDATE " + cTableName + " SET MosalsalSerial=N''");
+                    db.RunSQL("UPDATE " + cTableName + " SET MosalsalSerial=" + DBAccess.NN + "''");
                 }
             }
 

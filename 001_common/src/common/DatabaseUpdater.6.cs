@@ -290,7 +290,7 @@ namespace common
                     || ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
                 db.RunSQL("ALTER TABLE " + tableName + " Alter COLUMN "
                 + "StudentId decimal(18,0) NOT NULL ");
-            else
+            else if (ConnectionSetting.CurrentDatabaseType != DatabaseType.SqLite) // SQLite takes any value in a column; it has no ALTER COLUMN
                 db.RunSQL("ALTER TABLE " + tableName + " Alter COLUMN "
                     + "StudentId bigint NOT NULL ");
 
@@ -516,15 +516,15 @@ namespace common
                     // The N prefix makes SQL Server treat the Persian text as Unicode. Access
                     // literals are inserted without it.
                     db.RunSQL("INSERT INTO " + tableName + " (ID, Title, IsSystemic) " +
-                         "VALUES(20, N'علوم تجربي [پيش  دانشگاهي ]', 1)");
+                         "VALUES(20, " + DBAccess.NN + "'علوم تجربي [پيش  دانشگاهي ]', 1)");
                     db.RunSQL("INSERT INTO " + tableName + " (ID, Title, IsSystemic) " +
-                         "VALUES(21, N'علوم  انساني [پيش  دانشگاهي ]', 1)");
+                         "VALUES(21, " + DBAccess.NN + "'علوم  انساني [پيش  دانشگاهي ]', 1)");
                     db.RunSQL("INSERT INTO " + tableName + " (ID, Title, IsSystemic) " +
-                         "VALUES(22, N'علوم  رياضي [پيش  دانشگاهي ]', 1)");
+                         "VALUES(22, " + DBAccess.NN + "'علوم  رياضي [پيش  دانشگاهي ]', 1)");
                     db.RunSQL("INSERT INTO " + tableName + " (ID, Title, IsSystemic) " +
-                         "VALUES(23, N'هنر[پيش  دانشگاهي ]', 1)");
+                         "VALUES(23, " + DBAccess.NN + "'هنر[پيش  دانشگاهي ]', 1)");
                     db.RunSQL("INSERT INTO " + tableName + " (ID, Title, IsSystemic) " +
-                         "VALUES(24, N'علوم ومعارف اسلامي  [پيش دانشگاهي ]', 1)");
+                         "VALUES(24, " + DBAccess.NN + "'علوم ومعارف اسلامي  [پيش دانشگاهي ]', 1)");
                 }
 		   }
 		}

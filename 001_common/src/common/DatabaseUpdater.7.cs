@@ -636,7 +636,7 @@ namespace common
             //----------------- انتقال درمیان پرداخت ها
             string OpenKala = " ( ";
             string CloseKala = " ) ";
-            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access ||
+            if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access || ConnectionSetting.CurrentDatabaseType == DatabaseType.SqLite ||
                     ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
             {
                 OpenKala = " ";

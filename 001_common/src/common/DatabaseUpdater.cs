@@ -11,6 +11,7 @@ namespace common
             try
             {
                 Commons.DBAccess dbAccess = Commons.DBAccess.GetDB(table);
+                dbAccess.ShowException = false;
                 System.Data.DataTable dt = dbAccess.LoadRecords();
                 dbAccess.DisConnect();
 
@@ -27,6 +28,7 @@ namespace common
             try
             {
                 Commons.DBAccess dbAccess = Commons.DBAccess.GetDB(table);
+                dbAccess.ShowException = false;
                 // The column and table names are joined into the SQL as given, so they must be
                 // plain identifiers; a name that needs quoting makes the query fail and reports
                 // false.
