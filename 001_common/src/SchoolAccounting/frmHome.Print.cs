@@ -174,6 +174,34 @@ namespace SchoolAccounting
         }
 
         /// <summary>
+        /// The minutes of every finance council session of the fiscal year, one after another.
+        /// </summary>
+        public void SessionList()
+        {
+            int fiscalYearId = AppSettings.Default.currentFiscalYearId;
+            long orgId = AppSettings.Default.currentOrgId;
+            DBAccess db = DBAccess.GetDB("sessions");
+            db.Condition = "fiscalYearId=" + fiscalYearId;
+            db.OrderBy = "sessionDate, sessionNo";
+            List<CreateReport> reports = new List<CreateReport>();
+            foreach (long id in db.GetValuesArrayAsLong("sessionId"))
+            {
+                long sessionId = id;
+                reports.Add(delegate(System.Drawing.Printing.PrintPageEventArgs doc, PaperTypeClass paperType)
+                {
+                    return new rptSessions(doc, orgId, fiscalYearId, sessionId, paperType);
+                });
+            }
+            db.DisConnect();
+            if (reports.Count == 0)
+            {
+                FarsiMSG.Show("در اين سال مالي صورتجلسه اي ثبت نشده است");
+                return;
+            }
+            ShowReport("ليست صورتجلسات", reports.ToArray());
+        }
+
+        /// <summary>
         /// Fonts and paper of the printed reports; the next print uses what is saved here.
         /// </summary>
         public void PaperAndFontSetting()
