@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -17,9 +16,8 @@ namespace evlara.forms
     /// Each step gives its texts, its account and the rows it adds; the rows are laid out one
     /// under another in the order the step adds them.
     /// </summary>
-    public class frmCreateDocWizard_AccountStep : Form
+    public class frmCreateDocWizard_AccountStep : frmCreateDocWizard_Step
     {
-        public Label lblHeader;
         public Label lblDate;
         public FaDate dteDate;
         public Label lblAccount;
@@ -29,26 +27,11 @@ namespace evlara.forms
         public NumberBox numAmount;
         public Label lblTitle;
         public TextBox txtTitle;
-        public Button btnPrevious;
-        public Button btnNext;
-        public Button btnCancel;
-
-        public FormResultTypes FormResult = FormResultTypes.Cancel;
-        public string nextStepName = "";
-        private bool _isPreviousStep = false;
-        public bool isPreviousStep
-        {
-            get { return _isPreviousStep; }
-            set { _isPreviousStep = value; }
-        }
 
         /// <summary>
         /// The step's account; each step also names it after its role (e.g. CostAccountId).
         /// </summary>
         public long AccountId = -1;
-
-        protected docClass doc;
-        protected bool createMode;
 
         /// <summary>
         /// The account's name in the messages, e.g. "هزینه".
@@ -71,19 +54,9 @@ namespace evlara.forms
         int tabIndex = 1;
         List<Control> rowControls = new List<Control>();
 
-        private IContainer components = null;
-
         protected frmCreateDocWizard_AccountStep(docClass doc, bool createMode, string docType, string nextStep)
         {
-            this.doc = doc;
-            if (this.doc == null)
-            {
-                this.doc = new docClass();
-                this.doc.docId = -1;
-                this.doc.attachment = "";
-                this.doc.DocType = docType;
-            }
-            this.createMode = createMode;
+            SetDoc(doc, createMode, docType);
             this.nextStep = nextStep;
         }
 
@@ -124,12 +97,7 @@ namespace evlara.forms
             txtAccount.Text = frmCreateDocWizard_DocType.GetAccountTitle(AccountId);
         }
 
-        public docClass getDoc()
-        {
-            return doc;
-        }
-
-        public virtual bool IsDataEntryValid()
+        public override bool IsDataEntryValid()
         {
             if (!dteDate.IsValidDate())
             {
@@ -165,7 +133,7 @@ namespace evlara.forms
         /// <summary>
         /// Replaces the voucher rows with the step's rows for the amount.
         /// </summary>
-        public void FillDoc()
+        public override void FillDoc()
         {
             long amount = numAmount.Value;
             doc.issueDate = dteDate.GetDateLong();
@@ -194,47 +162,9 @@ namespace evlara.forms
             frmCreateDocWizard_DocType.SelectAccount(ref AccountId, txtAccount, accountFilter);
         }
 
-        private void btnNext_Click(object sender, EventArgs e)
+        protected override string GetNextStepName()
         {
-            if (!IsDataEntryValid()) return;
-            FillDoc();
-            isPreviousStep = false;
-            nextStepName = nextStep;
-            FormResult = nextStep.Equals("") ? FormResultTypes.OK : FormResultTypes.Next;
-            Close();
-        }
-
-        private void btnPrevious_Click(object sender, EventArgs e)
-        {
-            isPreviousStep = true;
-            nextStepName = "";
-            FormResult = FormResultTypes.Back;
-            Close();
-        }
-
-        private void btnCancel_Click(object sender, EventArgs e)
-        {
-            isPreviousStep = false;
-            nextStepName = "";
-            FormResult = FormResultTypes.Cancel;
-            Close();
-        }
-
-        private void frmCreateDocWizard_AccountStep_VisibleChanged(object sender, EventArgs e)
-        {
-            // Each display starts as cancelled, so the close box ends the wizard.
-            if (!Visible) return;
-            FormResult = FormResultTypes.Cancel;
-            nextStepName = "";
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
+            return nextStep;
         }
 
         /// <summary>
@@ -268,25 +198,8 @@ namespace evlara.forms
             this.numAmount = new NumberBox();
             this.lblTitle = new Label();
             this.txtTitle = new TextBox();
-            this.btnPrevious = new Button();
-            this.btnNext = new Button();
-            this.btnCancel = new Button();
             this.SuspendLayout();
-            // The form font is set before any control is added. FaDate resets its own font whenever
-            // its parent's font changes, and under Mono that handler calls itself without end.
-            this.Font = new Font("Tahoma", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(178)));
-            // 
-            // lblHeader
-            // 
-            this.lblHeader.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.lblHeader.BackColor = Color.White;
-            this.lblHeader.Location = new Point(9, 9);
-            this.lblHeader.Name = "lblHeader";
-            this.lblHeader.Size = new Size(502, 46);
-            this.lblHeader.TabIndex = 0;
-            this.lblHeader.Text = headerText;
-            this.lblHeader.TextAlign = ContentAlignment.MiddleLeft;
-            rowControls.Add(this.lblHeader);
+            InitializeHeader(headerText);
             // 
             // dteDate
             // 
@@ -303,64 +216,9 @@ namespace evlara.forms
             AddNumberRow(this.lblAmount, this.numAmount, "Amount", amountText);
             AddRowsAfterAmount();
             AddTextRow(this.lblTitle, this.txtTitle, "Title", "شرح سند:", 50, 344);
-            // 
-            // btnPrevious
-            // 
             int buttonsTop = rowTop + 28;
-            this.btnPrevious.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnPrevious.Location = new Point(419, buttonsTop);
-            this.btnPrevious.Name = "btnPrevious";
-            this.btnPrevious.Size = new Size(92, 28);
-            this.btnPrevious.TabIndex = tabIndex + 2;
-            this.btnPrevious.Text = "قبلی";
-            this.btnPrevious.UseVisualStyleBackColor = true;
-            this.btnPrevious.Click += new EventHandler(this.btnPrevious_Click);
-            // 
-            // btnNext
-            // 
-            this.btnNext.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnNext.Location = new Point(321, buttonsTop);
-            this.btnNext.Name = "btnNext";
-            this.btnNext.Size = new Size(92, 28);
-            this.btnNext.TabIndex = tabIndex;
-            this.btnNext.Text = nextStep.Equals("") ? "پایان" : "بعدی";
-            this.btnNext.UseVisualStyleBackColor = true;
-            this.btnNext.Click += new EventHandler(this.btnNext_Click);
-            // 
-            // btnCancel
-            // 
-            this.btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnCancel.Location = new Point(236, buttonsTop);
-            this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new Size(79, 28);
-            this.btnCancel.TabIndex = tabIndex + 1;
-            this.btnCancel.Text = "انصراف";
-            this.btnCancel.UseVisualStyleBackColor = true;
-            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
-            // 
-            // form
-            // 
-            this.AutoScaleDimensions = new SizeF(7F, 14F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.BackColor = Color.LightSteelBlue;
-            this.CancelButton = this.btnCancel;
-            this.ClientSize = new Size(520, buttonsTop + 38);
-            // The controls are added once the size is set, so the anchored ones keep their place.
-            foreach (Control control in rowControls)
-                this.Controls.Add(control);
-            this.Controls.Add(this.btnNext);
-            this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.btnPrevious);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.KeyPreview = true;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = formName;
-            this.RightToLeft = RightToLeft.Yes;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterScreen;
-            this.Text = formText;
-            this.VisibleChanged += new EventHandler(this.frmCreateDocWizard_AccountStep_VisibleChanged);
+            InitializeButtons(buttonsTop, tabIndex, nextStep.Equals("") ? "پایان" : "بعدی");
+            InitializeForm(formName, formText, buttonsTop + 38, rowControls.ToArray());
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -16,7 +15,7 @@ namespace evlara.forms
     /// wizard to the step that builds that kind. It also holds the DocType strings stored in
     /// Docs.DocType, and the small helpers the other steps use to build rows.
     /// </summary>
-    public class frmCreateDocWizard_DocType : Form
+    public class frmCreateDocWizard_DocType : frmCreateDocWizard_Step
     {
         /// <summary>
         /// Values stored in Docs.DocType. They are compared with saved vouchers, so a value must not
@@ -38,7 +37,6 @@ namespace evlara.forms
         public static string BestankarChequePassedDocType = "سند وصول چک تحويلي به بستانکار";
         public static string BestankarChequeReturnBackDocType = "سند برگشت چک از بستانکار";
 
-        public Label lblHeader;
         public GroupBox grpDocType;
         public RadioButton rdoRecieve;
         public RadioButton rdoPayment;
@@ -49,23 +47,7 @@ namespace evlara.forms
         public RadioButton rdoDaryaftVam;
         public RadioButton rdoPardakhtGhestVam;
         public RadioButton rdoReturnBackCost;
-        public Button btnPrevious;
-        public Button btnNext;
-        public Button btnCancel;
 
-        public FormResultTypes FormResult = FormResultTypes.Cancel;
-        public string nextStepName = "";
-        private bool _isPreviousStep = false;
-        public bool isPreviousStep
-        {
-            get { return _isPreviousStep; }
-            set { _isPreviousStep = value; }
-        }
-
-        docClass doc;
-        bool createMode;
-
-        private IContainer components = null;
 
         public frmCreateDocWizard_DocType(docClass doc, bool createMode)
         {
@@ -103,11 +85,6 @@ namespace evlara.forms
             rdoDaryaftVam.Checked = docType.Equals(DaryaftVamDocType);
             rdoPardakhtGhestVam.Checked = docType.Equals(PardakhtGhestVamDocType);
             rdoReturnBackCost.Checked = docType.Equals(ReturnBackCostDocType);
-        }
-
-        public docClass getDoc()
-        {
-            return doc;
         }
 
         /// <summary>
@@ -155,7 +132,7 @@ namespace evlara.forms
             return "";
         }
 
-        public bool IsDataEntryValid()
+        public override bool IsDataEntryValid()
         {
             if (GetSelectedDocType().Equals(""))
             {
@@ -168,7 +145,7 @@ namespace evlara.forms
         /// <summary>
         /// Writes the chosen type and the header fields every voucher needs into the voucher.
         /// </summary>
-        public void FillDoc()
+        public override void FillDoc()
         {
             doc.DocType = GetSelectedDocType();
             doc.fiscalYearId = ZalroNex.Properties.Settings.Default.currentFiscalYearId;
@@ -183,40 +160,9 @@ namespace evlara.forms
                 doc.docNo = STVariables.docWorker.GetProperDocNo();
         }
 
-        private void btnNext_Click(object sender, EventArgs e)
+        protected override string GetNextStepName()
         {
-            if (!IsDataEntryValid()) return;
-            FillDoc();
-            isPreviousStep = false;
-            nextStepName = GetStepOfDocType(doc.DocType);
-            FormResult = FormResultTypes.Next;
-            Close();
-        }
-
-        private void btnPrevious_Click(object sender, EventArgs e)
-        {
-            // This is the first step, so there is nothing before it; the button stays disabled.
-            isPreviousStep = true;
-            nextStepName = "";
-            FormResult = FormResultTypes.Back;
-            Close();
-        }
-
-        private void btnCancel_Click(object sender, EventArgs e)
-        {
-            isPreviousStep = false;
-            nextStepName = "";
-            FormResult = FormResultTypes.Cancel;
-            Close();
-        }
-
-        private void frmCreateDocWizard_DocType_VisibleChanged(object sender, EventArgs e)
-        {
-            // Each display starts as cancelled, so closing the window with its close box ends the
-            // wizard instead of repeating the last move.
-            if (!Visible) return;
-            FormResult = FormResultTypes.Cancel;
-            nextStepName = "";
+            return GetStepOfDocType(doc.DocType);
         }
 
         //------------------------------------------------------------------------------------
@@ -350,18 +296,8 @@ namespace evlara.forms
             return true;
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.lblHeader = new Label();
             this.grpDocType = new GroupBox();
             this.rdoRecieve = new RadioButton();
             this.rdoPayment = new RadioButton();
@@ -372,22 +308,9 @@ namespace evlara.forms
             this.rdoDaryaftVam = new RadioButton();
             this.rdoPardakhtGhestVam = new RadioButton();
             this.rdoReturnBackCost = new RadioButton();
-            this.btnPrevious = new Button();
-            this.btnNext = new Button();
-            this.btnCancel = new Button();
             this.grpDocType.SuspendLayout();
             this.SuspendLayout();
-            // 
-            // lblHeader
-            // 
-            this.lblHeader.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.lblHeader.BackColor = Color.White;
-            this.lblHeader.Location = new Point(9, 9);
-            this.lblHeader.Name = "lblHeader";
-            this.lblHeader.Size = new Size(502, 46);
-            this.lblHeader.TabIndex = 0;
-            this.lblHeader.Text = "ایجاد سند حسابداری - مرحله اول" + Environment.NewLine + "نوع سندی را که می خواهید ثبت کنید انتخاب نمایید";
-            this.lblHeader.TextAlign = ContentAlignment.MiddleLeft;
+            InitializeHeader("ایجاد سند حسابداری - مرحله اول" + Environment.NewLine + "نوع سندی را که می خواهید ثبت کنید انتخاب نمایید");
             // 
             // grpDocType
             // 
@@ -489,64 +412,17 @@ namespace evlara.forms
             this.rdoReturnBackCost.Text = "برگشت هزینه";
             this.rdoReturnBackCost.UseVisualStyleBackColor = true;
             // 
-            // btnPrevious
+            // buttons
             // 
-            this.btnPrevious.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            InitializeButtons(273, 2, "بعدی");
+            // This is the first step, so there is nothing before it; Back stays disabled.
             this.btnPrevious.Enabled = false;
-            this.btnPrevious.Location = new Point(419, 273);
-            this.btnPrevious.Name = "btnPrevious";
-            this.btnPrevious.Size = new Size(92, 28);
-            this.btnPrevious.TabIndex = 4;
-            this.btnPrevious.Text = "قبلی";
-            this.btnPrevious.UseVisualStyleBackColor = true;
-            this.btnPrevious.Click += new EventHandler(this.btnPrevious_Click);
-            // 
-            // btnNext
-            // 
-            this.btnNext.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnNext.Location = new Point(321, 273);
-            this.btnNext.Name = "btnNext";
-            this.btnNext.Size = new Size(92, 28);
-            this.btnNext.TabIndex = 2;
-            this.btnNext.Text = "بعدی";
-            this.btnNext.UseVisualStyleBackColor = true;
-            this.btnNext.Click += new EventHandler(this.btnNext_Click);
-            // 
-            // btnCancel
-            // 
-            this.btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnCancel.Location = new Point(236, 273);
-            this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new Size(79, 28);
-            this.btnCancel.TabIndex = 3;
-            this.btnCancel.Text = "انصراف";
-            this.btnCancel.UseVisualStyleBackColor = true;
-            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
             // 
             // frmCreateDocWizard_DocType
             // 
             this.AcceptButton = this.btnNext;
-            this.AutoScaleDimensions = new SizeF(7F, 14F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.BackColor = Color.LightSteelBlue;
-            this.CancelButton = this.btnCancel;
-            this.ClientSize = new Size(520, 310);
-            this.Controls.Add(this.lblHeader);
-            this.Controls.Add(this.grpDocType);
-            this.Controls.Add(this.btnNext);
-            this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.btnPrevious);
-            this.Font = new Font("Tahoma", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(178)));
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.KeyPreview = true;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "frmCreateDocWizard_DocType";
-            this.RightToLeft = RightToLeft.Yes;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterScreen;
-            this.Text = "ایجاد سند - نوع سند";
-            this.VisibleChanged += new EventHandler(this.frmCreateDocWizard_DocType_VisibleChanged);
+            InitializeForm("frmCreateDocWizard_DocType", "ایجاد سند - نوع سند", 310,
+                this.grpDocType);
             this.grpDocType.ResumeLayout(false);
             this.ResumeLayout(false);
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -16,9 +15,8 @@ namespace evlara.forms
     /// creditor row. The voucher can be finished only when both sides are equal. This is the last
     /// step of its kind.
     /// </summary>
-    public class frmCreateDocWizard_FirstDoc : Form
+    public class frmCreateDocWizard_FirstDoc : frmCreateDocWizard_Step
     {
-        public Label lblHeader;
         public Label lblDate;
         public FaDate dteDate;
         public Label lblTitle;
@@ -37,18 +35,6 @@ namespace evlara.forms
         public ColumnHeader colDebtor;
         public ColumnHeader colCreditor;
         public Label lblSums;
-        public Button btnPrevious;
-        public Button btnNext;
-        public Button btnCancel;
-
-        public FormResultTypes FormResult = FormResultTypes.Cancel;
-        public string nextStepName = "";
-        private bool _isPreviousStep = false;
-        public bool isPreviousStep
-        {
-            get { return _isPreviousStep; }
-            set { _isPreviousStep = value; }
-        }
 
         /// <summary>
         /// The account of the row being entered.
@@ -59,23 +45,11 @@ namespace evlara.forms
         /// </summary>
         public List<docRowClass> Rows = new List<docRowClass>();
 
-        docClass doc;
-        bool createMode;
-
-        private IContainer components = null;
 
         public frmCreateDocWizard_FirstDoc(docClass doc, bool createMode)
         {
             InitializeComponent();
-            this.doc = doc;
-            if (this.doc == null)
-            {
-                this.doc = new docClass();
-                this.doc.docId = -1;
-                this.doc.attachment = "";
-                this.doc.DocType = frmCreateDocWizard_DocType.FirstDocType;
-            }
-            this.createMode = createMode;
+            SetDoc(doc, createMode, frmCreateDocWizard_DocType.FirstDocType);
             LoadData();
         }
 
@@ -127,11 +101,6 @@ namespace evlara.forms
                 lblSums.ForeColor = Color.Red;
         }
 
-        public docClass getDoc()
-        {
-            return doc;
-        }
-
         /// <summary>
         /// Adds one opening balance row. Exactly one of debtor and creditor must be given.
         /// </summary>
@@ -148,7 +117,7 @@ namespace evlara.forms
             return true;
         }
 
-        public bool IsDataEntryValid()
+        public override bool IsDataEntryValid()
         {
             if (!dteDate.IsValidDate())
             {
@@ -178,7 +147,7 @@ namespace evlara.forms
         /// <summary>
         /// Replaces the voucher rows with the rows entered, numbered in the order shown.
         /// </summary>
-        public void FillDoc()
+        public override void FillDoc()
         {
             doc.issueDate = dteDate.GetDateLong();
             doc.title = txtTitle.Text.Trim();
@@ -218,52 +187,8 @@ namespace evlara.forms
             ShowRows();
         }
 
-        private void btnNext_Click(object sender, EventArgs e)
-        {
-            if (!IsDataEntryValid()) return;
-            FillDoc();
-            isPreviousStep = false;
-            nextStepName = "";
-            FormResult = FormResultTypes.OK;
-            Close();
-        }
-
-        private void btnPrevious_Click(object sender, EventArgs e)
-        {
-            isPreviousStep = true;
-            nextStepName = "";
-            FormResult = FormResultTypes.Back;
-            Close();
-        }
-
-        private void btnCancel_Click(object sender, EventArgs e)
-        {
-            isPreviousStep = false;
-            nextStepName = "";
-            FormResult = FormResultTypes.Cancel;
-            Close();
-        }
-
-        private void frmCreateDocWizard_FirstDoc_VisibleChanged(object sender, EventArgs e)
-        {
-            // Each display starts as cancelled, so the close box ends the wizard.
-            if (!Visible) return;
-            FormResult = FormResultTypes.Cancel;
-            nextStepName = "";
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.lblHeader = new Label();
             this.lblDate = new Label();
             this.dteDate = new FaDate();
             this.lblTitle = new Label();
@@ -282,24 +207,8 @@ namespace evlara.forms
             this.colDebtor = new ColumnHeader();
             this.colCreditor = new ColumnHeader();
             this.lblSums = new Label();
-            this.btnPrevious = new Button();
-            this.btnNext = new Button();
-            this.btnCancel = new Button();
             this.SuspendLayout();
-            // The form font is set before any control is added. FaDate resets its own font whenever
-            // its parent's font changes, and under Mono that handler calls itself without end.
-            this.Font = new Font("Tahoma", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(178)));
-            // 
-            // lblHeader
-            // 
-            this.lblHeader.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.lblHeader.BackColor = Color.White;
-            this.lblHeader.Location = new Point(9, 9);
-            this.lblHeader.Name = "lblHeader";
-            this.lblHeader.Size = new Size(502, 46);
-            this.lblHeader.TabIndex = 0;
-            this.lblHeader.Text = "سند افتتاحیه" + Environment.NewLine + "مانده اول دوره هر حساب را به صورت بدهکار یا بستانکار وارد نمایید؛ جمع دو طرف باید برابر باشد";
-            this.lblHeader.TextAlign = ContentAlignment.MiddleLeft;
+            InitializeHeader("سند افتتاحیه" + Environment.NewLine + "مانده اول دوره هر حساب را به صورت بدهکار یا بستانکار وارد نمایید؛ جمع دو طرف باید برابر باشد");
             // 
             // lblDate
             // 
@@ -457,75 +366,28 @@ namespace evlara.forms
             this.lblSums.Text = "";
             this.lblSums.TextAlign = ContentAlignment.MiddleLeft;
             // 
-            // btnPrevious
+            // buttons
             // 
-            this.btnPrevious.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnPrevious.Location = new Point(419, 414);
-            this.btnPrevious.Name = "btnPrevious";
-            this.btnPrevious.Size = new Size(92, 28);
-            this.btnPrevious.TabIndex = 18;
-            this.btnPrevious.Text = "قبلی";
-            this.btnPrevious.UseVisualStyleBackColor = true;
-            this.btnPrevious.Click += new EventHandler(this.btnPrevious_Click);
-            // 
-            // btnNext
-            // 
-            this.btnNext.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnNext.Location = new Point(321, 414);
-            this.btnNext.Name = "btnNext";
-            this.btnNext.Size = new Size(92, 28);
-            this.btnNext.TabIndex = 16;
-            this.btnNext.Text = "پایان";
-            this.btnNext.UseVisualStyleBackColor = true;
-            this.btnNext.Click += new EventHandler(this.btnNext_Click);
-            // 
-            // btnCancel
-            // 
-            this.btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnCancel.Location = new Point(236, 414);
-            this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new Size(79, 28);
-            this.btnCancel.TabIndex = 17;
-            this.btnCancel.Text = "انصراف";
-            this.btnCancel.UseVisualStyleBackColor = true;
-            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
+            InitializeButtons(414, 16, "پایان");
             // 
             // frmCreateDocWizard_FirstDoc
             // 
-            this.AutoScaleDimensions = new SizeF(7F, 14F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.BackColor = Color.LightSteelBlue;
-            this.CancelButton = this.btnCancel;
-            this.ClientSize = new Size(520, 452);
-            this.Controls.Add(this.lblHeader);
-            this.Controls.Add(this.lblDate);
-            this.Controls.Add(this.dteDate);
-            this.Controls.Add(this.lblTitle);
-            this.Controls.Add(this.txtTitle);
-            this.Controls.Add(this.lblAccount);
-            this.Controls.Add(this.txtAccount);
-            this.Controls.Add(this.btnSelectAccount);
-            this.Controls.Add(this.lblDebtor);
-            this.Controls.Add(this.numDebtor);
-            this.Controls.Add(this.lblCreditor);
-            this.Controls.Add(this.numCreditor);
-            this.Controls.Add(this.btnAddRow);
-            this.Controls.Add(this.btnDeleteRow);
-            this.Controls.Add(this.lvRows);
-            this.Controls.Add(this.lblSums);
-            this.Controls.Add(this.btnNext);
-            this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.btnPrevious);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.KeyPreview = true;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "frmCreateDocWizard_FirstDoc";
-            this.RightToLeft = RightToLeft.Yes;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterScreen;
-            this.Text = "ایجاد سند - سند افتتاحیه";
-            this.VisibleChanged += new EventHandler(this.frmCreateDocWizard_FirstDoc_VisibleChanged);
+            InitializeForm("frmCreateDocWizard_FirstDoc", "ایجاد سند - سند افتتاحیه", 452,
+                this.lblDate,
+                this.dteDate,
+                this.lblTitle,
+                this.txtTitle,
+                this.lblAccount,
+                this.txtAccount,
+                this.btnSelectAccount,
+                this.lblDebtor,
+                this.numDebtor,
+                this.lblCreditor,
+                this.numCreditor,
+                this.btnAddRow,
+                this.btnDeleteRow,
+                this.lvRows,
+                this.lblSums);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

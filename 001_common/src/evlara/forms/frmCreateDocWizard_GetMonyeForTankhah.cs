@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -17,9 +16,8 @@ namespace evlara.forms
     /// holder, and the cash account, or a bank account through a newly issued cheque, is creditor.
     /// This is the last step of its kind.
     /// </summary>
-    public class frmCreateDocWizard_GetMonyeForTankhah : Form
+    public class frmCreateDocWizard_GetMonyeForTankhah : frmCreateDocWizard_Step
     {
-        public Label lblHeader;
         public Label lblDate;
         public FaDate dteDate;
         public Label lblTankhahAccount;
@@ -37,18 +35,6 @@ namespace evlara.forms
         public Label lblCheque;
         public Label lblTitle;
         public TextBox txtTitle;
-        public Button btnPrevious;
-        public Button btnNext;
-        public Button btnCancel;
-
-        public FormResultTypes FormResult = FormResultTypes.Cancel;
-        public string nextStepName = "";
-        private bool _isPreviousStep = false;
-        public bool isPreviousStep
-        {
-            get { return _isPreviousStep; }
-            set { _isPreviousStep = value; }
-        }
 
         /// <summary>
         /// The petty-cash account (debtor row).
@@ -66,23 +52,11 @@ namespace evlara.forms
         public long ChequeSerialNo = 0;
         public long ChequeAmount = 0;
 
-        docClass doc;
-        bool createMode;
-
-        private IContainer components = null;
 
         public frmCreateDocWizard_GetMonyeForTankhah(docClass doc, bool createMode)
         {
             InitializeComponent();
-            this.doc = doc;
-            if (this.doc == null)
-            {
-                this.doc = new docClass();
-                this.doc.docId = -1;
-                this.doc.attachment = "";
-                this.doc.DocType = frmCreateDocWizard_DocType.GetMonyForTankhahDocType;
-            }
-            this.createMode = createMode;
+            SetDoc(doc, createMode, frmCreateDocWizard_DocType.GetMonyForTankhahDocType);
             LoadData();
         }
 
@@ -140,11 +114,6 @@ namespace evlara.forms
             txtPayAccount.Text = frmCreateDocWizard_DocType.GetAccountTitle(PayAccountId);
         }
 
-        public docClass getDoc()
-        {
-            return doc;
-        }
-
         /// <summary>
         /// The cheque the advance was paid with, or -1 when it was paid in cash.
         /// </summary>
@@ -155,7 +124,7 @@ namespace evlara.forms
             return ChequeId;
         }
 
-        public bool IsDataEntryValid()
+        public override bool IsDataEntryValid()
         {
             if (!dteDate.IsValidDate())
             {
@@ -194,7 +163,7 @@ namespace evlara.forms
         /// Replaces the voucher rows with: debtor petty cash, creditor cash or bank, both for the
         /// amount. A cheque row is marked as a cheque and linked to the cheque through its payment.
         /// </summary>
-        public void FillDoc()
+        public override void FillDoc()
         {
             long amount = numAmount.Value;
             doc.issueDate = dteDate.GetDateLong();
@@ -275,52 +244,8 @@ namespace evlara.forms
             ShowAccounts();
         }
 
-        private void btnNext_Click(object sender, EventArgs e)
-        {
-            if (!IsDataEntryValid()) return;
-            FillDoc();
-            isPreviousStep = false;
-            nextStepName = "";
-            FormResult = FormResultTypes.OK;
-            Close();
-        }
-
-        private void btnPrevious_Click(object sender, EventArgs e)
-        {
-            isPreviousStep = true;
-            nextStepName = "";
-            FormResult = FormResultTypes.Back;
-            Close();
-        }
-
-        private void btnCancel_Click(object sender, EventArgs e)
-        {
-            isPreviousStep = false;
-            nextStepName = "";
-            FormResult = FormResultTypes.Cancel;
-            Close();
-        }
-
-        private void frmCreateDocWizard_GetMonyeForTankhah_VisibleChanged(object sender, EventArgs e)
-        {
-            // Each display starts as cancelled, so the close box ends the wizard.
-            if (!Visible) return;
-            FormResult = FormResultTypes.Cancel;
-            nextStepName = "";
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.lblHeader = new Label();
             this.lblDate = new Label();
             this.dteDate = new FaDate();
             this.lblTankhahAccount = new Label();
@@ -338,25 +263,9 @@ namespace evlara.forms
             this.lblCheque = new Label();
             this.lblTitle = new Label();
             this.txtTitle = new TextBox();
-            this.btnPrevious = new Button();
-            this.btnNext = new Button();
-            this.btnCancel = new Button();
             this.grpPaymentType.SuspendLayout();
             this.SuspendLayout();
-            // The form font is set before any control is added. FaDate resets its own font whenever
-            // its parent's font changes, and under Mono that handler calls itself without end.
-            this.Font = new Font("Tahoma", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(178)));
-            // 
-            // lblHeader
-            // 
-            this.lblHeader.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.lblHeader.BackColor = Color.White;
-            this.lblHeader.Location = new Point(9, 9);
-            this.lblHeader.Name = "lblHeader";
-            this.lblHeader.Size = new Size(502, 46);
-            this.lblHeader.TabIndex = 0;
-            this.lblHeader.Text = "پرداخت تنخواه" + Environment.NewLine + "حساب تنخواه، مبلغ و نحوه پرداخت آن (نقدی یا با صدور چک) را مشخص نمایید";
-            this.lblHeader.TextAlign = ContentAlignment.MiddleLeft;
+            InitializeHeader("پرداخت تنخواه" + Environment.NewLine + "حساب تنخواه، مبلغ و نحوه پرداخت آن (نقدی یا با صدور چک) را مشخص نمایید");
             // 
             // lblDate
             // 
@@ -515,75 +424,28 @@ namespace evlara.forms
             this.txtTitle.Size = new Size(344, 22);
             this.txtTitle.TabIndex = 15;
             // 
-            // btnPrevious
+            // buttons
             // 
-            this.btnPrevious.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnPrevious.Location = new Point(419, 328);
-            this.btnPrevious.Name = "btnPrevious";
-            this.btnPrevious.Size = new Size(92, 28);
-            this.btnPrevious.TabIndex = 18;
-            this.btnPrevious.Text = "قبلی";
-            this.btnPrevious.UseVisualStyleBackColor = true;
-            this.btnPrevious.Click += new EventHandler(this.btnPrevious_Click);
-            // 
-            // btnNext
-            // 
-            this.btnNext.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnNext.Location = new Point(321, 328);
-            this.btnNext.Name = "btnNext";
-            this.btnNext.Size = new Size(92, 28);
-            this.btnNext.TabIndex = 16;
-            this.btnNext.Text = "پایان";
-            this.btnNext.UseVisualStyleBackColor = true;
-            this.btnNext.Click += new EventHandler(this.btnNext_Click);
-            // 
-            // btnCancel
-            // 
-            this.btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnCancel.Location = new Point(236, 328);
-            this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new Size(79, 28);
-            this.btnCancel.TabIndex = 17;
-            this.btnCancel.Text = "انصراف";
-            this.btnCancel.UseVisualStyleBackColor = true;
-            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
+            InitializeButtons(328, 16, "پایان");
             // 
             // frmCreateDocWizard_GetMonyeForTankhah
             // 
-            this.AutoScaleDimensions = new SizeF(7F, 14F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.BackColor = Color.LightSteelBlue;
-            this.CancelButton = this.btnCancel;
-            this.ClientSize = new Size(520, 366);
-            this.Controls.Add(this.lblHeader);
-            this.Controls.Add(this.lblDate);
-            this.Controls.Add(this.dteDate);
-            this.Controls.Add(this.lblTankhahAccount);
-            this.Controls.Add(this.txtTankhahAccount);
-            this.Controls.Add(this.btnSelectTankhahAccount);
-            this.Controls.Add(this.lblAmount);
-            this.Controls.Add(this.numAmount);
-            this.Controls.Add(this.grpPaymentType);
-            this.Controls.Add(this.lblPayAccount);
-            this.Controls.Add(this.txtPayAccount);
-            this.Controls.Add(this.btnSelectPayAccount);
-            this.Controls.Add(this.btnIssueCheque);
-            this.Controls.Add(this.lblCheque);
-            this.Controls.Add(this.lblTitle);
-            this.Controls.Add(this.txtTitle);
-            this.Controls.Add(this.btnNext);
-            this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.btnPrevious);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.KeyPreview = true;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "frmCreateDocWizard_GetMonyeForTankhah";
-            this.RightToLeft = RightToLeft.Yes;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterScreen;
-            this.Text = "ایجاد سند - پرداخت تنخواه";
-            this.VisibleChanged += new EventHandler(this.frmCreateDocWizard_GetMonyeForTankhah_VisibleChanged);
+            InitializeForm("frmCreateDocWizard_GetMonyeForTankhah", "ایجاد سند - پرداخت تنخواه", 366,
+                this.lblDate,
+                this.dteDate,
+                this.lblTankhahAccount,
+                this.txtTankhahAccount,
+                this.btnSelectTankhahAccount,
+                this.lblAmount,
+                this.numAmount,
+                this.grpPaymentType,
+                this.lblPayAccount,
+                this.txtPayAccount,
+                this.btnSelectPayAccount,
+                this.btnIssueCheque,
+                this.lblCheque,
+                this.lblTitle,
+                this.txtTitle);
             this.grpPaymentType.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -19,9 +18,8 @@ namespace evlara.forms
     /// rows lack a creditor, money is paid out (creditor row); when they lack a debtor, money came
     /// in (debtor row), and a cheque cannot be used.
     /// </summary>
-    public class frmCreateDocWizard_SetPaymnetType : Form
+    public class frmCreateDocWizard_SetPaymnetType : frmCreateDocWizard_Step
     {
-        public Label lblHeader;
         public Label lblAmount;
         public NumberBox numAmount;
         public GroupBox grpPaymentType;
@@ -35,18 +33,6 @@ namespace evlara.forms
         public TextBox txtFishNo;
         public Button btnIssueCheque;
         public Label lblCheque;
-        public Button btnPrevious;
-        public Button btnNext;
-        public Button btnCancel;
-
-        public FormResultTypes FormResult = FormResultTypes.Cancel;
-        public string nextStepName = "";
-        private bool _isPreviousStep = false;
-        public bool isPreviousStep
-        {
-            get { return _isPreviousStep; }
-            set { _isPreviousStep = value; }
-        }
 
         /// <summary>
         /// The cash or bank account of the balancing row.
@@ -68,27 +54,15 @@ namespace evlara.forms
         /// </summary>
         public long Amount = 0;
 
-        docClass doc;
-        bool createMode;
         /// <summary>
         /// The row this step added last time, so a later visit can take it out again.
         /// </summary>
         docRowClass paymentRow = null;
 
-        private IContainer components = null;
-
         public frmCreateDocWizard_SetPaymnetType(docClass doc, bool createMode)
         {
             InitializeComponent();
-            this.doc = doc;
-            if (this.doc == null)
-            {
-                this.doc = new docClass();
-                this.doc.docId = -1;
-                this.doc.attachment = "";
-                this.doc.DocType = frmCreateDocWizard_DocType.PaymentDocType;
-            }
-            this.createMode = createMode;
+            SetDoc(doc, createMode, frmCreateDocWizard_DocType.PaymentDocType);
             rdoNaghdi.Checked = true;
             AccountId = Accounts.SandooghAccountId;
             loadData();
@@ -153,11 +127,6 @@ namespace evlara.forms
             txtAccount.Text = frmCreateDocWizard_DocType.GetAccountTitle(AccountId);
         }
 
-        public docClass getDoc()
-        {
-            return doc;
-        }
-
         /// <summary>
         /// The cheque issued here, or null when the voucher is not paid by cheque.
         /// </summary>
@@ -170,7 +139,7 @@ namespace evlara.forms
             return ids;
         }
 
-        public bool IsDataEntryValid()
+        public override bool IsDataEntryValid()
         {
             if (Amount <= 0)
             {
@@ -207,7 +176,7 @@ namespace evlara.forms
         /// transfer keeps its bill number, and a cheque row is marked as a cheque and linked to
         /// the cheque through its payment.
         /// </summary>
-        public void FillDoc()
+        public override void FillDoc()
         {
             if (doc.docRows == null)
                 doc.docRows = new List<docRowClass>();
@@ -285,52 +254,8 @@ namespace evlara.forms
             ShowAccounts();
         }
 
-        private void btnNext_Click(object sender, EventArgs e)
-        {
-            if (!IsDataEntryValid()) return;
-            FillDoc();
-            isPreviousStep = false;
-            nextStepName = "";
-            FormResult = FormResultTypes.OK;
-            Close();
-        }
-
-        private void btnPrevious_Click(object sender, EventArgs e)
-        {
-            isPreviousStep = true;
-            nextStepName = "";
-            FormResult = FormResultTypes.Back;
-            Close();
-        }
-
-        private void btnCancel_Click(object sender, EventArgs e)
-        {
-            isPreviousStep = false;
-            nextStepName = "";
-            FormResult = FormResultTypes.Cancel;
-            Close();
-        }
-
-        private void frmCreateDocWizard_SetPaymnetType_VisibleChanged(object sender, EventArgs e)
-        {
-            // Each display starts as cancelled, so the close box ends the wizard.
-            if (!Visible) return;
-            FormResult = FormResultTypes.Cancel;
-            nextStepName = "";
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.lblHeader = new Label();
             this.lblAmount = new Label();
             this.numAmount = new NumberBox();
             this.grpPaymentType = new GroupBox();
@@ -344,22 +269,9 @@ namespace evlara.forms
             this.txtFishNo = new TextBox();
             this.btnIssueCheque = new Button();
             this.lblCheque = new Label();
-            this.btnPrevious = new Button();
-            this.btnNext = new Button();
-            this.btnCancel = new Button();
             this.grpPaymentType.SuspendLayout();
             this.SuspendLayout();
-            // 
-            // lblHeader
-            // 
-            this.lblHeader.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.lblHeader.BackColor = Color.White;
-            this.lblHeader.Location = new Point(9, 9);
-            this.lblHeader.Name = "lblHeader";
-            this.lblHeader.Size = new Size(502, 46);
-            this.lblHeader.TabIndex = 0;
-            this.lblHeader.Text = "نحوه پرداخت";
-            this.lblHeader.TextAlign = ContentAlignment.MiddleLeft;
+            InitializeHeader("نحوه پرداخت");
             // 
             // lblAmount
             // 
@@ -487,71 +399,23 @@ namespace evlara.forms
             this.lblCheque.Text = "";
             this.lblCheque.TextAlign = ContentAlignment.MiddleLeft;
             // 
-            // btnPrevious
+            // buttons
             // 
-            this.btnPrevious.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnPrevious.Location = new Point(419, 290);
-            this.btnPrevious.Name = "btnPrevious";
-            this.btnPrevious.Size = new Size(92, 28);
-            this.btnPrevious.TabIndex = 13;
-            this.btnPrevious.Text = "قبلی";
-            this.btnPrevious.UseVisualStyleBackColor = true;
-            this.btnPrevious.Click += new EventHandler(this.btnPrevious_Click);
-            // 
-            // btnNext
-            // 
-            this.btnNext.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnNext.Location = new Point(321, 290);
-            this.btnNext.Name = "btnNext";
-            this.btnNext.Size = new Size(92, 28);
-            this.btnNext.TabIndex = 11;
-            this.btnNext.Text = "پایان";
-            this.btnNext.UseVisualStyleBackColor = true;
-            this.btnNext.Click += new EventHandler(this.btnNext_Click);
-            // 
-            // btnCancel
-            // 
-            this.btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnCancel.Location = new Point(236, 290);
-            this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new Size(79, 28);
-            this.btnCancel.TabIndex = 12;
-            this.btnCancel.Text = "انصراف";
-            this.btnCancel.UseVisualStyleBackColor = true;
-            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
+            InitializeButtons(290, 11, "پایان");
             // 
             // frmCreateDocWizard_SetPaymnetType
             // 
-            this.AutoScaleDimensions = new SizeF(7F, 14F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.BackColor = Color.LightSteelBlue;
-            this.CancelButton = this.btnCancel;
-            this.ClientSize = new Size(520, 328);
-            this.Controls.Add(this.lblHeader);
-            this.Controls.Add(this.lblAmount);
-            this.Controls.Add(this.numAmount);
-            this.Controls.Add(this.grpPaymentType);
-            this.Controls.Add(this.lblAccount);
-            this.Controls.Add(this.txtAccount);
-            this.Controls.Add(this.btnSelectAccount);
-            this.Controls.Add(this.lblFishNo);
-            this.Controls.Add(this.txtFishNo);
-            this.Controls.Add(this.btnIssueCheque);
-            this.Controls.Add(this.lblCheque);
-            this.Controls.Add(this.btnNext);
-            this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.btnPrevious);
-            this.Font = new Font("Tahoma", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(178)));
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.KeyPreview = true;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "frmCreateDocWizard_SetPaymnetType";
-            this.RightToLeft = RightToLeft.Yes;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterScreen;
-            this.Text = "ایجاد سند - نحوه پرداخت";
-            this.VisibleChanged += new EventHandler(this.frmCreateDocWizard_SetPaymnetType_VisibleChanged);
+            InitializeForm("frmCreateDocWizard_SetPaymnetType", "ایجاد سند - نحوه پرداخت", 328,
+                this.lblAmount,
+                this.numAmount,
+                this.grpPaymentType,
+                this.lblAccount,
+                this.txtAccount,
+                this.btnSelectAccount,
+                this.lblFishNo,
+                this.txtFishNo,
+                this.btnIssueCheque,
+                this.lblCheque);
             this.grpPaymentType.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
