@@ -13,22 +13,14 @@ namespace Commons.Forms
     /// server given on the previous page. For one school exactly one is checked; for several
     /// schools any number, including none.
     /// </summary>
-    public class frmCnnSet_SqlServerDatabases : Form
+    public class frmCnnSet_SqlServerDatabases : frmCnnSet_Page
     {
-        private GroupBox groupBox1;
-        public Button btnCancel;
-        public Button btnNext;
-        public Button btnPrevious;
-        public Label label1;
-        public Label label6;
         private CheckedListBox lstDatabases;
         private Button btnRefresh;
         private Label lblNew;
         private TextBox txtNewDatabase;
         private Button btnAttach;
 
-        public FormResultTypes FormResult = FormResultTypes.Cancel;
-        bool IsNew = true;
         bool IsSingle = true;
         string server = "";
         string user = "";
@@ -36,12 +28,9 @@ namespace Commons.Forms
         bool isLoaded = false;
         bool isChecking = false;
 
-        private IContainer components = null;
-
         public frmCnnSet_SqlServerDatabases(bool IsNew, bool IsSingle, string server, string user, string pass)
+            : base(IsNew, true)
         {
-            InitializeComponent();
-            this.IsNew = IsNew;
             this.IsSingle = IsSingle;
             this.server = server ?? "";
             this.user = user ?? "";
@@ -178,13 +167,7 @@ namespace Commons.Forms
             FarsiMSG.Show("بانک اطلاعاتي جديد به سرور اضافه شد");
         }
 
-        private void btnPrevious_Click(object sender, EventArgs e)
-        {
-            FormResult = FormResultTypes.Back;
-            Close();
-        }
-
-        public bool IsDataEntryValid()
+        public override bool IsDataEntryValid()
         {
             if (IsSingle && lstDatabases.CheckedItems.Count != 1)
             {
@@ -194,95 +177,21 @@ namespace Commons.Forms
             return true;
         }
 
-        private void btnNext_Click(object sender, EventArgs e)
+        protected override void InitializePageComponent()
         {
-            if (!IsDataEntryValid()) return;
-            FormResult = FormResultTypes.OK;
-            Close();
-        }
-
-        private void btnCancel_Click(object sender, EventArgs e)
-        {
-            Close();
-        }
-
-        private void frmCnnSet_SingleMultiple_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            if (IsNew && FormResult == FormResultTypes.Cancel)
-            {
-                if (FarsiMSG.Show("آيا از انجام تنظيمات منصرف شده ايد؟", "", FarsiMSGBtn.YES_NO, FarsiMSGDefaultBtn.NO) == System.Windows.Forms.DialogResult.Yes) return;
-                e.Cancel = true;
-            }
-        }
-
-        private void frmCnnSet__Activated(object sender, EventArgs e)
-        {
-            FormResult = FormResultTypes.Cancel;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
-        private void InitializeComponent()
-        {
-            this.btnCancel = new Button();
-            this.btnNext = new Button();
-            this.groupBox1 = new GroupBox();
             this.lstDatabases = new CheckedListBox();
             this.btnRefresh = new Button();
             this.lblNew = new Label();
             this.txtNewDatabase = new TextBox();
             this.btnAttach = new Button();
-            this.label1 = new Label();
-            this.label6 = new Label();
-            this.btnPrevious = new Button();
-            this.groupBox1.SuspendLayout();
-            this.SuspendLayout();
-            // 
-            // btnCancel
-            // 
-            this.btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.btnCancel.Location = new Point(298, 369);
-            this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new Size(79, 28);
-            this.btnCancel.TabIndex = 10;
-            this.btnCancel.Text = "انصراف";
-            this.btnCancel.UseVisualStyleBackColor = true;
-            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
-            // 
-            // btnNext
-            // 
-            this.btnNext.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnNext.Location = new Point(383, 369);
-            this.btnNext.Name = "btnNext";
-            this.btnNext.Size = new Size(92, 28);
-            this.btnNext.TabIndex = 9;
-            this.btnNext.Text = "تائيد";
-            this.btnNext.UseVisualStyleBackColor = true;
-            this.btnNext.Click += new EventHandler(this.btnNext_Click);
             // 
             // groupBox1
             // 
-            this.groupBox1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.groupBox1.Controls.Add(this.lstDatabases);
             this.groupBox1.Controls.Add(this.btnRefresh);
             this.groupBox1.Controls.Add(this.lblNew);
             this.groupBox1.Controls.Add(this.txtNewDatabase);
             this.groupBox1.Controls.Add(this.btnAttach);
-            this.groupBox1.Controls.Add(this.label1);
-            this.groupBox1.Controls.Add(this.label6);
-            this.groupBox1.Location = new Point(9, 12);
-            this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Size = new Size(580, 351);
-            this.groupBox1.TabIndex = 16;
-            this.groupBox1.TabStop = false;
             // 
             // lstDatabases
             // 
@@ -339,64 +248,16 @@ namespace Commons.Forms
             // 
             // label1
             // 
-            this.label1.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.label1.BackColor = Color.FromArgb(255, 255, 192);
-            this.label1.Location = new Point(6, 113);
-            this.label1.Name = "label1";
-            this.label1.Size = new Size(565, 24);
-            this.label1.TabIndex = 26;
             this.label1.Text = "بانک اطلاعاتي مدرسه را از ليست انتخاب نمائيد";
-            this.label1.TextAlign = ContentAlignment.MiddleLeft;
             // 
             // label6
             // 
-            this.label6.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.label6.BackColor = Color.White;
-            this.label6.Location = new Point(6, 34);
-            this.label6.Name = "label6";
-            this.label6.Size = new Size(565, 79);
-            this.label6.TabIndex = 23;
             this.label6.Text = "ليست بانکهاي اطلاعاتي موجود روي سرور نمايش داده شده است. در صورتي که بانک اطلاعاتي مدرسه هنوز ايجاد نشده است، نام آنرا وارد کرده و دکمه افزودن بانک جديد را بزنيد تا بانک خالي نرم افزار به سرور اضافه شود.";
-            // 
-            // btnPrevious
-            // 
-            this.btnPrevious.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnPrevious.Location = new Point(481, 369);
-            this.btnPrevious.Name = "btnPrevious";
-            this.btnPrevious.Size = new Size(92, 28);
-            this.btnPrevious.TabIndex = 17;
-            this.btnPrevious.Text = "مرحله قبل";
-            this.btnPrevious.UseVisualStyleBackColor = true;
-            this.btnPrevious.Click += new EventHandler(this.btnPrevious_Click);
             // 
             // frmCnnSet_SqlServerDatabases
             // 
-            this.AutoScaleDimensions = new SizeF(7F, 14F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.BackColor = Color.LightSteelBlue;
-            this.CancelButton = this.btnCancel;
-            this.ClientSize = new Size(601, 407);
-            this.Controls.Add(this.btnPrevious);
-            this.Controls.Add(this.groupBox1);
-            this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.btnNext);
-            this.Font = new Font("Tahoma", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(178)));
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.KeyPreview = true;
-            this.Margin = new Padding(4);
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.MinimumSize = new Size(479, 435);
             this.Name = "frmCnnSet_SqlServerDatabases";
-            this.RightToLeft = RightToLeft.Yes;
-            this.StartPosition = FormStartPosition.Manual;
-            this.Text = "راه اندازی نرم افزار و اتصال به بانک اطلاعاتي";
-            this.Activated += new EventHandler(this.frmCnnSet__Activated);
-            this.FormClosing += new FormClosingEventHandler(this.frmCnnSet_SingleMultiple_FormClosing);
             this.Shown += new EventHandler(this.frmCnnSet_SqlServerDatabases_Shown);
-            this.groupBox1.ResumeLayout(false);
-            this.groupBox1.PerformLayout();
-            this.ResumeLayout(false);
         }
     }
 }
