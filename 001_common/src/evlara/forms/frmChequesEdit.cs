@@ -81,16 +81,6 @@ namespace evlara.forms
             return chequeId;
         }
 
-        private static long ToLong(object value)
-        {
-            if (value == null || value == DBNull.Value)
-                return 0;
-            string s = value.ToString().Trim();
-            if (s.Equals(""))
-                return 0;
-            return Convert.ToInt64(Convert.ToDecimal(s));
-        }
-
         private void loadData()
         {
             isLoading = true;
@@ -165,11 +155,11 @@ namespace evlara.forms
         private void AddChequeBook(DataRow row)
         {
             common.ChequeBookClass book = new common.ChequeBookClass();
-            book.ID = ToLong(row["ID"]);
-            book.AccountID = ToLong(row["AccountID"]);
+            book.ID = frmSearchCheques.ToLong(row["ID"]);
+            book.AccountID = frmSearchCheques.ToLong(row["AccountID"]);
             book.Title = row["Title"].ToString();
-            book.StartSerialNo = ToLong(row["StartSerialNo"]);
-            book.EndSerialNo = ToLong(row["EndSerialNo"]);
+            book.StartSerialNo = frmSearchCheques.ToLong(row["StartSerialNo"]);
+            book.EndSerialNo = frmSearchCheques.ToLong(row["EndSerialNo"]);
             book.IsActive = row["IsActive"].ToString().Equals("1");
             chequeBooks.Add(book);
             cmbChequeBook.AddItem(new ComboItem(book.ID, book.Title + " (" + book.StartSerialNo + " تا " + book.EndSerialNo + ")"));
@@ -202,7 +192,7 @@ namespace evlara.forms
             }
             DataRow row = dt.Rows[0];
 
-            long bookId = ToLong(row["chequeBookId"]);
+            long bookId = frmSearchCheques.ToLong(row["chequeBookId"]);
             if (bookId > 0 && GetChequeBook(bookId) == null)
             {
                 // A book made inactive later is still shown for its own cheques.
@@ -215,7 +205,7 @@ namespace evlara.forms
             }
             cmbChequeBook.SelectedId = (GetChequeBook(bookId) != null) ? bookId : 0;
 
-            long bankAccountId = ToLong(row["bankAccountId"]);
+            long bankAccountId = frmSearchCheques.ToLong(row["bankAccountId"]);
             cmbBankAccount.SelectedId = bankAccountId;
             if (cmbBankAccount.SelectedIndex < 0 && bankAccountId > 0)
             {
@@ -225,19 +215,19 @@ namespace evlara.forms
                 cmbBankAccount.SelectedId = bankAccountId;
             }
 
-            numSerialNo.Value = ToLong(row["serialNo"]);
-            faIssueDate.SetDate(ToLong(row["issueDate"]));
-            numAmount.Value = ToLong(row["amount"]);
+            numSerialNo.Value = frmSearchCheques.ToLong(row["serialNo"]);
+            faIssueDate.SetDate(frmSearchCheques.ToLong(row["issueDate"]));
+            numAmount.Value = frmSearchCheques.ToLong(row["amount"]);
             txtRecieverName.Text = row["recieverName"].ToString();
             txtRecieverBankNo.Text = row["recieverBankNo"].ToString();
             txtRecieverBankName.Text = row["recieverBankName"].ToString();
             txtRecieverBankBranch.Text = row["recieverBankBranch"].ToString();
             txtCertificateLetterNo.Text = row["CertificateLetterNo"].ToString();
-            long letterDate = ToLong(row["CertificateLetterDate"]);
+            long letterDate = frmSearchCheques.ToLong(row["CertificateLetterDate"]);
             if (letterDate > 0)
                 faCertificateLetterDate.SetDate(letterDate);
             if (sessionId <= 0)
-                sessionId = ToLong(row["sessionId"]);
+                sessionId = frmSearchCheques.ToLong(row["sessionId"]);
         }
 
         private void ShowSession()
@@ -252,7 +242,7 @@ namespace evlara.forms
             if (db.IsEmptyTable(dt))
                 return;
             lblSession.Text = "مصوب جلسه شورای مالی شماره " + dt.Rows[0]["sessionNo"].ToString()
-                + " مورخ " + DateTimeManager.ChangeDate(ToLong(dt.Rows[0]["sessionDate"]));
+                + " مورخ " + DateTimeManager.ChangeDate(frmSearchCheques.ToLong(dt.Rows[0]["sessionDate"]));
         }
 
         /// <summary>

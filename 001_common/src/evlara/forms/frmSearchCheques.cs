@@ -100,9 +100,9 @@ namespace evlara.forms
         }
 
         /// <summary>
-        /// Null, DBNull and empty text give 0.
+        /// Null, DBNull and empty text give 0. The cheque and session dialogs read their rows with it.
         /// </summary>
-        private static long ToLong(object value)
+        internal static long ToLong(object value)
         {
             if (value == null || value == DBNull.Value)
                 return 0;

@@ -81,9 +81,9 @@ namespace evlara.forms
                     if (comment.Length > 100)
                         comment = comment.Substring(0, 100) + "...";
                     dgvSessions.Rows.Add(new object[] {
-                        ToLong(row["sessionId"]),
+                        frmSearchCheques.ToLong(row["sessionId"]),
                         row["sessionNo"].ToString(),
-                        DateTimeManager.ChangeDate(ToLong(row["sessionDate"])),
+                        DateTimeManager.ChangeDate(frmSearchCheques.ToLong(row["sessionDate"])),
                         row["sessionDay"].ToString(),
                         comment });
                 }
@@ -112,37 +112,27 @@ namespace evlara.forms
             foreach (DataRow row in dt.Rows)
             {
                 dgvCheques.Rows.Add(new object[] {
-                    ToLong(row["chequeId"]),
+                    frmSearchCheques.ToLong(row["chequeId"]),
                     row["serialNo"].ToString(),
-                    DateTimeManager.ChangeDate(ToLong(row["issueDate"])),
-                    Functions.SeparateNumber(ToLong(row["amount"])),
+                    DateTimeManager.ChangeDate(frmSearchCheques.ToLong(row["issueDate"])),
+                    Functions.SeparateNumber(frmSearchCheques.ToLong(row["amount"])),
                     row["recieverName"].ToString() });
             }
             btnSelectCheque.Enabled = true;
-        }
-
-        private static long ToLong(object value)
-        {
-            if (value == null || value == DBNull.Value)
-                return 0;
-            string s = value.ToString().Trim();
-            if (s.Equals(""))
-                return 0;
-            return Convert.ToInt64(Convert.ToDecimal(s));
         }
 
         private long GetCurrentSessionId()
         {
             if (dgvSessions.CurrentRow == null)
                 return -1;
-            return ToLong(dgvSessions.CurrentRow.Cells[colSessionId.Index].Value);
+            return frmSearchCheques.ToLong(dgvSessions.CurrentRow.Cells[colSessionId.Index].Value);
         }
 
         private long GetCurrentChequeId()
         {
             if (dgvCheques.CurrentRow == null)
                 return -1;
-            return ToLong(dgvCheques.CurrentRow.Cells[colChequeId.Index].Value);
+            return frmSearchCheques.ToLong(dgvCheques.CurrentRow.Cells[colChequeId.Index].Value);
         }
 
         /// <summary>
@@ -153,7 +143,7 @@ namespace evlara.forms
         {
             foreach (DataGridViewRow r in dgvSessions.Rows)
             {
-                if (ToLong(r.Cells[colSessionId.Index].Value) == sessionId)
+                if (frmSearchCheques.ToLong(r.Cells[colSessionId.Index].Value) == sessionId)
                 {
                     dgvSessions.CurrentCell = r.Cells[colSessionNo.Index];
                     loadCheques();
