@@ -34,7 +34,6 @@ public class EngineTests : IDisposable
     {
         SchoolDb.Create();
         MyVariables.DocSortBase = DocSortType.Date;
-        STVariables.VabastegiType = VabastegiTypes.Mostaghel;
     }
 
     public void Dispose()
@@ -259,7 +258,8 @@ public class EngineTests : IDisposable
     public void Cost_items_of_a_mojtama_read_as_parent_and_title()
     {
         SchoolDb.Execute("INSERT INTO AutoAccountSetting (itemCode, itemTitle, accountId, detailRowTitle, rowOrder, isPayment) VALUES ('item_9019', 'اداري', 9019, 'فاکتور شماره ', 1, 1)");
-        STVariables.VabastegiType = VabastegiTypes.Mojtama;
+        SchoolDb.Execute("UPDATE Org SET VabastegiType=3");
+        SchoolDb.Load();
 
         DBAccess db = DBAccess.GetDB();
         db.SelectSql = Accounts.GetMainCostAccountsSearchSetting().SearchSql;

@@ -46,8 +46,8 @@ public class WizardTests
 
         docClass saved = new DocManager().createDoc(doc);
 
-        Assert.Equal(Stored("سند دریافت|بابت دریافت از درآمد شهريه|2500000|2500000"),
-            Row("SELECT DocType || '|' || title || '|' || debtorSum || '|' || creditorSum FROM Docs WHERE docId=" + saved.docId));
+        Assert.Equal(Stored("سند دریافت|بابت دریافت از درآمد شهريه|2500000|2500000|" + StudentTeacherManagment.STYear.GetEduYearId(doc.issueDate)),
+            Row("SELECT DocType || '|' || title || '|' || debtorSum || '|' || creditorSum || '|' || EduYearId FROM Docs WHERE docId=" + saved.docId));
         // parent account : account : debtor : creditor
         Assert.Equal(new[] { "0:100:2500000:0", "0:800:0:2500000", "100:1002:2500000:0", "800:8001:0:2500000" },
             Rows("SELECT COALESCE(p.AccountID, 0) || ':' || r.AccountID || ':' || r.Debtor || ':' || r.Creditor FROM DocRows r LEFT JOIN DocRows p ON p.docRowID=r.ParentRowId WHERE r.DocID=" + saved.docId).OrderBy(s => s));

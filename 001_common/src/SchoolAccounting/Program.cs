@@ -17,6 +17,8 @@ namespace SchoolAccounting
             Application.SetCompatibleTextRenderingDefault(false);
 
             Functions.InstallPath = Application.StartupPath;
+            Functions.SystemName = Application.ProductName;
+            Functions.SystemVersion = MyVariables.SoftwareVersion.ToString();
             if (Functions.DatabaseConnectionFileName.Equals(""))
                 Functions.DatabaseConnectionFileName = Functions.InstallPath + "\\Connection.info";
             if (Functions.SqLiteDefaultFile.Equals(""))
@@ -46,6 +48,7 @@ namespace SchoolAccounting
                 AppSettings.Default.currentOrgTitle = org.Rows[0]["Title"].ToString();
                 STVariables.CurrentOrgId = AppSettings.Default.currentOrgId;
                 STVariables.CurrentOrgName = AppSettings.Default.currentOrgTitle;
+                STVariables.VabastegiType = (VabastegiTypes)db.GetValueAsInt("VabastegiType");
             }
             frmSetting.LoadSetting();
             STVariables.docWorker = new DocWorker();

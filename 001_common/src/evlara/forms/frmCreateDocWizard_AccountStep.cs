@@ -137,6 +137,7 @@ namespace evlara.forms
         {
             long amount = numAmount.Value;
             doc.issueDate = dteDate.GetDateLong();
+            doc.EduYearId = StudentTeacherManagment.STYear.GetEduYearId(doc.issueDate);
             doc.title = txtTitle.Text.Trim();
             if (doc.title.Equals(""))
                 doc.title = GetDefaultTitle();

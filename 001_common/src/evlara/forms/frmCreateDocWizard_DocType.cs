@@ -149,7 +149,6 @@ namespace evlara.forms
         {
             doc.DocType = GetSelectedDocType();
             doc.fiscalYearId = ZalroNex.Properties.Settings.Default.currentFiscalYearId;
-            doc.EduYearId = STVariables.FiscalYearId;
             doc.IsFinalized = false;
             if (doc.attachment == null)
                 doc.attachment = "";

@@ -150,6 +150,7 @@ namespace evlara.forms
         public override void FillDoc()
         {
             doc.issueDate = dteDate.GetDateLong();
+            doc.EduYearId = StudentTeacherManagment.STYear.GetEduYearId(doc.issueDate);
             doc.title = txtTitle.Text.Trim();
             if (doc.title.Equals(""))
                 doc.title = frmCreateDocWizard_DocType.FirstDocType;

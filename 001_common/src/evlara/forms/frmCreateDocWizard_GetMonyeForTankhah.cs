@@ -167,6 +167,7 @@ namespace evlara.forms
         {
             long amount = numAmount.Value;
             doc.issueDate = dteDate.GetDateLong();
+            doc.EduYearId = STYear.GetEduYearId(doc.issueDate);
             doc.title = txtTitle.Text.Trim();
             if (doc.title.Equals(""))
                 doc.title = "بابت پرداخت تنخواه به " + frmCreateDocWizard_DocType.GetAccountTitle(TankhahAccountId);

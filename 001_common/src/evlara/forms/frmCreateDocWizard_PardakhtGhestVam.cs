@@ -45,7 +45,6 @@ namespace evlara.forms
             accountFilter = FilterAccountTypes.All;
             amountMessage = "مبلغ اصل قسط را وارد نمایید";
             AccountId = Accounts.VamDaryaftiAccountId;
-            KarmozdAccountId = Accounts.KarmozdVamAccountId;
             InitializeComponent("frmCreateDocWizard_PardakhtGhestVam", "ایجاد سند - پرداخت قسط وام",
                 "پرداخت قسط وام" + Environment.NewLine + "حساب وام، مبلغ اصل قسط و کارمزد آن را مشخص نمایید؛ نحوه پرداخت در مرحله بعد تعیین می شود",
                 "VamAccount", "حساب وام:", "اصل قسط (ریال):");
