@@ -31,7 +31,7 @@ public class WizardTests
     public void Receipt_voucher_is_saved_balanced_under_its_parent_accounts()
     {
         frmCreateDocWizard_Recieve step = new frmCreateDocWizard_Recieve(null, true);
-        step.RecieveAccountId = 8001;
+        step.AccountId = 8001;
         step.numAmount.Value = 2500000;
         step.txtBillNo.Text = "77";
         Assert.Equal(Accounts.SandooghAccountId, step.DepositAccountId);
@@ -85,7 +85,7 @@ public class WizardTests
         script.Enqueue(delegate (Form f)
         {
             frmCreateDocWizard_Payment dlg = (frmCreateDocWizard_Payment)f;
-            dlg.CostAccountId = 9019;
+            dlg.AccountId = 9019;
             dlg.ShowAccounts();
             dlg.numAmount.Value = 400000;
             dlg.txtTitle.Text = "خرید لوازم";
@@ -102,7 +102,7 @@ public class WizardTests
         script.Enqueue(delegate (Form f)
         {
             frmCreateDocWizard_Payment dlg = (frmCreateDocWizard_Payment)f;
-            paymentAgain = dlg.CostAccountId + "|" + dlg.txtCostAccount.Text + "|" + dlg.numAmount.Value + "|" + dlg.txtTitle.Text;
+            paymentAgain = dlg.AccountId + "|" + dlg.txtAccount.Text + "|" + dlg.numAmount.Value + "|" + dlg.txtTitle.Text;
             dlg.btnPrevious.PerformClick();
             return true;
         });

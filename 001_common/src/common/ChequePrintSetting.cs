@@ -50,7 +50,7 @@ namespace common
 
         private const string TABLE_NAME = "ChequePrintSetting";
 
-        public static string GetChequePrintSettingFileName()
+        private static string GetChequePrintSettingFileName()
         {
             string fontsFile = PrintManagment.GetPrintFontsFileName();
             return fontsFile.Substring(0, fontsFile.LastIndexOf("\\") + 1) + "ChequePrintSetting.dat";
@@ -97,32 +97,6 @@ namespace common
             cps.SignerY = GetValue(row, "SignerY", cps.SignerY);
             cps.SignerW = GetValue(row, "SignerW", cps.SignerW);
             return cps;
-        }
-
-        /// <summary>
-        /// Writes this setting as the one row of table ChequePrintSetting, values as text as the
-        /// print fonts file keeps them.
-        /// </summary>
-        public void Save()
-        {
-            string[] names = { "ShowX", "PrintPorFarajh",
-                "DateCharX", "DateCharY", "DateCharW", "DateNumberX", "DateNumberY", "DateNumberW",
-                "AmountCharX", "AmountCharY", "AmountCharW", "AmountNumberX", "AmountNumberY", "AmountNumberW",
-                "ReciverX", "ReciverY", "ReciverW", "SignerX", "SignerY", "SignerW" };
-            int[] values = { ShowX ? 1 : 0, PrintPorFarajh ? 1 : 0,
-                DateCharX, DateCharY, DateCharW, DateNumberX, DateNumberY, DateNumberW,
-                AmountCharX, AmountCharY, AmountCharW, AmountNumberX, AmountNumberY, AmountNumberW,
-                ReciverX, ReciverY, ReciverW, SignerX, SignerY, SignerW };
-            DataTable table = new DataTable(TABLE_NAME);
-            foreach (string name in names)
-                table.Columns.Add(name);
-            DataRow row = table.NewRow();
-            for (int i = 0; i < names.Length; i++)
-                row[names[i]] = values[i].ToString();
-            table.Rows.Add(row);
-            DataSet set = new DataSet();
-            set.Tables.Add(table);
-            File.WriteAllBytes(GetChequePrintSettingFileName(), DataPacker.PackDataSet(set));
         }
 
         private static int GetValue(DataRow row, string name, int defaultValue)

@@ -367,7 +367,7 @@ namespace evlara.forms
         /// Validates and writes the cheque, as the save button does. False, with a message, when
         /// something is missing or the database refused the row.
         /// </summary>
-        public bool SaveData()
+        private bool SaveData()
         {
             if (!IsDataEntryValid())
                 return false;

@@ -29,7 +29,7 @@ namespace evlara.forms
         public TextBox txtTitle;
 
         /// <summary>
-        /// The step's account; each step also names it after its role (e.g. CostAccountId).
+        /// The step's account.
         /// </summary>
         public long AccountId = -1;
 

@@ -13,18 +13,6 @@ namespace evlara.forms
     /// </summary>
     public class frmCreateDocWizard_DaryaftVam : frmCreateDocWizard_AccountStep
     {
-        /// <summary>
-        /// The loan account credited with the amount.
-        /// </summary>
-        public long VamAccountId
-        {
-            get { return AccountId; }
-            set { AccountId = value; }
-        }
-        public Label lblVamAccount { get { return lblAccount; } }
-        public TextBox txtVamAccount { get { return txtAccount; } }
-        public Button btnSelectVamAccount { get { return btnSelectAccount; } }
-
         public frmCreateDocWizard_DaryaftVam(docClass doc, bool createMode)
             : base(doc, createMode, frmCreateDocWizard_DocType.DaryaftVamDocType, CreateDocWizardSteps.SetPaymentTypeStep)
         {

@@ -100,7 +100,7 @@ namespace evlara.forms
         /// <summary>
         /// The type chosen on the form, or "" when nothing is chosen.
         /// </summary>
-        public string GetSelectedDocType()
+        private string GetSelectedDocType()
         {
             if (rdoRecieve.Checked) return SaveRecievesDocType;
             if (rdoPayment.Checked) return PaymentDocType;
@@ -118,7 +118,7 @@ namespace evlara.forms
         /// The wizard step that builds a voucher of the given type, or "" for a type the wizard does
         /// not build.
         /// </summary>
-        public static string GetStepOfDocType(string docType)
+        private static string GetStepOfDocType(string docType)
         {
             if (docType.Equals(SaveRecievesDocType)) return CreateDocWizardSteps.CreateRecieveDocStep;
             if (docType.Equals(PaymentDocType)) return CreateDocWizardSteps.CreatePaymentDocStep;

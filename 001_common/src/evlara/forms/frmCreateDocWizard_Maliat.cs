@@ -15,18 +15,6 @@ namespace evlara.forms
     {
         public Button btnMaliatRemain;
 
-        /// <summary>
-        /// The account debited with the amount.
-        /// </summary>
-        public long MaliatAccountId
-        {
-            get { return AccountId; }
-            set { AccountId = value; }
-        }
-        public Label lblMaliatAccount { get { return lblAccount; } }
-        public TextBox txtMaliatAccount { get { return txtAccount; } }
-        public Button btnSelectMaliatAccount { get { return btnSelectAccount; } }
-
         public frmCreateDocWizard_Maliat(docClass doc, bool createMode)
             : base(doc, createMode, frmCreateDocWizard_DocType.MaliatDocType, CreateDocWizardSteps.SetPaymentTypeStep)
         {

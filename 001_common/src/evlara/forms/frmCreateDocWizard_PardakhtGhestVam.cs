@@ -23,17 +23,6 @@ namespace evlara.forms
         public NumberBox numKarmozdAmount;
 
         /// <summary>
-        /// The loan account, debited with the principal part.
-        /// </summary>
-        public long VamAccountId
-        {
-            get { return AccountId; }
-            set { AccountId = value; }
-        }
-        public Label lblVamAccount { get { return lblAccount; } }
-        public TextBox txtVamAccount { get { return txtAccount; } }
-        public Button btnSelectVamAccount { get { return btnSelectAccount; } }
-        /// <summary>
         /// The loan fee (cost) account, debited with the fee part.
         /// </summary>
         public long KarmozdAccountId = -1;

@@ -12,18 +12,6 @@ namespace evlara.forms
     /// </summary>
     public class frmCreateDocWizard_Payment : frmCreateDocWizard_AccountStep
     {
-        /// <summary>
-        /// The account debited with the amount.
-        /// </summary>
-        public long CostAccountId
-        {
-            get { return AccountId; }
-            set { AccountId = value; }
-        }
-        public Label lblCostAccount { get { return lblAccount; } }
-        public TextBox txtCostAccount { get { return txtAccount; } }
-        public Button btnSelectCostAccount { get { return btnSelectAccount; } }
-
         public frmCreateDocWizard_Payment(docClass doc, bool createMode)
             : base(doc, createMode, frmCreateDocWizard_DocType.PaymentDocType, CreateDocWizardSteps.SetPaymentTypeStep)
         {

@@ -12,18 +12,6 @@ namespace evlara.forms
     /// </summary>
     public class frmCreateDocWizard_Recieve : frmCreateDocWizard_DepositStep
     {
-        /// <summary>
-        /// The account the money comes from (creditor row).
-        /// </summary>
-        public long RecieveAccountId
-        {
-            get { return AccountId; }
-            set { AccountId = value; }
-        }
-        public Label lblRecieveAccount { get { return lblAccount; } }
-        public TextBox txtRecieveAccount { get { return txtAccount; } }
-        public Button btnSelectRecieveAccount { get { return btnSelectAccount; } }
-
         public frmCreateDocWizard_Recieve(docClass doc, bool createMode)
             : base(doc, createMode, frmCreateDocWizard_DocType.SaveRecievesDocType)
         {

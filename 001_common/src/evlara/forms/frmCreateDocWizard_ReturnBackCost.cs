@@ -12,18 +12,6 @@ namespace evlara.forms
     /// </summary>
     public class frmCreateDocWizard_ReturnBackCost : frmCreateDocWizard_DepositStep
     {
-        /// <summary>
-        /// The account credited with the amount.
-        /// </summary>
-        public long CostAccountId
-        {
-            get { return AccountId; }
-            set { AccountId = value; }
-        }
-        public Label lblCostAccount { get { return lblAccount; } }
-        public TextBox txtCostAccount { get { return txtAccount; } }
-        public Button btnSelectCostAccount { get { return btnSelectAccount; } }
-
         public frmCreateDocWizard_ReturnBackCost(docClass doc, bool createMode)
             : base(doc, createMode, frmCreateDocWizard_DocType.ReturnBackCostDocType)
         {

@@ -16,18 +16,6 @@ namespace evlara.forms
     {
         public Button btnRemain;
 
-        /// <summary>
-        /// The account credited with the amount.
-        /// </summary>
-        public long TankhahAccountId
-        {
-            get { return AccountId; }
-            set { AccountId = value; }
-        }
-        public Label lblTankhahAccount { get { return lblAccount; } }
-        public TextBox txtTankhahAccount { get { return txtAccount; } }
-        public Button btnSelectTankhahAccount { get { return btnSelectAccount; } }
-
         public frmCreateDocWizard_ReturnTankhahRemain(docClass doc, bool createMode)
             : base(doc, createMode, frmCreateDocWizard_DocType.ReturnTankhahRemainDocType)
         {

@@ -155,26 +155,9 @@ namespace evlara.forms
         }
 
         /// <summary>
-        /// Moves the grid to the cheque with this id, as a click on its row would. False when it is
-        /// not listed.
-        /// </summary>
-        public bool SelectCheque(long chequeId)
-        {
-            foreach (DataGridViewRow r in dgv1.Rows)
-            {
-                if (ToLong(r.Cells[colChequeId.Index].Value) == chequeId)
-                {
-                    dgv1.CurrentCell = r.Cells[colSerialNo.Index];
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        /// <summary>
         /// Accepts the current row, as the OK button does.
         /// </summary>
-        public void AcceptSelected()
+        private void AcceptSelected()
         {
             long chequeId = GetCurrentChequeId();
             if (chequeId <= 0 || dtCheques == null)

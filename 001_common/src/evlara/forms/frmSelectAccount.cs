@@ -211,23 +211,9 @@ namespace evlara.forms
         }
 
         /// <summary>
-        /// Selects an account from code, as a click on its node would. False when it is not in the
-        /// tree.
-        /// </summary>
-        public bool SelectAccount(long accountId)
-        {
-            TreeNode[] nodes = tvAccounts.Nodes.Find(accountId.ToString(), true);
-            if (nodes.Length == 0)
-                return false;
-            tvAccounts.SelectedNode = nodes[0];
-            nodes[0].EnsureVisible();
-            return true;
-        }
-
-        /// <summary>
         /// Accepts the selected node when it is a selectable account, as the OK button does.
         /// </summary>
-        public void AcceptSelected()
+        private void AcceptSelected()
         {
             common.AccountClass a = GetNodeAccount();
             if (!IsSelectable(a))

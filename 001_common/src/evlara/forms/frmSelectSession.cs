@@ -136,27 +136,9 @@ namespace evlara.forms
         }
 
         /// <summary>
-        /// Moves to the session with this id, as a click on its row would. False when it is not
-        /// listed.
-        /// </summary>
-        public bool SelectSession(long sessionId)
-        {
-            foreach (DataGridViewRow r in dgvSessions.Rows)
-            {
-                if (frmSearchCheques.ToLong(r.Cells[colSessionId.Index].Value) == sessionId)
-                {
-                    dgvSessions.CurrentCell = r.Cells[colSessionNo.Index];
-                    loadCheques();
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        /// <summary>
         /// Chooses the current session for a new cheque, as the "new cheque" button does.
         /// </summary>
-        public void AcceptNewCheque()
+        private void AcceptNewCheque()
         {
             long id = GetCurrentSessionId();
             if (id <= 0)
@@ -172,7 +154,7 @@ namespace evlara.forms
         /// <summary>
         /// Chooses the current cheque of the session, as the "use this cheque" button does.
         /// </summary>
-        public void AcceptExistingCheque()
+        private void AcceptExistingCheque()
         {
             long id = GetCurrentChequeId();
             if (id <= 0)
