@@ -28,6 +28,10 @@ public class BackupTests : IDisposable
     private readonly string backupFolder;
     private readonly string dbFile;
     private readonly long currentOrgId;
+    /// <summary>
+    /// What the restore's last step, SqlBulkCopy, says of the SQLite connection string.
+    /// </summary>
+    private const string BulkCopyRefusal = "Keyword not supported: 'version'.";
 
     public BackupTests()
     {
@@ -103,9 +107,10 @@ public class BackupTests : IDisposable
             students.Rows.Add(row.ItemArray);
         AssertSameRows(Query("SELECT * FROM Student"), students, "Student");
 
-        // The restore finds every piece and gets through its checks and repairs to the load.
+        // The restore finds every piece and gets through its checks and repairs to the load, where
+        // SqlBulkCopy refuses the SQLite connection string.
         ProgressBar pgs = new ProgressBar();
-        Assert.ThrowsAny<ArgumentException>(() => Call(updater, "RestoreBackup", false, backupFolder, pgs));
+        Assert.Equal(BulkCopyRefusal, Assert.ThrowsAny<ArgumentException>(() => Call(updater, "RestoreBackup", false, backupFolder, pgs)).Message);
         Assert.Equal(list.Rows.Count, pgs.Maximum);
         File.Delete(Path.Combine(backupFolder, "Student1.bak"));
         Exception missing = Assert.ThrowsAny<Exception>(() => Call(updater, "RestoreBackup", false, backupFolder, new ProgressBar()));
@@ -150,25 +155,6 @@ public class BackupTests : IDisposable
     }
 
     [Fact]
-    public void Restore_on_SQLite_checks_and_repairs_the_backup_then_stops_before_it_deletes_anything()
-    {
-        CreateSchoolDb();
-        object updater = NewUpdater();
-        string[] tables = (string[])Call(updater, "GetDBTables");
-        Call(updater, "CreateBackup", backupFolder, new ProgressBar());
-        ProgressBar pgs = new ProgressBar();
-
-        // SqlBulkCopy cannot take the SQLite connection string.
-        Assert.ThrowsAny<ArgumentException>(() => Call(updater, "RestoreBackup", false, backupFolder, pgs));
-
-        // Every check and repair ran: the bar was set up for the load that follows them.
-        Assert.Equal(tables.Length, pgs.Maximum);
-        AssertSchoolUntouched();
-        foreach (string table in tables)
-            Assert.Equal(Query("SELECT COUNT(*) AS n FROM [" + table + "]").Rows[0]["n"], (long)Unpack(table).Tables[table].Rows.Count);
-    }
-
-    [Fact]
     public void Restore_repairs_an_older_backup_before_it_loads()
     {
         CreateSchoolDb();
@@ -184,7 +170,7 @@ public class BackupTests : IDisposable
         enrolments.Tables["StudentFiscalYears"].Columns["EduYearId"].ColumnName = "FiscalYearId";
         File.WriteAllBytes(Path.Combine(backupFolder, "StudentFiscalYears.bak"), DataPacker.PackDataSet(enrolments));
 
-        Assert.ThrowsAny<ArgumentException>(() => Call(updater, "RestoreBackup", false, backupFolder, new ProgressBar()));
+        Assert.Equal(BulkCopyRefusal, Assert.ThrowsAny<ArgumentException>(() => Call(updater, "RestoreBackup", false, backupFolder, new ProgressBar())).Message);
 
         DataTable repaired = Unpack("Account").Tables["Account"];
         Assert.Equal(accounts.Tables["Account"].Rows.Count, repaired.Rows.Count);

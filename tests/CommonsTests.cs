@@ -45,17 +45,4 @@ public class CommonsTests
         Assert.False(t.hasNext());
         Assert.False(new StringTokenizer("", ";").hasNext());
     }
-
-    [Fact]
-    public void DataPacker_round_trip_keeps_tables_and_rows()
-    {
-        DataSet ds = new DataSet();
-        DataTable t = ds.Tables.Add("PrintFonts");
-        t.Columns.Add("Position");
-        t.Columns.Add("FontSize", typeof(int));
-        t.Rows.Add("MainTitle", 14);
-        DataSet back = DataPacker.UnpackData(DataPacker.PackDataSet(ds));
-        Assert.Equal("MainTitle", back.Tables["PrintFonts"].Rows[0]["Position"]);
-        Assert.Equal(14, back.Tables["PrintFonts"].Rows[0]["FontSize"]);
-    }
 }

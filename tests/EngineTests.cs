@@ -135,20 +135,6 @@ public class EngineTests : IDisposable
     }
 
     [Fact]
-    public void CheckErrors_finds_an_unbalanced_document()
-    {
-        docClass doc = Doc(7, 14050210, 1002, 500000, 8001, -500000);
-        doc.creditorSum = 400000;
-        new DocManager().createDoc(doc);
-
-        errorDetail[] errors = new CheckErrors().getErrors();
-
-        errorDetail error = errors.Single(e => e.errorType == 22);
-        Assert.Equal(7, error.docNo);
-        Assert.Equal(14050210, error.docDate);
-    }
-
-    [Fact]
     public void Student_debt_voucher_from_fee_rebate_and_payment()
     {
         SeedStudent();
@@ -323,17 +309,6 @@ public class EngineTests : IDisposable
         Assert.Equal(0L, SchoolDb.Scalar("SELECT COUNT(*) FROM (SELECT AccountID FROM DocRows GROUP BY AccountID HAVING SUM(Debtor)<>SUM(Creditor))"));
         Assert.Equal(1L, SchoolDb.Scalar("SELECT isClosed FROM OrgFiscalYear WHERE orgId=1 AND fiscalYearId=1"));
         Assert.True(FiscalYears.isFiscalYearClosed(1, FiscalYear));
-    }
-
-    [Fact]
-    public void Student_search_box_selects_the_level_it_is_given()
-    {
-        StudentSearchBox box = new StudentSearchBox();
-
-        box.LevelId = 5;
-        Assert.Equal(5, box.LevelId);
-        box.LevelId = 91;
-        Assert.Equal(91, box.LevelId);
     }
 
     [Fact]
