@@ -1097,8 +1097,6 @@ namespace AccountingEngin
                 db.RunSQL("delete from docs where docid=" + docId);
             }
 
-            DeleteLostDocRows(db);
-
             // When cheques are kept, they are unlinked by setting docId and docNo to 0, not to
             // null.
             if (DeleteCheque)
@@ -1108,19 +1106,6 @@ namespace AccountingEngin
             db.DisConnect();
             // The counter is raised on every deletion.
             AppSettings.Default.DocsCounter += 1;
-        }
-
-        /// <summary>
-        /// Deletes the rows whose voucher is gone, then the details and payments whose row is gone.
-        /// Every place that deletes from Docs calls it, because SQLite has no relation that takes a
-        /// voucher's rows with it. Left in place, those rows would join the next voucher that is
-        /// given the same docId.
-        /// </summary>
-        public static void DeleteLostDocRows(DBAccess db)
-        {
-            db.RunSQL("delete from DocRows where DocID NOT IN (select docId from Docs)");
-            db.RunSQL("delete from DocRowDetails where docRowId NOT IN (select docRowId from DocRows)");
-            db.RunSQL("delete from DocRowPayments where docRowId NOT IN (select docRowId from DocRows)");
         }
 
         public long getSumDebtor(long docId, DBAccess db)

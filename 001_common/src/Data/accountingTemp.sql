@@ -386,6 +386,15 @@ CREATE TABLE DocRowPayments (
     SendState INTEGER
 );
 
+-- A deleted document takes its rows, their details and payments with it, as the
+-- cascading relation does on SQL Server; the code deletes only from Docs.
+CREATE TRIGGER DocsDelete AFTER DELETE ON Docs
+BEGIN
+    DELETE FROM DocRowDetails WHERE docRowId IN (SELECT docRowID FROM DocRows WHERE DocID = OLD.docId);
+    DELETE FROM DocRowPayments WHERE docRowId IN (SELECT docRowID FROM DocRows WHERE DocID = OLD.docId);
+    DELETE FROM DocRows WHERE DocID = OLD.docId;
+END;
+
 -- Work tables of the daily book, per-school and monthly views.
 CREATE TABLE DocRowsTemp (
     docRowID            INTEGER PRIMARY KEY,

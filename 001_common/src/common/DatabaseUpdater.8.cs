@@ -392,7 +392,6 @@ namespace common
                     // below recreates them.
                     db.Condition = "(DocType=" + DBAccess.NN + "'" + StudentDocTypes .DocType_SaveStudentDebtor  + "') OR(DocType=" + DBAccess.NN + "'" + StudentDocTypes .DocType_SaveStudentDebtorEdit + "') OR(DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentRebate + "') OR(DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentRebateEdit + "')";
                     db.Delete();
-                    AccountingEngin.DocManager.DeleteLostDocRows(db);
                     if (STVariables.docWorker == null)
                         STVariables.docWorker = new DocWorker();
                     // Regenerates vouchers for the years 1390 through 1392 inclusive; the debtor

@@ -135,7 +135,6 @@ namespace common
             // Deletes with the same condition that was just loaded, so every older voucher of this
             // type for the year goes, not just the first.
             db.Delete();
-            DocManager.DeleteLostDocRows(db);
 
             DocManager man = new DocManager();
             long DocId = 0, DocNo = 0, IssueDate = 0;
@@ -421,7 +420,6 @@ namespace common
                 // The old correction voucher is deleted before it is rebuilt. Only its number,
                 // issue date and title carry over to the new one.
                 db.Delete();
-                DocManager.DeleteLostDocRows(db);
 
                 //کپی ردیفهای سند پاک شده در لیست
                 foreach (DataRow row in dt.Rows)
@@ -704,7 +702,6 @@ namespace common
             db.Condition = "(DocType=" + DBAccess.NN + "'" + StudentTeacherManagment.StudentDocTypes.DocType_SaveStudentRebate + "')AND(EduYearId=" + EduYearId + ")";
             System.Data.DataTable dt = db.LoadRecords();
             db.Delete();
-            DocManager.DeleteLostDocRows(db);
 
             DocManager man = new DocManager();
             long DocId = 0, DocNo = 0, IssueDate = 0;
@@ -935,7 +932,6 @@ namespace common
                 db.ResetDB();
                 db.Condition = "docId=" + DocId;
                 db.Delete();
-                DocManager.DeleteLostDocRows(db);
 
                 //کپی ردیفهای سند پاک شده در لیست
                 foreach (DataRow row in dt.Rows)
@@ -1252,7 +1248,6 @@ namespace common
                 cmd = @"DELETE  FROM Docs WHERE ((DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentPayment + @"')OR(DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentPayments WHERE NOT(StudentPayments.docId IS NULL)))";
                 db.RunSQL(cmd);//            ok
             }
-            DocManager.DeleteLostDocRows(db);
             db.DisConnect();
             // DocsCounter counts vouchers created in this session. The setting is only raised
             // here, not saved.
@@ -1503,7 +1498,6 @@ namespace common
                 cmd = @"DELETE  FROM Docs WHERE ((DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentPayment + @"')OR(DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentPayments WHERE NOT(StudentPayments.docId IS NULL)))";
                 db.RunSQL(cmd);//            ok
             }
-            DocManager.DeleteLostDocRows(db);
             db.DisConnect();
             
             Properties.Settings.Default.DocsCounter++;
@@ -2173,7 +2167,6 @@ namespace common
                 cmd = @"DELETE  FROM Docs WHERE ((DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentCheques + @"')OR(DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentChequesPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentCheques WHERE NOT(StudentCheques.docId IS NULL)))";
                 db.RunSQL(cmd);//            ok
             }
-            DocManager.DeleteLostDocRows(db);
 
             db.DisConnect();
             Properties.Settings.Default.DocsCounter++;
@@ -2341,7 +2334,6 @@ namespace common
                 cmd = @"DELETE  FROM Docs WHERE ((DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentCheques + @"')OR(DocType=" + DBAccess.NN + "'" + StudentDocTypes.DocType_SaveStudentChequesPishPardakht + @"'))AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId FROM StudentCheques WHERE NOT(StudentCheques.docId IS NULL)))";
                 db.RunSQL(cmd);//            ok
             }
-            DocManager.DeleteLostDocRows(db);
 
             db.DisConnect();
             Properties.Settings.Default.DocsCounter++;
@@ -2465,7 +2457,6 @@ namespace common
                 cmd = @"DELETE  FROM Docs WHERE (DocType=" + DBAccess.NN + "'" + doc.DocType + @"')AND(FiscalYearID=" + doc.fiscalYearId + @")AND(docID NOT IN (SELECT docId2 FROM StudentCheques WHERE NOT(StudentCheques.docId2 IS NULL)))";
                 db.RunSQL(cmd);//            ok
             }
-            DocManager.DeleteLostDocRows(db);
 
 
             db.DisConnect();
