@@ -53,6 +53,9 @@ public class ReaportGeneratorTests : IDisposable
             Click(frm, dgv2, "IsCurrency", amount);
             int paid = AddRow(frm, dgv2, "FieldName", "Paid", "FarsiFieldName", "پرداخت شده");
             Click(frm, dgv2, "IsLogical", paid);
+            // The Delete key: Mono's grid drops the row with Rows.RemoveAt, which raises only RowsRemoved.
+            dgv2.Rows.RemoveAt(AddRow(frm, dgv2, "FieldName", "Note"));
+            dgv1.Rows.RemoveAt(AddRow(frm, dgv1, "TableName", "Temp"));
 
             typeof(frmCreateBasicInfo).GetMethod("button1_Click", Private).Invoke(frm, new object[] { frm, EventArgs.Empty });
         }

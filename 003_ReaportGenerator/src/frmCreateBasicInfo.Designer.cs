@@ -113,7 +113,7 @@ namespace ReaportGenerator
             this.dgv1.Size = new System.Drawing.Size(396, 571);
             this.dgv1.TabIndex = 0;
             this.dgv1.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv1_CellValueChanged);
-            this.dgv1.UserDeletingRow += new System.Windows.Forms.DataGridViewRowCancelEventHandler(this.dgv1_UserDeletingRow);
+            this.dgv1.RowsRemoved += new System.Windows.Forms.DataGridViewRowsRemovedEventHandler(this.dgv1_RowsRemoved);
             this.dgv1.UserAddedRow += new System.Windows.Forms.DataGridViewRowEventHandler(this.dgv1_UserAddedRow);
             this.dgv1.CurrentCellChanged += new System.EventHandler(this.dgv1_CurrentCellChanged);
             this.dgv1.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv1_CellContentClick);
@@ -153,7 +153,7 @@ namespace ReaportGenerator
             this.dgv2.Size = new System.Drawing.Size(554, 571);
             this.dgv2.TabIndex = 1;
             this.dgv2.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv2_CellValueChanged);
-            this.dgv2.UserDeletingRow += new System.Windows.Forms.DataGridViewRowCancelEventHandler(this.dgv2_UserDeletingRow);
+            this.dgv2.RowsRemoved += new System.Windows.Forms.DataGridViewRowsRemovedEventHandler(this.dgv2_RowsRemoved);
             this.dgv2.UserAddedRow += new System.Windows.Forms.DataGridViewRowEventHandler(this.dgv2_UserAddedRow);
             this.dgv2.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv2_CellContentClick);
             // 

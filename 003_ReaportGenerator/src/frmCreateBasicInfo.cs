@@ -662,20 +662,30 @@ namespace ReaportGenerator
         }
 
         /// <summary>
-        /// Removes the same index from tables before the grid drops the row, keeping the two in
-        /// step.
+        /// Removes the same index from tables after the grid drops the row, keeping the two in
+        /// step. Mono's grid raises only RowsRemoved for a row deleted with the Delete key (no
+        /// UserDeletingRow); it also raises it when it takes away its new-row placeholder, which
+        /// has no table. dgv2 is reloaded on the next row change, since the row indices moved.
         /// </summary>
-        private void dgv1_UserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+        private void dgv1_RowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
         {
-            tables.RemoveAt(e.Row.Index);
+            if (IsFirstTime || e.RowIndex >= tables.Count)
+                return;
+
+            tables.RemoveAt(e.RowIndex);
+            CurrentRowIndex = -1;
         }
 
         /// <summary>
-        /// Removes the field at the deleted row's index from the current table.
+        /// Removes the field at the deleted row's index from the current table. Rows cleared while
+        /// dgv1 is on its placeholder, and dgv2's own placeholder, have no field.
         /// </summary>
-        private void dgv2_UserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+        private void dgv2_RowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
         {
-            tables[dgv1.CurrentRow.Index].Fields.RemoveAt(e.Row.Index);
+            if (IsFirstTime || dgv1.CurrentRow == null || dgv1.CurrentRow.Index >= tables.Count || e.RowIndex >= tables[dgv1.CurrentRow.Index].Fields.Count)
+                return;
+
+            tables[dgv1.CurrentRow.Index].Fields.RemoveAt(e.RowIndex);
         }
     }
 }
