@@ -114,6 +114,7 @@ namespace ReaportGenerator
             this.dgv1.TabIndex = 0;
             this.dgv1.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv1_CellValueChanged);
             this.dgv1.RowsRemoved += new System.Windows.Forms.DataGridViewRowsRemovedEventHandler(this.dgv1_RowsRemoved);
+            this.dgv1.RowLeave += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv1_RowLeave);
             this.dgv1.UserAddedRow += new System.Windows.Forms.DataGridViewRowEventHandler(this.dgv1_UserAddedRow);
             this.dgv1.CurrentCellChanged += new System.EventHandler(this.dgv1_CurrentCellChanged);
             this.dgv1.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv1_CellContentClick);
@@ -154,6 +155,7 @@ namespace ReaportGenerator
             this.dgv2.TabIndex = 1;
             this.dgv2.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv2_CellValueChanged);
             this.dgv2.RowsRemoved += new System.Windows.Forms.DataGridViewRowsRemovedEventHandler(this.dgv2_RowsRemoved);
+            this.dgv2.RowLeave += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv2_RowLeave);
             this.dgv2.UserAddedRow += new System.Windows.Forms.DataGridViewRowEventHandler(this.dgv2_UserAddedRow);
             this.dgv2.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv2_CellContentClick);
             // 

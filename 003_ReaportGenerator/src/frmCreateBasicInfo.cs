@@ -384,6 +384,27 @@ namespace ReaportGenerator
         }
 
         /// <summary>
+        /// Copies the row being left into tables again. Mono reports the first value typed into a
+        /// new row as null to CellValueChanged, because the grid still counts the row as its new
+        /// row then; by RowLeave it is an ordinary row holding the value. The placeholder is
+        /// skipped.
+        /// </summary>
+        private void dgv1_RowLeave(object sender, DataGridViewCellEventArgs e)
+        {
+            if (!dgv1.Rows[e.RowIndex].IsNewRow)
+                dgv1_CellValueChanged(sender, e);
+        }
+
+        /// <summary>
+        /// As dgv1_RowLeave, for the field rows of the current table.
+        /// </summary>
+        private void dgv2_RowLeave(object sender, DataGridViewCellEventArgs e)
+        {
+            if (!dgv2.Rows[e.RowIndex].IsNewRow)
+                dgv2_CellValueChanged(sender, e);
+        }
+
+        /// <summary>
         /// Builds the FieldClass for the new row and appends it to the current table, so it lands
         /// at the same index as the row in dgv2.
         /// </summary>
