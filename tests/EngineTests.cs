@@ -94,7 +94,8 @@ public class EngineTests : IDisposable
         docClass first = man.createDoc(Doc(1, 14050210, 1002, 500000, 8001, -500000));
         docClass second = man.createDoc(Doc(2, 14050310, 9019, 200000, 1002, -200000));
 
-        man.generateDailyPageNo(FiscalYear, 700);
+        // The list of documents pages the daily book before it prints them.
+        new SchoolAccounting.frmHome().DocsList();
 
         Assert.Equal("1,1,1,2", string.Join(",", Column("SELECT DailyPageNo FROM DocRows WHERE AccountID IN (1002, 8001, 9019) ORDER BY DocID, rowOrder")));
         Assert.Equal(0L, SchoolDb.Scalar("SELECT MAX(DailyPageNo) FROM DocRows WHERE AccountID IN (100, 800, 900)"));

@@ -151,11 +151,15 @@ namespace SchoolAccounting
 
         /// <summary>
         /// The active documents of the fiscal year, one voucher after another by document number.
+        /// The daily-book pages of the document rows are set first, as بازسازي اسناد sets them,
+        /// so each voucher names the page it is on.
         /// </summary>
         public void DocsList()
         {
             int fiscalYearId = AppSettings.Default.currentFiscalYearId;
             long orgId = AppSettings.Default.currentOrgId;
+            PaperTypeClass paper = PaperTypeClass.Load(PrintManagment.GetPrintFontsFileName());
+            new DocManager().generateDailyPageNo(fiscalYearId, paper.Width - (paper.MarginLeft + paper.MarginRight));
             DBAccess db = DBAccess.GetDB("Docs");
             db.Condition = "(fiscalYearId=" + fiscalYearId + ")AND(IsActive=1)";
             db.OrderBy = "docNo";
