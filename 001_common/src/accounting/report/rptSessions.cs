@@ -154,7 +154,7 @@ namespace accounting.report
             X = F_X;
             printCenter("", PrintFontClass.fontAllText, X, Y, W, H, true);
 
-            W = paperType.Width / 6;
+            W = paperType.Width / 9;
 
             printRight(
                            Functions.GetFarsiText(db.GetValueAsString("endTime")),
