@@ -321,16 +321,9 @@ namespace accounting.report
 
             Y += H;
 
-            // When the last decision line is printed, the signatures are drawn right away under
-            // the decisions. Later printFooter calls still print them again, because the flag
-            // stays set.
+            // The signatures are drawn by printFooter, which the print driver calls at the end of
+            // the page, under the decisions or under the cheques that follow them.
             footerMustBePrinted = true;
-
-            if (decisionIndex == decisions.Length)
-            {
-                printFooter();
-                Y += H;
-            }
 
             db.DisConnect();
         }
@@ -388,12 +381,11 @@ namespace accounting.report
             while (Y + (num + 2 + lines.Length) * H + FOOTER_HEIGHT > paperHeight)
                 num--;
 
-            // If not even one cheque fits, the footer is suppressed and the whole section moves to
-            // the next page.
+            // If not even one cheque fits, the whole section moves to the next page; the footer
+            // flag is left as the sections before set it, so the decisions keep their signatures.
             if (num <= 0)
             {
                 db.DisConnect();
-                footerMustBePrinted = false;
                 return;
             }
 
