@@ -178,14 +178,15 @@ namespace accounting.report
             X = F_X;
             W = paperType.Width;
             // The header moves Y down one main-title height per line, but the two titles are drawn
-            // one H lower than that, so each title sits below the Y it was given.
+            // one H lower than that, so each title sits below the Y it was given; after the school
+            // name Y moves two lines, so the column titles come below it.
             H = PrintManagment.GetTextHeight(PrintFontClass.fontMainTitle, " ");
             printLeft("منتهي به تاريخ :" + Functions.GetFarsiText(DateTimeManager.ChangeDate(endDate)), PrintFontClass.fontDate, X, Y, W, H, false);
             Y = Y + H;
             printCenter("تراز آزمايشي چهار ستوني", PrintFontClass.fontMainTitle, X, Y + H, W, H, false);
             Y = Y + H;
             printCenter(SchoolName, PrintFontClass.fontMainTitle, X, Y + H, W, H, false);
-            Y=Y+H;
+            Y=Y+H+H;
             H = PrintManagment.GetTextHeight(PrintFontClass.fontListTitle, " ");
             H = H * 2;
             foreach (printFields tmpPrintFields in currentPrintFields)
