@@ -166,7 +166,7 @@ namespace accounting.report
             printCenter("تراز آزمايشي هشت ستوني", PrintFontClass.fontMainTitle, X, Y + H, W, H, false);
             Y = Y + H;
             printCenter(SchoolName, PrintFontClass.fontMainTitle, X, Y + H, W, H, false);
-            Y = Y+H;
+            Y = Y+H+H;
             H = PrintManagment.GetTextHeight(PrintFontClass.fontListTitle, " ");
             H = H * 2;
             for (int i = 0; i < currentPrintFields.Length; i++)
