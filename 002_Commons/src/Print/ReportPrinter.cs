@@ -35,7 +35,6 @@ namespace Commons.Print
 
         private int reportIndex;
         private PrintManager currentReport;
-        private int pageCount;
         /// <summary>
         /// Set while DrawPages calls the page handler on bitmaps itself.
         /// </summary>
@@ -61,24 +60,11 @@ namespace Commons.Print
             SetPageSettings(document.DefaultPageSettings, PaperTypeClass.Load(paperFileName));
         }
 
-        public PrintDocument Document
-        {
-            get { return document; }
-        }
-
-        /// <summary>
-        /// Pages drawn by the last print.
-        /// </summary>
-        public int PageCount
-        {
-            get { return pageCount; }
-        }
-
         /// <summary>
         /// The paper in printer terms: the size of the upright sheet, landscape turning it, and
         /// the margins. All in hundredths of an inch, as PaperTypeClass keeps them.
         /// </summary>
-        public static void SetPageSettings(PageSettings settings, PaperTypeClass paper)
+        private static void SetPageSettings(PageSettings settings, PaperTypeClass paper)
         {
             // Mono's preview and printing make the page from PaperSize alone and ignore
             // Landscape, so there a landscape page is given as a sheet turned on its side.
@@ -101,7 +87,6 @@ namespace Commons.Print
         {
             reportIndex = 0;
             currentReport = null;
-            pageCount = 0;
             PrintFontClass.LoadFonts();
         }
 
@@ -132,7 +117,6 @@ namespace Commons.Print
             currentReport.printHeader();
             currentReport.printContent();
             currentReport.printFooter();
-            pageCount++;
             if (currentReport.hasNextPage())
             {
                 e.HasMorePages = true;
@@ -151,11 +135,6 @@ namespace Commons.Print
         /// <summary>
         /// Shows the pages in a preview window, from which the user prints them.
         /// </summary>
-        public void ShowPreview()
-        {
-            ShowPreview(null);
-        }
-
         public void ShowPreview(IWin32Window owner)
         {
             if (!HasPrinter())
@@ -271,7 +250,7 @@ namespace Commons.Print
             return pages;
         }
 
-        public static bool HasPrinter()
+        private static bool HasPrinter()
         {
             try
             {
