@@ -292,7 +292,7 @@ namespace AccountingEngin
         
         /// <summary>
         /// Walks up parent links until it reaches an account whose parentId is 0. An unknown
-        /// accountId, or a broken parent chain, gives a null account inside the loop.
+        /// accountId, or a broken parent chain, returns null.
         /// </summary>
         public static common.AccountClass getMainParentAccountById(long accountId)
         {
@@ -301,7 +301,7 @@ namespace AccountingEngin
             if (accounts == null)
                 return null;
             common.AccountClass account = getAccountById(accountId);
-            while (account.parentId != 0)
+            while (account != null && account.parentId != 0)
             {
                 account = getParentAccountById(account.ID);
             }
@@ -879,25 +879,25 @@ namespace AccountingEngin
             return getAccountsByParent(middleAccountId);
         }
         /// <summary>
-        /// Next code under parent: the last sibling's ID plus one, in cache order. Example:
+        /// Next code under parent: the highest sibling ID plus one. Example:
         /// siblings 1101 and 1102 give 1103.
         /// </summary>
         public static long getProperAccountCode(common.AccountClass parent)
         {
             long newLastNumber = 0;
-            // New root account. With no roots it returns 1, otherwise the last root's ID plus one.
+            // New root account. With no roots it returns 1, otherwise the highest root ID plus one.
             if (parent == null)
             {
                 common.AccountClass[] sameLevel = Accounts.getAccountsByParent(0);
                 if (sameLevel != null)
-                    newLastNumber = sameLevel[sameLevel.Length - 1].ID;
+                    foreach (common.AccountClass acc in sameLevel) newLastNumber = Math.Max(newLastNumber, acc.ID);
                 return newLastNumber + 1;                
             }
             else 
             {
                 common.AccountClass[] sameLevel = Accounts.getAccountsByParent(parent.ID);
                 if (sameLevel != null)
-                    newLastNumber = sameLevel[sameLevel.Length - 1].ID;
+                    foreach (common.AccountClass acc in sameLevel) newLastNumber = Math.Max(newLastNumber, acc.ID);
 
                 newLastNumber++;
                 
