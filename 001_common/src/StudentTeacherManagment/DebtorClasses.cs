@@ -531,16 +531,15 @@ namespace StudentTeacherManagment
             /// تمام پرداخت های انجام شده (مثل شهریه پرداخت شده) را نشان میدهد
             if (ContainUnPassedCheque && ContainZemanatiCheque)
             {
-                // Uncleared guarantee cheques are added back through ZemanatiCheque, but cleared
-                // guarantee cheques are in both terms. For example, 100 cleared normal + 40
-                // cleared guarantee + 30 uncleared guarantee gives 140 + 70 = 210.
-                return Naghdi + PassedOrNotZemanatiCheque + ZemanatiCheque + PassedGhest - ReturnBack - ReturnBackCheque;
+                // Every cheque counts, cleared or not, guarantee or not. For example, 100 cleared
+                // normal + 40 cleared guarantee + 30 uncleared guarantee gives 170.
+                return Naghdi + Cheque + PassedGhest - ReturnBack - ReturnBackCheque;
             }
             else if (!ContainUnPassedCheque && ContainZemanatiCheque)
             {
-                // PassedCheque already holds cleared guarantee cheques, so adding ZemanatiCheque
-                // counts those twice.
-                return Naghdi + PassedCheque + ZemanatiCheque + PassedGhest - ReturnBack - ReturnBackCheque;
+                // PassedCheque already holds cleared guarantee cheques; uncleared ones are left
+                // out with the other uncleared cheques.
+                return Naghdi + PassedCheque + PassedGhest - ReturnBack - ReturnBackCheque;
             }
             else if (ContainUnPassedCheque && !ContainZemanatiCheque)
             {
