@@ -907,11 +907,9 @@ namespace StudentTeacherManagment
                     {
                         DebtorRows.Add(row);
                     }
-                    // This adds the running balance of the merged row, not just this payment. When
-                    // two payments hit the same account, the first amount is counted twice in
-                    // total. Example: 100 then 50 into one bank gives total 100 + 150 = 250, while
-                    // the debit row holds 150.
-                    total += row.Debtor + row.Creditor;
+                    // Only this payment's amount is added, so total matches the merged debit rows.
+                    // Example: 100 then 50 into one bank gives total 150, as the debit row holds.
+                    total += Convert.ToInt64(datarow["Amount"].ToString());
                 }
                 //Insert Creditor Rows
                 foreach (DataRow datarow in Table.Rows)
@@ -1060,7 +1058,7 @@ namespace StudentTeacherManagment
 
                 // Second pair of legs: the receiving account is debited, merged by account as in
                 // the advance branch. The student debtor account is then credited. Total gathers
-                // the receiving side as well, with the same running-balance effect noted above.
+                // the receiving side as well, adding each payment's amount once.
                 int ItemsCount = 0;
                 foreach (DataRow datarow in Table.Rows)
                 {
@@ -1103,7 +1101,7 @@ namespace StudentTeacherManagment
                     {
                         StudentRows.Add(row);
                     }
-                    total += row.Debtor + row.Creditor;
+                    total += Amount;
                 }
                 foreach (DataRow datarow in Table.Rows)
                 {
@@ -2494,6 +2492,7 @@ namespace StudentTeacherManagment
             progress.Close();
             if (TotalAmount == 0) return null;
             STDocClass doc = new STDocClass();
+            doc.EduYearId = EduYearId;
             doc.Amount = TotalAmount;
             doc.Attachment = "";
             doc.DocType = StudentDocTypes.DocType_SaveStudentDebtorEdit;
@@ -2589,6 +2588,7 @@ namespace StudentTeacherManagment
             progress.Close();
             if (TotalAmount == 0) return null;
             STDocClass doc = new STDocClass();
+            doc.EduYearId = EduYearId;
             doc.Amount = TotalAmount;
             doc.Attachment = "";
             doc.DocType = StudentDocTypes.DocType_SaveStudentRebateEdit;
@@ -2628,12 +2628,13 @@ namespace StudentTeacherManagment
             long EmployeeId;
             long TotalAmount = 0;
             long SchoolId = 0;
+            Dictionary<long, long[]> SchoolTotals = new Dictionary<long, long[]>();
             foreach (DataRow datarow in table.Rows)
             {
                 CreditorId = Convert.ToInt64(datarow["CreditorAccountId"].ToString());
                 EmployeeId = Convert.ToInt64(datarow["ID"].ToString());
-                // SchoolId is overwritten on every row, so all summary rows below use the
-                // sub-account of the last employee read.
+                // SchoolId holds the current employee's school. The totals are also kept per
+                // school, so each summary row below uses its own school's sub-account.
                 SchoolId = Convert.ToInt64(datarow["SchoolId"].ToString());
                 EmployeeMonthMaliClass emc = CF.GetEmployeeMonthMali(db, MonthNo, EmployeeId);
                 // Employees with no salary amount for the month contribute nothing, not even their
@@ -2684,6 +2685,13 @@ namespace StudentTeacherManagment
                 TotalHoghogh += Tahotcost;
                 TotalEblagh += emc.Eblagh;
                 TotalSayerMazaya += NoTahotCost;
+                if (!SchoolTotals.ContainsKey(SchoolId)) SchoolTotals[SchoolId] = new long[6];
+                SchoolTotals[SchoolId][0] += emc.Maliat;
+                SchoolTotals[SchoolId][1] += emc.Insurance + emc.SchoolInsurance;
+                SchoolTotals[SchoolId][2] += emc.SchoolInsurance;
+                SchoolTotals[SchoolId][3] += Tahotcost;
+                SchoolTotals[SchoolId][4] += emc.Eblagh;
+                SchoolTotals[SchoolId][5] += NoTahotCost;
                 row = new STDocRowClass();
                 row.AccountId = CreditorId;
                 row.BankAccountId = 0;
@@ -2730,6 +2738,15 @@ namespace StudentTeacherManagment
                 }
             }
             long AccountId;
+            foreach (KeyValuePair<long, long[]> schoolTotal in SchoolTotals)
+            {
+            SchoolId = schoolTotal.Key;
+            TotalMaliat = schoolTotal.Value[0];
+            TotalInsurance = schoolTotal.Value[1];
+            TotalSchoolInsurance = schoolTotal.Value[2];
+            TotalHoghogh = schoolTotal.Value[3];
+            TotalEblagh = schoolTotal.Value[4];
+            TotalSayerMazaya = schoolTotal.Value[5];
             if (TotalMaliat > 0)
             {
                 AccountId = CF.GetSubSchoolAccountID(db, 
@@ -2742,9 +2759,10 @@ namespace StudentTeacherManagment
                 row.Debtor = 0;
                 row.FishNo = "";
                 row.PayDate = 0;
-                // Each summary row is inserted at index 0, so the final order is the reverse of
-                // the insertion order: Hoghogh, Eblagh, SayerMazaya, SchoolInsurance, Insurance,
-                // Maliat, then the employee rows, then the instalment rows.
+                // Each summary row is inserted at index 0, so each school's rows come in the
+                // reverse of the insertion order: Hoghogh, Eblagh, SayerMazaya, SchoolInsurance,
+                // Insurance, Maliat. All summary rows precede the employee rows, then the
+                // instalment rows.
                 allRows.Insert(0, row);
             }
             if (TotalInsurance > 0)
@@ -2823,6 +2841,7 @@ namespace StudentTeacherManagment
                 row.FishNo = "";
                 row.PayDate = 0;
                 allRows.Insert(0,row);
+            }
             }
             // The instalment rows are copied, not added by reference, so the document does not
             // share row objects with ghestrows.
