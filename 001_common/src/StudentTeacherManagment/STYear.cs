@@ -222,8 +222,8 @@ namespace StudentTeacherManagment
             int Tahsil = Convert.ToInt32(EduYearId.ToString().Substring(2, 2));
             string retVal = "سال تحصيلي ";
             Tahsil++;
-            // After 99 the two-digit counter would read 100, so it is swapped for 1400.
-            if (Tahsil == 100) Tahsil = 1400;
+            // From 1399 on the two-digit counter no longer fits, so the full next year is used.
+            if (EduYearId >= 1399) Tahsil = (int)EduYearId + 1;
             retVal += Tahsil;
             retVal += "-" + EduYearId;
             return retVal;
