@@ -812,7 +812,7 @@ namespace StudentTeacherManagment
                         dtRow["Debtor"] = 0;
                         dtRow["Creditor"] = p.Amount;
                         Creditor += p.Amount;
-                        RemoveAmount += lRemove;
+                        RemoveAmount += p.Amount;
                     }
                     Remain = Debtor - Creditor;
                     dtRow["Remain"] = Remain;
@@ -1078,7 +1078,7 @@ namespace StudentTeacherManagment
                 #region DellStudentEdu
                 long CancelDate = 0;
                 long RemoveEduYearAmount = GetStudentRemoveShahrieAmount(db, StudentId, p.EduYearId, ref CancelDate);
-                if (RemoveEduYearAmount > 0)
+                if ((RemoveEduYearAmount > 0) && (CancelDate > 0))
                 {
                     RemoveAmount += RemoveEduYearAmount;
                 }
@@ -1990,15 +1990,14 @@ namespace StudentTeacherManagment
 
                 #region StudentCheques
 
-                // The cheque filter applies only one of the two options. When unpassed cheques are
-                // excluded, only PassDate>0 is added and guarantee cheques are not filtered here.
-                // The IsZemanati=0 test is reached only when unpassed cheques are allowed.
+                // The cheque filter applies each of the two options on its own. Unpassed cheques
+                // are dropped by PassDate>0 and guarantee cheques by IsZemanati=0.
                 Condition = "(StudentId=" + StudentId + ")";
                 if (!AddUnPassCheque)
                 {
                     Condition += "AND(PassDate>0)";
                 }
-                else if (!AddZemanatiCheque)
+                if (!AddZemanatiCheque)
                 {
                     Condition += "AND(IsZemanati=0)";
                 }
