@@ -213,10 +213,9 @@ namespace ZalroNex.common
                 // the add.
                 if (tmp.IndexOf(global::common.MyVariables.User.Username) != 0)
                     continue;
-                // This is a substring test, so a stored key that merely contains this key, or a
-                // user name with this one as prefix, also counts as already pinned and the add is
-                // skipped.
-                if (tmp.IndexOf("_" + this.Key) >= 0)
+                // Only an entry equal to this user's name, "_" and this key counts as already
+                // pinned, and then the add is skipped.
+                if (tmp.Equals(global::common.MyVariables.User.Username + "_" + this.Key))
                     return;
             }
 
@@ -254,10 +253,9 @@ namespace ZalroNex.common
             while (str.hasNext())
             {
                 tmp = str.next();
-                // An entry is kept unless it both starts with this user's name and contains "_"
-                // plus the key, so the same loose match as the add removes every matching entry of
-                // this user.
-                if (tmp.IndexOf(global::common.MyVariables.User.Username) != 0 || tmp.IndexOf("_" + this.Key) == -1)
+                // An entry is kept unless it equals this user's name, "_" and the key, so the same
+                // exact match as the add removes only this user's entry for this key.
+                if (tmp.IndexOf(global::common.MyVariables.User.Username) != 0 || !tmp.Equals(global::common.MyVariables.User.Username + "_" + this.Key))
                 {
                     if (!NewtUserShortcuts.Equals(""))
                         NewtUserShortcuts += ";";
