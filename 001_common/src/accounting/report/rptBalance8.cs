@@ -291,7 +291,7 @@ namespace accounting.report
             
             // The totals row is printed only on the last page. On earlier pages X and W are not
             // reset here, so the notes use whatever values printContent left.
-            if (!hasOtherPage())
+            if (!hasOtherPage() && dt.Rows.Count > 0)
             {
                 X = F_X;
                 W = currentPrintFields[0].fieldPercent * paperType.Width / FOOTER_HEIGHT;
