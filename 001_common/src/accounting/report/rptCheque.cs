@@ -93,7 +93,7 @@ namespace accounting.report
             base.printLeft(amountNumber, PrintFontClass.fontPrice, cps.AmountNumberX, cps.AmountNumberY, cps.AmountNumberW, 25, false);
             // At most five signers are printed. Each signer is placed one full SignerW further
             // along.
-            if (signers != null)
+            if (signers != null && signers.Length > 0)
             {
                 int signerX = cps.SignerX;
                 int signerW = cps.SignerW / signers.Length;
