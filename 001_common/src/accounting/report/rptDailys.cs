@@ -391,6 +391,7 @@ namespace accounting.report
         /// </summary>
         public override void printFooter()
         {
+            H = PrintManagment.GetTextHeight(PrintFontClass.fontListText," ");
             int tempH = H;
             int tempY;
           
