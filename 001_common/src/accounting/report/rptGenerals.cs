@@ -51,9 +51,9 @@ namespace accounting.report
             this.startDate = startDate;
             this.endDate = endDate;
 
-            // This uses the current fiscal year from settings, not the fiscalYearId argument. If
-            // startDate is after this date, earlier entries are summed as an opening balance.
-            fiscalYearStartDate = FiscalYears.getFiscalYearStartDate(ZalroNex.Properties.Settings.Default.currentFiscalYearId);
+            // This uses the fiscal year given by the fiscalYearId argument. If startDate is after
+            // this date, earlier entries are summed as an opening balance.
+            fiscalYearStartDate = FiscalYears.getFiscalYearStartDate(fiscalYearId);
             createPrintFields();
         }
         /// <summary>
@@ -318,6 +318,11 @@ namespace accounting.report
             {
                 H = PrintManagment.GetTextHeight(PrintFontClass.fontListText, " ");
                 row = dt.Rows[i];
+                if (Convert.ToInt64(row["issueDate"].ToString()) > endDate)
+                {
+                    rowIndex = dt.Rows.Count;
+                    break;
+                }
                 row = PrintManagment.RepairDataRow(row);
                 recordCount++;
 
@@ -393,10 +398,6 @@ namespace accounting.report
                 // row uses 2 slots out of GeneralBookMaxRow.
                 recordCountPage += H / 25;
                 rowIndex++;
-                if (!(recordCountPage < ZalroNex.Properties.Settings.Default.GeneralBookMaxRow))
-                {
-                    break;
-                }
                 // It looks ahead one row. If the next row falls after endDate, rowIndex jumps to
                 // the end so hasMoreRow becomes false and no further page is printed.
                 if (rowIndex < dt.Rows.Count)
@@ -405,6 +406,10 @@ namespace accounting.report
                     dt1 = Convert.ToInt64(row["issueDate"].ToString());
                     if (dt1 > endDate)
                         rowIndex = dt.Rows.Count;
+                }
+                if (!(recordCountPage < ZalroNex.Properties.Settings.Default.GeneralBookMaxRow))
+                {
+                    break;
                 }
                 //اگر رسیدن به رکورد پایانی از گزارش بود
                 if (dt1 > endDate)
