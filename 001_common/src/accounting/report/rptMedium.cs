@@ -54,10 +54,10 @@ namespace accounting.report
             this.rowIndex = firstRowIndex;
             this.startDate = startDate;
             this.endDate = endDate;
-            // This start date comes from the current fiscal year setting, not from the
-            // fiscalYearId argument. printContent compares startDate against it to decide whether
-            // rows before startDate must be summed into an opening balance.
-            fiscalYearStartDate = AccountingEngin.FiscalYears.getFiscalYearStartDate(ZalroNex.Properties.Settings.Default.currentFiscalYearId);
+            // This start date comes from the fiscalYearId argument. printContent compares
+            // startDate against it to decide whether rows before startDate must be summed into an
+            // opening balance.
+            fiscalYearStartDate = AccountingEngin.FiscalYears.getFiscalYearStartDate(fiscalYearId);
             createPrintFields();
         }
 
@@ -367,6 +367,11 @@ namespace accounting.report
             {
                 H = PrintManagment.GetTextHeight(PrintFontClass.fontListText, " ");
                 row = t.Rows[index];
+                if (Convert.ToInt64(row["issueDate"].ToString()) > endDate)
+                {
+                    rowIndex = t.Rows.Count;
+                    break;
+                }
                 row = PrintManagment.RepairDataRow(row);
                 count++;
                 if (H == 2 * textheight) count++;
@@ -449,10 +454,6 @@ namespace accounting.report
                 // as count below. A row height under 25 adds nothing.
                 xx += H/25;
                 rowIndex++;
-                if (xx >= ZalroNex.Properties.Settings.Default.GeneralBookMaxRow)
-                {
-                    break;
-                }
                 // When the next row is dated after endDate, rowIndex jumps to the end so
                 // hasMoreRow turns false and the report finishes on this page.
                 if (rowIndex < t.Rows.Count)
@@ -461,6 +462,10 @@ namespace accounting.report
                     issueDate = Convert.ToInt64(row["issueDate"].ToString());
                     if (issueDate > endDate)
                         rowIndex = t.Rows.Count;
+                }
+                if (xx >= ZalroNex.Properties.Settings.Default.GeneralBookMaxRow)
+                {
+                    break;
                 }
                 if (issueDate > endDate)
                 {
