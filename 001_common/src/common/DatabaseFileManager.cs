@@ -25,8 +25,8 @@ namespace common
 
         /// <summary>
         /// Runs the statement in its own transaction on the given connection, opening the
-        /// connection if needed. It stays open afterwards. Failures are not rethrown; the caller
-        /// cannot tell whether the statement was committed.
+        /// connection if needed. It stays open afterwards. Failures are rethrown to the caller
+        /// after an attempted rollback.
         /// </summary>
         public void ExecuteSql(OleDbConnection connection, string sql)
         {
@@ -49,12 +49,13 @@ namespace common
                 try
                 {
                     // A failure before BeginTransaction leaves transaction null; the resulting
-                    // exception is swallowed here as well.
+                    // exception is swallowed here.
                     transaction.Rollback();
                 }
                 catch
                 {
                 }
+                throw;
             }
         }
 
