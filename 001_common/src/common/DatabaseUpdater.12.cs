@@ -81,6 +81,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 2
             newColumnName = "Mobile";
@@ -108,6 +109,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 3
             newColumnName = "Address";
@@ -135,6 +137,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 4
             newColumnName = "MeliCode";
@@ -162,6 +165,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 5
             newColumnName = "IDNo";
@@ -189,6 +193,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 6
             newColumnName = "BirthPlace";
@@ -216,6 +221,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 7
             newColumnName = "BirthDate";
@@ -245,6 +251,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 8
             newColumnName = "Gender";
@@ -272,6 +279,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 9
             newColumnName = "FatherJobId";
@@ -299,6 +307,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 10
             newColumnName = "MotherJobId";
@@ -326,6 +335,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 11
             newColumnName = "Moadel";
@@ -353,6 +363,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 12
             newColumnName = "SchoolId";
@@ -435,6 +446,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 2
             newColumnName = "SandooghAccountId";
@@ -597,6 +609,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 2
             newColumnName = "MosalsalHarf";
@@ -626,6 +639,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 3
             newColumnName = "MosalsalAdad";
@@ -653,6 +667,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 4
             newColumnName = "MosalsalSerial";
@@ -680,6 +695,7 @@ namespace common
                     // Save Other File
                     File.WriteAllBytes(otherFileName, Commons.DataPacker.PackDataSet(tblDataSet));
                 }
+                tblDataSet = Commons.DataPacker.UnpackData(File.ReadAllBytes(Path + "\\" + tblName + ".bak"));
             }
             // Missing Column 5
             newColumnName = "SchoolId";
