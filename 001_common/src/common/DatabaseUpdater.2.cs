@@ -293,12 +293,12 @@ namespace common
                             query += " VALUES(750, 0, " + DBAccess.NN + "'" + Title + "', 1, 1, 1, 0, 0, 1, 0, 1, 1, 0) ";
                         }
                         db.RunSQL(query);
-                        db.RunSQL("UPDATE " + SettingTitle + " SET VamDaryaftiAccountId=90174");
+                        db.RunSQL("UPDATE " + SettingTitle + " SET VamDaryaftiAccountId=750");
 
-                        // Per-school loan accounts take IDs from 750001 upward, and ParentID stays
-                        // 0 here.
+                        // Per-school loan accounts take IDs from 750001 upward, and sit under
+                        // account 750.
                         long ChildID = 750001;
-                        long ParentID = 0;
+                        long ParentID = 750;
                         foreach (SubSchoolClass SSC in lstSchools)
                         {
                             SubSchoolClass subClass = SSC;
