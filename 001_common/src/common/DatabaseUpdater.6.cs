@@ -687,7 +687,7 @@ namespace common
                     db.RunSQL("ALTER TABLE " + tableName + " ADD COLUMN SchoolId long");
                 else
                 db.RunSQL("ALTER TABLE " + tableName + " ADD SchoolId int");
-                if (!db.IsEmptyTable(dt))
+                if (!db.IsEmptyTable(dt) && schoolIds.Count > 0)
                 {
                     // The copy keeps the source rows while dt is cleared and refilled with the
                     // expanded rows.
