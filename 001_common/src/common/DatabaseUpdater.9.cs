@@ -597,8 +597,8 @@ namespace common
             foreach (DataRow row in table.Rows)
             {
                 db.ResetDB();
-                // A group whose SchoolId is null has an empty value here, so its rows are not
-                // matched by this condition.
+                // A group whose SchoolId is null is skipped, so its rows are left as they are.
+                if (row.IsNull("SchoolId")) continue;
                 db.Condition = "(StudentID=" + row["StudentID"].ToString() + ")AND(FiscalYearId=" + row["FiscalYearId"].ToString() + ") AND(SchoolId=" + row["SchoolId"].ToString() + ")";
                 // Sorting by descending ID puts the row to keep at index 0.
                 db.OrderBy = "ID DESC";
