@@ -247,7 +247,7 @@ namespace common
                 ddss.Tables[tableName].Columns.Add(ColumnName, System.Type.GetType(ColumnType));
                 foreach (System.Data.DataRow iRow in ddss.Tables[tableName].Rows)
                 {
-                    iRow[ColumnName] = ZalroNex.Properties.Settings.Default.currentOrgId;
+                    iRow[ColumnName] = iRow["DarsId"].ToString();
                 }
                 System.IO.File.WriteAllBytes(Path + "\\" + tableName + ".bak", Commons.DataPacker.PackDataSet(ddss));
                 for (int i = 1; i < System.Convert.ToInt32(myTable["OtherFileCount"].ToString()); i++)
