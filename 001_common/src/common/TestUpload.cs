@@ -141,7 +141,7 @@ namespace common
             switch (dc.DataType.FullName)
             {
                 case "System.Int64":
-                    return "int";
+                    return "bigint";
                 case "System.String":
                     return "nvarchar(300)";
                 case "System.Byte":
@@ -234,12 +234,17 @@ namespace common
                 Connection.Close();
                 return "Can not copy data";
             }
+            finally
+            {
+                copy.Close();
+            }
             SQL_text = "DELETE FROM "
                 + targetTable
                 + " WHERE " + pkColumn + " IN (SELECT "
                 + pkColumn + " FROM "
                 + stagingTable + ")";
-            SqlCommand cmd0 = new SqlCommand(SQL_text, Connection);
+            SqlTransaction tran = Connection.BeginTransaction();
+            SqlCommand cmd0 = new SqlCommand(SQL_text, Connection, tran);
             cmd0.ExecuteNonQuery();
 
 
@@ -257,8 +262,18 @@ namespace common
                 SQL_text = SQL_text + " ," + QuoteIdentifier(dc.ColumnName) + " ";
             }
             SQL_text = SQL_text + " FROM " + stagingTable + ")";
-            SqlCommand cmd2 = new SqlCommand(SQL_text, Connection);
-            cmd2.ExecuteNonQuery();
+            SqlCommand cmd2 = new SqlCommand(SQL_text, Connection, tran);
+            try
+            {
+                cmd2.ExecuteNonQuery();
+            }
+            catch
+            {
+                tran.Rollback();
+                Connection.Close();
+                throw;
+            }
+            tran.Commit();
 
             SQL_text = "drop table " + stagingTable;
             SqlCommand cmd3 = new SqlCommand(SQL_text, Connection);
@@ -331,6 +346,10 @@ namespace common
                 msg = ex1.Message;
                 Connection.Close();
                 return "Can not copy data";
+            }
+            finally
+            {
+                copy.Close();
             }
 
 
