@@ -123,8 +123,6 @@ namespace evlara.forms
 
 
 
-                    step = dlg_DocType.nextStepName;
-                    stackSteps.AddItem(CreateDocWizardSteps.GetDocTypeStep);
 
 
                     // After a type change, the rows and cached dialogs built for the old type no
