@@ -460,6 +460,7 @@ namespace Commons
                         if (scon.Equals("")) return false;
                         conn.ConnectionString = scon;
                         conn.Open();
+                        conn.Close();
                         return true;
                     }
                     else if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
@@ -469,6 +470,7 @@ namespace Commons
                         if (scon.Equals("")) return false;
                         conn.ConnectionString = scon;
                         conn.Open();
+                        conn.Close();
                         return true;
                     }
                     else if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLExpress)
@@ -543,6 +545,7 @@ namespace Commons
                     if (scon.Equals("")) return false;
                     conn.ConnectionString = scon;
                     conn.Open();
+                    conn.Close();
                     return true;
                 }
                 else if (ConnectionSetting.CurrentDatabaseType == DatabaseType.Access2010)
@@ -552,6 +555,7 @@ namespace Commons
                     if (scon.Equals("")) return false;
                     conn.ConnectionString = scon;
                     conn.Open();
+                    conn.Close();
                     return true;
                 }
                 else if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLExpress)
@@ -585,6 +589,7 @@ namespace Commons
                     if (scon.Equals("")) return false;
                     conn.ConnectionString = scon;
                     conn.Open();
+                    conn.Close();
                     return true;
                 }
                 return false;
