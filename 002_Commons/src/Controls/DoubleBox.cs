@@ -152,7 +152,7 @@ namespace Commons.Controls
                 // _value is not set here. txtValue_TextChanged updates it when the new text is
                 // parsed and also raises ValueChanged. Negative values show as "0".
                 if (value < 0) txtValue.Text = "0";
-                else txtValue.Text = value.ToString();
+                else txtValue.Text = value.ToString("0.####################");
             }
         }
         public bool UseAsCurrency
