@@ -321,9 +321,9 @@ namespace Commons.Controls
                 { }
             }
             if (x.Length > 0) {
-                // The round trip through decimal drops leading zeros: "007" gives "7", "000" gives
-                // "0".
-                x = Convert.ToString(Convert.ToDecimal(x));
+                // Leading zeros are dropped: "007" gives "7", "000" gives "0".
+                x = x.TrimStart('0');
+                if (x.Length == 0) x = "0";
             }
             return x;
         }
@@ -339,8 +339,11 @@ namespace Commons.Controls
 
                 long d = 0;
                 // Empty text counts as zero.
-                if (!x.Equals("")) 
-                    d = Convert.ToInt64(x);
+                if (!x.Equals("") && !long.TryParse(x, out d))
+                {
+                    txtValue.Text = _value.ToString();
+                    return;
+                }
 
                 if (d != _value)
                 {
