@@ -409,7 +409,7 @@ namespace Commons.Controls
         /// <summary>
         /// Clears Control
         /// </summary>
-        public void Clear() { SearchInDB("empty"); }
+        public void Clear() { SearchInDB("empty"); ShowCurrentItem(); RaisItemSelectedEvent(); }
         /// <summary>
         /// Search In Database
         /// </summary>
@@ -540,6 +540,7 @@ namespace Commons.Controls
             if (DBSetting == null) return;
 
             SelectedItem = Items.NewRow();
+            SelectedItem.ItemArray = Items.Rows[0].ItemArray;
             string FN;
 
             foreach (SearchFieldClass f in DBSetting.Fields)
