@@ -96,7 +96,7 @@ namespace Commons.Controls
                 return;
             }
 
-            else if (e.KeyCode == Keys.Return && !dgv1.Focused)  //Process Enter. 
+            else if (e.KeyCode == Keys.Return && !dgv1.Focused && !txtSearch.Focused)  //Process Enter. 
             {
                 button1_Click(sender, e);
                 return;
