@@ -232,6 +232,8 @@ namespace Commons.Controls
             // Skipped while SetDate is filling in the controls.
             if(isFirstTime2)return;
             if (ShowDays() == false) return;
+            int monthDays = DateTimeManager.GetMonthDays(Convert.ToInt32(yy.Text.Trim()), cmb.SelectedIndex + 1);
+            if (currentDay > monthDays) currentDay = monthDays;
             SelectDay(currentDay);
             SetParentDate();
         }
