@@ -263,7 +263,7 @@ namespace Commons
                 catch
                 {
                     // A failed read leaves iBytesRead at 0. The loop then ends as if the stream
-                    // had finished, and the completed path runs with errorNumber still 20.
+                    // had finished, and the path after the loop reports error 20 as a cancel.
                     this.errorNumber = 20;
                     this.errorText = "خطا در خواندن اطلاعات از سرور";
                 }
@@ -271,7 +271,7 @@ namespace Commons
                 iBytesProceesed += iBytesRead;
                 // The byte count is multiplied before dividing so the integer division keeps
                 // precision. For example, 3000 of 12000 bytes gives 300000 / 12000 = 25.
-                int iPercentProgress = (int)((iBytesProceesed * 100) / lngFileSize);
+                int iPercentProgress = lngFileSize != 0 ? (int)((iBytesProceesed * 100) / lngFileSize) : 100;
 
                 try
                 {
@@ -329,6 +329,17 @@ namespace Commons
                 File.Delete(whereToSave);
                 this.DownloadCanceledEvent.Invoke(sender, e);
             }
+            else if (this.errorNumber != 0)
+            {
+                this.IsFinished = true;
+                try
+                {
+                    this.DownloadCanceledEvent.Invoke(sender, e);
+                }
+                catch
+                {
+                }
+            }
             else
             {
                 this.IsFinished = true;
@@ -381,7 +392,7 @@ namespace Commons
             if (f.InvokeRequired)
             {
                 SetCloseFormCallback s = new SetCloseFormCallback(CloseForm);
-                f.Parent.Invoke(s, new object[] { f });
+                f.Invoke(s, new object[] { f });
             }
             else
             {
@@ -459,7 +470,7 @@ namespace Commons
             if (lblDownLoadFileName != null)
                 this.SetText(this.lblDownLoadFileName, "در حال دريافت :" + this.whereToSave);
             if (lblState != null)
-                this.SetText(this.lblState, "دريافت :" + Math.Round((decimal)(e.position / 1024), 2) + " KB  از " + Math.Round((decimal)(e.length / 1024), 2) + "KB  [" + this.ProgressBar1.Value + "%]");
+                this.SetText(this.lblState, "دريافت :" + Math.Round((decimal)(e.position / 1024), 2) + " KB  از " + Math.Round((decimal)(e.length / 1024), 2) + "KB  [" + e.percent + "%]");
             if (lblSpeed != null)
             {
                 // -1 is the starting value of speed before the first five-block measurement
