@@ -42,6 +42,7 @@ namespace Commons.Forms
         private Label label6;
         private Button btnSelectFile;
         private Button btnTestConnection;
+        private bool validatingEntry = false;
 		public frmSetDatabaseConnection()
 		{
 			// SelectedIndex is set before the text boxes are filled. Setting it raises
@@ -166,7 +167,7 @@ namespace Commons.Forms
                     return false;
                 }
             }
-            else if (cmbDatabaseType.SelectedIndex == 1)
+            else if (cmbDatabaseType.SelectedIndex == 2)
             {
                 if (txtServer.Text.Trim().Equals(""))
                 {
@@ -182,7 +183,10 @@ namespace Commons.Forms
                 }
                 if (!TestSqlServerUser())
                     return false;
-                if (!TestConnection())
+                validatingEntry = true;
+                bool connected = TestConnection();
+                validatingEntry = false;
+                if (!connected)
                 {
                     string str = "";
                     if (!ExistSqlServerDatabase())
@@ -271,7 +275,7 @@ namespace Commons.Forms
         /// </summary>
         private bool TestConnection()
         {
-            if (!IsDataEntryValid())
+            if (!validatingEntry && !IsDataEntryValid())
                 return false;
             // A two-step progress window advanced once. It is closed on every return path of this
             // method.
