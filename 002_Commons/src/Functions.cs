@@ -446,7 +446,7 @@ namespace Commons
                 return "صفر";
             string ret = "";
             string tmp = "";
-            string strTomanNum = num.ToString();
+            string strTomanNum = Math.Truncate(Math.Abs(num)).ToString("0");
             while (strTomanNum.Length < 15)
                 strTomanNum = "0" + strTomanNum;
 
