@@ -234,6 +234,8 @@ namespace Commons.Print
 					// This restores the single-line height of the list font for the footer text
 					// that follows.
 					H /= 2;
+					X = F_X;
+					W = paperType.Width;
 				}
 			}
 			#endregion
