@@ -257,6 +257,8 @@ namespace Commons.Print
                     Y += H;
                     // Restores H to a single list-text line after the double-height totals row.
                     H /= 2;
+                    X = F_X;
+                    W = paperType.Width;
                 }
             } 
             #endregion
