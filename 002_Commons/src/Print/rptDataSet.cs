@@ -228,6 +228,8 @@ namespace Commons.Print
                     Y += H;
                     // Returns H to a single text line after the double-height totals row.
                     H /= 2;
+                    X = F_X;
+                    W = paperType.Width;
                 }
             } 
             #endregion
