@@ -340,8 +340,9 @@ namespace Commons
                 hasNextChar = pos < allBytes.Length;
             }
 
-            // At end of file without a final CR, the last open field in record is not added to the
+            // At end of file without a final CR, the last open field in record is added to the
             // result.
+            colList.Add(getStr(record.ToArray()));
             if (colList.Count == 0) return null;
 
             return colList.ToArray();
@@ -461,8 +462,8 @@ namespace Commons
             }
         }
         /// <summary>
-        /// Writes every non-new row as delimiter-joined UTF-8 with CR LF; a null cell value makes
-        /// ToString throw.
+        /// Writes every non-new row as delimiter-joined UTF-8 with CR LF; a null cell value is
+        /// written as an empty field.
         /// </summary>
         public void saveGridInTextFile(DataGridView dgv1, string outputFileName, string delimiter)
         {
@@ -471,10 +472,10 @@ namespace Commons
             foreach (DataGridViewRow row in dgv1.Rows)
             {
                 if (row.IsNewRow) continue;
-                toWriteInFile = row.Cells[0].Value.ToString();
+                toWriteInFile = Convert.ToString(row.Cells[0].Value);
                 for (int i = 1; i < dgv1.Columns.Count; i++)
                 {
-                    toWriteInFile = toWriteInFile + delimiter + row.Cells[i].Value.ToString();
+                    toWriteInFile = toWriteInFile + delimiter + Convert.ToString(row.Cells[i].Value);
                 }
                 toWriteInFile = toWriteInFile + char.ConvertFromUtf32(13) + char.ConvertFromUtf32(10);
 
@@ -484,7 +485,7 @@ namespace Commons
             outf.Close();
         }
         /// <summary>
-        /// Reads a DOS Persian stream into a DataTable whose columns come from the first record;
+        /// Reads a DOS Persian stream into a DataTable whose columns grow to fit the widest record;
         /// fields are split on the Persian comma produced by getStr.
         /// </summary>
         public static System.Data.DataTable ConvertToDataTable(Stream stream)
@@ -500,9 +501,9 @@ namespace Commons
                 List<byte> record = new List<byte>();
 
                 byte b;
-                // Stops only at byte 13, so a record without a trailing CR runs past the end of
-                // the array and throws.
-                while (true)
+                // Stops at byte 13 or at the end of the array, so a record without a trailing CR
+                // ends with the data.
+                while (i < allBytes.Length)
                 {
                     b = allBytes[i];
                     if (b == 13)
@@ -528,9 +529,9 @@ namespace Commons
                     values[j] = parts[parts.Length - 1 - j].Trim().Replace(',', '،');
                 }
 
-                if (rowIndex == 0)
+                if (values.Length > retVal.Columns.Count)
                 {
-                    for (int j = 0; j < values.Length; j++)
+                    for (int j = retVal.Columns.Count; j < values.Length; j++)
                     {
                         System.Data.DataColumn col = new System.Data.DataColumn();
                         col.DataType = typeof(string);
