@@ -430,10 +430,10 @@ namespace Common
             while (tokenizer.hasNext())
             {
                 string text2 = tokenizer.next();
-                // An entry is used only when it starts with the current username. This is a prefix
-                // test, not an exact match on the part before "_". The method expects a logged-in
-                // user.
-                if (text2.IndexOf(common.MyVariables.User.Username) != 0)
+                // An entry is used only when it starts with the current username and "_", so a
+                // user whose name is a prefix of another's does not get that user's shortcuts.
+                // The method expects a logged-in user.
+                if (text2.IndexOf(common.MyVariables.User.Username + "_") != 0)
                 {
                     continue;
                 }
