@@ -52,8 +52,8 @@ namespace accounting.report
             this.db.KeepConnection = true;
             this.fiscalYearId = fiscalYearId;
             this.accountId = accountId;
-            // Uses the fiscal year from the application settings, not the fiscalYearId argument.
-            this.fiscalYearStartDate = FiscalYears.getFiscalYearStartDate(ZalroNex.Properties.Settings.Default.currentFiscalYearId);
+            // Uses the fiscal year given by the fiscalYearId argument.
+            this.fiscalYearStartDate = FiscalYears.getFiscalYearStartDate(fiscalYearId);
             
            
             createPrintFields();
@@ -270,11 +270,11 @@ namespace accounting.report
                     {
                         if (rowOrder == 0)
                         {
-                            strData = Commons.DateTimeManager.ChangeDate(FiscalYears.getFiscalYearStartDate(ZalroNex.Properties.Settings.Default.currentFiscalYearId));
+                            strData = Commons.DateTimeManager.ChangeDate(FiscalYears.getFiscalYearStartDate(fiscalYearId));
                         }
                         else if (rowOrder == 13)
                         {
-                            strData = Commons.DateTimeManager.ChangeDate(FiscalYears.getFiscalYearEndDate(ZalroNex.Properties.Settings.Default.currentFiscalYearId));
+                            strData = Commons.DateTimeManager.ChangeDate(FiscalYears.getFiscalYearEndDate(fiscalYearId));
                             
                         }
                         else
@@ -445,7 +445,7 @@ namespace accounting.report
             int btCount = 0;
             // Signers are looked up for the fiscal year's end date. When null is returned, the
             // footer ends after the totals.
-            SignerClass sc = bt.GetSigners(FiscalYears.getFiscalYearEndDate(ZalroNex.Properties.Settings.Default.currentFiscalYearId), ref btCount);         
+            SignerClass sc = bt.GetSigners(FiscalYears.getFiscalYearEndDate(fiscalYearId), ref btCount);         
             if (sc == null) return; 
 
 
