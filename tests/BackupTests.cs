@@ -107,11 +107,23 @@ public class BackupTests : IDisposable
             students.Rows.Add(row.ItemArray);
         AssertSameRows(Query("SELECT * FROM Student"), students, "Student");
 
+        // An older program wrote the students without phone numbers.
+        foreach (string piece in new[] { "Student", "Student1" })
+        {
+            DataSet older = Unpack(piece);
+            older.Tables["Student"].Columns.Remove("Phone");
+            older.Tables["Student"].Columns.Remove("Mobile");
+            File.WriteAllBytes(Path.Combine(backupFolder, piece + ".bak"), DataPacker.PackDataSet(older));
+        }
+
         // The restore finds every piece and gets through its checks and repairs to the load, where
         // SqlBulkCopy refuses the SQLite connection string.
         ProgressBar pgs = new ProgressBar();
         Assert.Equal(BulkCopyRefusal, Assert.ThrowsAny<ArgumentException>(() => Call(updater, "RestoreBackup", false, backupFolder, pgs)).Message);
         Assert.Equal(list.Rows.Count, pgs.Maximum);
+        // Each piece gets the columns back and keeps its own rows.
+        Assert.Equal(new object[] { 1L, 2L }, Unpack("Student").Tables["Student"].Rows.Cast<DataRow>().Select(r => r["ID"]).ToArray());
+        Assert.Equal("", Unpack("Student1").Tables["Student"].Rows.Cast<DataRow>().Single()["Mobile"]);
         File.Delete(Path.Combine(backupFolder, "Student1.bak"));
         Exception missing = Assert.ThrowsAny<Exception>(() => Call(updater, "RestoreBackup", false, backupFolder, new ProgressBar()));
         Assert.Contains("Student1.bak", missing.Message);

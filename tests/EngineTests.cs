@@ -319,6 +319,7 @@ public class EngineTests : IDisposable
 
         Assert.Equal(1400, getEduYear.Invoke(new DatabaseUpdater(), new object[] { 14010101L }));
         Assert.Equal(1401, getEduYear.Invoke(new DatabaseUpdater(), new object[] { 14010701L }));
+        Assert.Equal("سال تحصيلي 1401-1400", STYear.GetEduYearTitle(1400));
     }
 
     private static docClass Doc(int docNo, long date, params long[] accountAmounts)

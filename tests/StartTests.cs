@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Common;
 using Xunit;
 
@@ -30,7 +33,7 @@ public class StartTests
     {
         SchoolDb.Create();
         Assert.True(SchoolAccounting.frmLogin.Login("admin", "123"));
-        ZalroNex.Properties.Settings.Default.MenuShortcuts = "other_OrderDocs;admin_DocsList";
+        ZalroNex.Properties.Settings.Default.MenuShortcuts = "administrator_OrderDocs;admin_DocsList";
         try
         {
             MenuManager manager = new MenuManager();
@@ -40,6 +43,37 @@ public class StartTests
         {
             ZalroNex.Properties.Settings.Default.MenuShortcuts = "";
         }
+    }
+
+    [Fact]
+    public void A_tile_is_pinned_and_unpinned_for_its_own_user_alone()
+    {
+        SchoolDb.Create();
+        Assert.True(SchoolAccounting.frmLogin.Login("admin", "123"));
+        ZalroNex.Properties.Settings.Default.MenuShortcuts = "administrator_DocsList";
+        SchoolAccounting.frmHome home = new SchoolAccounting.frmHome();
+        try
+        {
+            TabControl tabs = home.Controls.OfType<TabControl>().Single();
+            ZalroNex.common.NewMenuItem tile = tabs.TabPages.Cast<TabPage>().Skip(1).SelectMany(p => p.Controls[0].Controls.OfType<ZalroNex.common.NewMenuItem>()).First(t => t.Key == "DocsList");
+
+            Click(tile, "mnuAddToShortcuts_Click");
+            Assert.Equal("administrator_DocsList;admin_DocsList", ZalroNex.Properties.Settings.Default.MenuShortcuts);
+            Assert.Equal("DocsList", tabs.TabPages[0].Controls[0].Controls.OfType<ZalroNex.common.NewMenuItem>().Single().Key);
+
+            Click(tile, "mnuRemoveFromShortcuts_Click");
+            Assert.Equal("administrator_DocsList", ZalroNex.Properties.Settings.Default.MenuShortcuts);
+        }
+        finally
+        {
+            home.Dispose();
+            ZalroNex.Properties.Settings.Default.MenuShortcuts = "";
+        }
+    }
+
+    private static void Click(Control tile, string handler)
+    {
+        tile.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tile, new object[] { tile, EventArgs.Empty });
     }
 
     [Fact]
