@@ -89,7 +89,7 @@ CREATE TABLE Setting (
 -- 3 Mojtama, 4 MojtamaWithNazer. PortalState: 1 Full, 2 OnlySMS, 3 None.
 -- SecurityCode = Functions.GetHashId("spz"+ID+RegionID+Title+"co"+Gender+LevelID
 -- +SchoolTypeID+SubSchoolsCount+PortalState+"Vasta"+HasStudentOperations
--- +HasEmployeeOperations) (DatabaseUpdater.3.cs OrgRepair).
+-- +HasEmployeeOperations) (DatabaseUpdater.EduYearAndAccountRepairs.cs OrgRepair).
 CREATE TABLE Org (
     ID                    INTEGER PRIMARY KEY,
     Title                 TEXT NOT NULL,
@@ -510,7 +510,7 @@ CREATE TABLE SessionDecisions (
     title     TEXT
 );
 
--- Cheques given to creditors (DatabaseUpdater.5.cs BestankaranChequesRepair).
+-- Cheques given to creditors (DatabaseUpdater.MenuAndEmployeeRepairs.cs BestankaranChequesRepair).
 CREATE TABLE BestankaranCheques (
     ID                INTEGER PRIMARY KEY AUTOINCREMENT,
     IssueDate         INTEGER NOT NULL,
@@ -600,7 +600,7 @@ CREATE TABLE ParentJobs (
     IsSystemic INTEGER DEFAULT 0
 );
 
--- Study fields; 20..24 are seeded by DatabaseUpdater.6.cs StudentFieldsRepair.
+-- Study fields; 20..24 are seeded by DatabaseUpdater.DorehRepairs.cs StudentFieldsRepair.
 CREATE TABLE StudentFields (
     ID         INTEGER PRIMARY KEY,
     Title      TEXT NOT NULL,
@@ -1569,7 +1569,7 @@ CREATE TABLE Temp (
 );
 
 -- ----------------------------------------------------------------------------
--- Portal send bookkeeping (DatabaseUpdater.10.cs CreateSendAbleTables, DBAccess.Delete)
+-- Portal send bookkeeping (DatabaseUpdater.TablesAndCreateBackup.cs CreateSendAbleTables, DBAccess.Delete)
 -- ----------------------------------------------------------------------------
 
 CREATE TABLE SentTables (
