@@ -555,7 +555,7 @@ namespace StudentTeacherManagment
             }
             set
             {
-                Schools.SelectItem((object)value);
+                Schools.SelectItem(value);
             }
         }
         public long LevelId

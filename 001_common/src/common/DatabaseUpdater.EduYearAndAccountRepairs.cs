@@ -392,7 +392,7 @@ namespace common
                             string accId = "942";
                             if (i < 10) accId = "9420" + i;
                             else
-                                accId = accId = "942" + i;
+                                accId = "942" + i;
 
                             // Single quotes are doubled because the title is inserted straight
                             // into the SQL text.

@@ -548,9 +548,9 @@ namespace Commons.Controls
                 FN = SearchSettingClass.GetAbsoluteName( f.Name);
                 try
                 {
-                    SelectedItem[FN] = (object)Items.Rows[0][FN];
+                    SelectedItem[FN] = Items.Rows[0][FN];
                 }
-                catch { SelectedItem[FN] = (object)Items.Rows[0][FN].ToString(); }
+                catch { SelectedItem[FN] = Items.Rows[0][FN].ToString(); }
             }
 
             ShowCurrentItem();
@@ -577,7 +577,7 @@ namespace Commons.Controls
             }
             set
             {
-                SelectItem((object)value);
+                SelectItem(value);
             }
         }
         /// <summary>

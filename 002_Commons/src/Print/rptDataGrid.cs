@@ -188,7 +188,7 @@ namespace Commons.Print
 
 			X = F_X;
 			W = paperType.Width;
-			H = H = PrintManagment.GetTextHeight(PrintFontClass.fontAllText, " ");
+			H = PrintManagment.GetTextHeight(PrintFontClass.fontAllText, " ");
 
 			#region printSum
 			// The totals row is printed only on the last page, directly below the final data row.

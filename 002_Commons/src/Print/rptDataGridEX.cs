@@ -210,7 +210,7 @@ namespace Commons.Print
             X = F_X;
             W = paperType.Width;
             // H holds the plain-text line height used by the footers below.
-            H = H = PrintManagment.GetTextHeight(PrintFontClass.fontAllText, " ");
+            H = PrintManagment.GetTextHeight(PrintFontClass.fontAllText, " ");
 
             #region for Sum of a users
             // The totals row prints only when every row has been consumed, which means only on the

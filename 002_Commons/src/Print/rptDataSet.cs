@@ -184,7 +184,7 @@ namespace Commons.Print
         {
             X = F_X;
             W = paperType.Width;
-            H = H = PrintManagment.GetTextHeight(PrintFontClass.fontAllText, " ");
+            H = PrintManagment.GetTextHeight(PrintFontClass.fontAllText, " ");
 
             #region for Sum of a users
             // The totals row appears only on the final page.

@@ -329,7 +329,7 @@ namespace accounting.report
                 W = currentPrintFields[5].fieldPercent * paperType.Width / FOOTER_HEIGHT;
                 if (fi)
                 {
-                    printCenter2(Functions.GetFarsiText(row["docNo"].ToString().ToString()), currentPrintFields[5].dataFont, X, Y, W, H, false);
+                    printCenter2(Functions.GetFarsiText(row["docNo"].ToString()), currentPrintFields[5].dataFont, X, Y, W, H, false);
                     fi = false;
                 }else
                 {

@@ -228,7 +228,7 @@ namespace accounting.report
                 , X, Y+H, W, H, false);
             //----------------------------------
 
-            W = W = this.currentPrintFields[0].fieldPercent * this.paperType.Width / FOOTER_HEIGHT;
+            W = this.currentPrintFields[0].fieldPercent * this.paperType.Width / FOOTER_HEIGHT;
             base.printRight( Commons.Functions.GetFarsiText(currentDoc.docNo.ToString()),
                 Commons.Print.PrintFontClass.fontAllText
                 , X, Y, W, H, false);
