@@ -87,7 +87,7 @@ namespace Commons.Controls
             this.Hide();
         }
 
-        private void frmSelectAccount2_KeyDown(object sender, KeyEventArgs e)
+        private void frmSearchList_KeyDown(object sender, KeyEventArgs e)
         {
             String S = e.KeyCode.ToString().ToUpper();
 
@@ -515,7 +515,7 @@ namespace Commons.Controls
             this.Deactivate += new EventHandler(this.frmSearchList_Deactivate);
             this.FormClosed += new FormClosedEventHandler(this.frmSearch_FormClosed);
             this.Load += new EventHandler(this.frmSearch_Load);
-            this.KeyDown += new KeyEventHandler(this.frmSelectAccount2_KeyDown);
+            this.KeyDown += new KeyEventHandler(this.frmSearchList_KeyDown);
             ((ISupportInitialize)(this.dgv1)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
