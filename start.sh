@@ -6,6 +6,6 @@ cd "$(dirname "$0")"
 pgrep -x cupsd >/dev/null || cupsd
 sleep 1
 lpstat -p PDF >/dev/null 2>&1 || { lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd; lpadmin -d PDF; }
-cd 001_common/bin/Debug/net48
+cd SchoolAccounting/bin/Debug/net48
 export MONO_IOMAP=all MONO_WINFORMS_XIM_STYLE=disabled
 if [ -n "${DISPLAY:-}" ]; then exec mono SchoolAccounting.exe; else exec xvfb-run -a mono SchoolAccounting.exe; fi

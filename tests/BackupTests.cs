@@ -391,7 +391,7 @@ public class BackupTests : IDisposable
             DirectoryInfo dir = new DirectoryInfo(start);
             while (dir != null)
             {
-                string file = Path.Combine(dir.FullName, "001_common", "src", "Data", "accountingTemp.sql");
+                string file = Path.Combine(dir.FullName, "SchoolAccounting", "src", "Data", "accountingTemp.sql");
                 if (File.Exists(file)) return file;
                 dir = dir.Parent;
             }

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using Commons;
 
 /// <summary>
-/// A fresh school database built from the program's schema (001_common/src/Data/accountingTemp.sql),
+/// A fresh school database built from the program's schema (SchoolAccounting/src/Data/accountingTemp.sql),
 /// with the data layer pointed at it and the school loaded as the program's start loads it.
 /// </summary>
 public static class SchoolDb
@@ -79,6 +79,6 @@ public static class SchoolDb
     /// </summary>
     private static string SchemaFile([CallerFilePath] string thisFile = "")
     {
-        return Path.Combine(Path.GetDirectoryName(thisFile), "..", "001_common", "src", "Data", "accountingTemp.sql");
+        return Path.Combine(Path.GetDirectoryName(thisFile), "..", "SchoolAccounting", "src", "Data", "accountingTemp.sql");
     }
 }

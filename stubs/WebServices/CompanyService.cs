@@ -1,5 +1,5 @@
 // Stands in for the licence/company service (ZalroNex.CompanyReference.DradarelAccountingWS,
-// called by 001_common/src/AccountingEngin/SendAndRecieveManager.cs). It ALWAYS refuses:
+// called by SchoolAccounting/src/AccountingEngin/SendAndRecieveManager.cs). It ALWAYS refuses:
 //   GetCertificate -> "invaliduser" (GetOrgCertificate then returns null with errorTitle
 //                     "user name or password is not valid");
 //   SetCertUsed    -> a SOAP fault (SetOrgUseCertificate catches it and puts its text in errorTitle).

@@ -1,5 +1,5 @@
 // Stands in for the error-report service (Commons.ErrorMessageReference.ErrorMessageWebService,
-// called by 002_Commons/src/ErrorMessage.cs SendMessage). Each report received is kept as
+// called by Commons/src/ErrorMessage.cs SendMessage). Each report received is kept as
 // <received>/errors/<time>_<n>.info (the bytes exactly as sent) and the answer is true;
 // an empty upload is not a report and is answered false.
 using System;

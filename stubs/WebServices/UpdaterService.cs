@@ -1,5 +1,5 @@
 // Stands in for the program updater service (ZalroNex.SestemUpdaterReference.SystemUpdaterWebService,
-// called by 001_common/src/common/SystemUpdater.cs). It answers from the updates folder:
+// called by SchoolAccounting/src/common/SystemUpdater.cs). It answers from the updates folder:
 //   version.txt   line 1: the version on offer (a long, compared with MyVariables.SoftwareVersion,
 //                 e.g. 13990101); line 2 (optional): the publish date as yyyymmdd, otherwise the
 //                 Persian date of version.txt's last change.
