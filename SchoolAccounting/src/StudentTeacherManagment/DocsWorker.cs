@@ -2633,20 +2633,13 @@ namespace StudentTeacherManagment
             {
                 CreditorId = Convert.ToInt64(datarow["CreditorAccountId"].ToString());
                 EmployeeId = Convert.ToInt64(datarow["ID"].ToString());
-                // SchoolId holds the current employee's school. The totals are also kept per
-                // school, so each summary row below uses its own school's sub-account.
+                // SchoolId holds the current employee's school. The totals are kept per school,
+                // so each summary row below uses its own school's sub-account.
                 SchoolId = Convert.ToInt64(datarow["SchoolId"].ToString());
                 EmployeeMonthMaliClass emc = CF.GetEmployeeMonthMali(db, MonthNo, EmployeeId);
                 // Employees with no salary amount for the month contribute nothing, not even their
                 // advance or instalment rows.
                 if (emc.Amount == 0) continue;
-                TotalMaliat += emc.Maliat;
-                TotalInsurance += emc.Insurance;
-                // School insurance is added to TotalInsurance as well as TotalSchoolInsurance. The
-                // payable insurance row credits both shares, and a separate debit row carries the
-                // school's share as an expense, so the two cancel for that share.
-                TotalInsurance += emc.SchoolInsurance;
-                TotalSchoolInsurance += emc.SchoolInsurance;
                 long Tahotcost = 0;
                 long NoTahotCost = 0;
                 if (emc.hours != null)
@@ -2682,11 +2675,11 @@ namespace StudentTeacherManagment
                         NoTahotCost = 0;
                     }
                 }
-                TotalHoghogh += Tahotcost;
-                TotalEblagh += emc.Eblagh;
-                TotalSayerMazaya += NoTahotCost;
                 if (!SchoolTotals.ContainsKey(SchoolId)) SchoolTotals[SchoolId] = new long[6];
                 SchoolTotals[SchoolId][0] += emc.Maliat;
+                // School insurance is added to TotalInsurance as well as TotalSchoolInsurance. The
+                // payable insurance row credits both shares, and a separate debit row carries the
+                // school's share as an expense, so the two cancel for that share.
                 SchoolTotals[SchoolId][1] += emc.Insurance + emc.SchoolInsurance;
                 SchoolTotals[SchoolId][2] += emc.SchoolInsurance;
                 SchoolTotals[SchoolId][3] += Tahotcost;
