@@ -255,7 +255,7 @@ namespace ZalroNex.common
                 tmp = str.next();
                 // An entry is kept unless it equals this user's name, "_" and the key, so the same
                 // exact match as the add removes only this user's entry for this key.
-                if (tmp.IndexOf(global::common.MyVariables.User.Username) != 0 || !tmp.Equals(global::common.MyVariables.User.Username + "_" + this.Key))
+                if (!tmp.Equals(global::common.MyVariables.User.Username + "_" + this.Key))
                 {
                     if (!NewtUserShortcuts.Equals(""))
                         NewtUserShortcuts += ";";
