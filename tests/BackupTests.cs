@@ -181,8 +181,27 @@ public class BackupTests : IDisposable
         DataSet enrolments = Unpack("StudentFiscalYears");
         enrolments.Tables["StudentFiscalYears"].Columns["EduYearId"].ColumnName = "FiscalYearId";
         File.WriteAllBytes(Path.Combine(backupFolder, "StudentFiscalYears.bak"), DataPacker.PackDataSet(enrolments));
+        // The enrolments and the settings, each in two files; the settings lack two columns.
+        File.WriteAllBytes(Path.Combine(backupFolder, "StudentFiscalYears1.bak"), DataPacker.PackDataSet(enrolments));
+        DataSet list = Unpack("BackupTablesName");
+        foreach (DataRow r in list.Tables[0].Rows)
+            if (r["TableName"].ToString() == "Setting" || r["TableName"].ToString() == "StudentFiscalYears")
+                r["OtherFileCount"] = "2";
+        File.WriteAllBytes(Path.Combine(backupFolder, "BackupTablesName.bak"), DataPacker.PackDataSet(list));
+        DataSet settings = Unpack("Setting");
+        settings.Tables["Setting"].Columns.Remove("SmsStudentBill");
+        settings.Tables["Setting"].Columns.Remove("TarazEftetahieAccountId");
+        File.WriteAllBytes(Path.Combine(backupFolder, "Setting.bak"), DataPacker.PackDataSet(settings));
+        object dbVersion = settings.Tables["Setting"].Rows[0]["dbVersion"];
+        settings.Tables["Setting"].Rows[0]["dbVersion"] = 1L;
+        File.WriteAllBytes(Path.Combine(backupFolder, "Setting1.bak"), DataPacker.PackDataSet(settings));
 
         Assert.Equal(BulkCopyRefusal, Assert.ThrowsAny<ArgumentException>(() => Call(updater, "RestoreBackup", false, backupFolder, new ProgressBar())).Message);
+        // Each file keeps its own rows and gets the columns.
+        foreach (string piece in new[] { "Setting", "Setting1" })
+            Assert.Equal(new object[] { "-", 0L }, new[] { "SmsStudentBill", "TarazEftetahieAccountId" }.Select(c => Unpack(piece).Tables["Setting"].Rows[0][c]).ToArray());
+        Assert.Equal(dbVersion, Unpack("Setting").Tables["Setting"].Rows[0]["dbVersion"]);
+        Assert.Equal(new object[] { 1391L, 1391L }, Unpack("StudentFiscalYears1").Tables["StudentFiscalYears"].Rows.Cast<DataRow>().Select(r => r["EduYearId"]).ToArray());
 
         DataTable repaired = Unpack("Account").Tables["Account"];
         Assert.Equal(accounts.Tables["Account"].Rows.Count, repaired.Rows.Count);
@@ -192,6 +211,15 @@ public class BackupTests : IDisposable
         DataTable enrolled = Unpack("StudentFiscalYears").Tables["StudentFiscalYears"];
         Assert.False(enrolled.Columns.Contains("FiscalYearId"));
         Assert.Equal(new object[] { 1391L, 1391L }, enrolled.Rows.Cast<DataRow>().Select(r => r["EduYearId"]).ToArray());
+
+        // An older list names the tables alone, each in one file.
+        list.Tables[0].Columns.Remove("OtherFileCount");
+        File.WriteAllBytes(Path.Combine(backupFolder, "BackupTablesName.bak"), DataPacker.PackDataSet(list));
+        settings = Unpack("Setting");
+        settings.Tables["Setting"].Columns.Remove("SmsStudentBill");
+        File.WriteAllBytes(Path.Combine(backupFolder, "Setting.bak"), DataPacker.PackDataSet(settings));
+        Assert.Equal(BulkCopyRefusal, Assert.ThrowsAny<ArgumentException>(() => Call(updater, "RestoreBackup", false, backupFolder, new ProgressBar())).Message);
+        Assert.Equal("-", Unpack("Setting").Tables["Setting"].Rows[0]["SmsStudentBill"]);
         AssertSchoolUntouched();
     }
 

@@ -26,6 +26,12 @@ public class CommonsTests
         Assert.Equal("۱۲۳", Functions.GetFarsiText("123"));
         Assert.Equal("1250000", Functions.RemoveNonNumericChar("1,250,000"));
         Assert.Equal("\u064A\u06A9", Functions.RepairFarsiText("\u06CC\u06A9"));
+        // An amount box the user clears stays empty, and is grouped again once digits come back.
+        System.Windows.Forms.TextBox box = new System.Windows.Forms.TextBox();
+        StudentTeacherManagment.CF.repairTextBoxToCurency(box);
+        box.Text = "1234567";
+        StudentTeacherManagment.CF.repairTextBoxToCurency(box);
+        Assert.Equal("1,234,567", box.Text);
     }
 
     [Fact]

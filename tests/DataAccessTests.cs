@@ -48,10 +48,20 @@ public class DataAccessTests
         db.Update();
         Assert.Equal(5000L, db.GetValueAsLong("Debt"));
 
+        // A deletion from a table sent to the portal lowers its least sent key, read under the
+        // key that the table is registered with now, not under an earlier list's key.
+        db.RunSQL(new[] { "CREATE TABLE SentTables (TableName TEXT, MinPkValue INTEGER)", "INSERT INTO SentTables VALUES ('student', 100)" });
+        DBAccess.AddToSendTables("Temp", "Debt");
+        DBAccess.ClearSendTables();
+        DBAccess.AddToSendTables("Student", "ID");
         db.ResetDB();
         db.Condition = "ID=1";
         db.Delete();
+        DBAccess.ClearSendTables();
+        db.SelectSql = "SELECT MinPkValue FROM SentTables";
         db.Condition = "";
+        Assert.Equal(1L, db.GetValueAsLong("MinPkValue"));
+        db = DBAccess.GetDB("Student");
         Assert.Equal(2, db.GetCount());
         Assert.Equal(new System.Collections.Generic.List<long> { 2, 3 }, db.GetValuesArrayAsLong("ID"));
     }

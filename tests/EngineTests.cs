@@ -211,6 +211,39 @@ public class EngineTests : IDisposable
         Assert.Equal(3250000, man.getAccountSum(FiscalYear, 4106).CreditorRemainder);
         Assert.Equal(18000000, man.getAccountSum(FiscalYear, 4107).CreditorRemainder);
         Assert.Equal(52550000, man.getAccountSum(FiscalYear, 410401).CreditorRemainder);
+
+        // Her employment date is the date of her first order.
+        SchoolDb.Execute("INSERT INTO EmployeeHokms (EmployeeId, HokmType, AfterDate) VALUES (1, 1, 14000101), (1, 1, 14030101)");
+        Assert.Equal(14000101, SCF.GetEmployee(1).EmployeeDate);
+    }
+
+    [Fact]
+    public void Insurance_deposit_voucher_is_of_the_deposit_asked_for()
+    {
+        SchoolDb.Execute("INSERT INTO InsuranceVariz (ID, FiscalYearId, MonthNo, PayDate, Amount, PayType, BankAccountId, SandooghAccountId, TankhahAccountId, ChequeSerial) VALUES (1, 1, 7, 14050805, 1000000, 3, 0, 1002, 0, 0), (2, 1, 7, 14050801, 2000000, 3, 0, 1002, 0, 0)");
+
+        STVariables.docWorker.CreateInsuranceVarizDoc(1);
+
+        Assert.Equal(1000000, new DocManager().getAccountSum(FiscalYear, 1002).CreditorRemainder);
+    }
+
+    [Fact]
+    public void Rebate_correction_voucher_keeps_one_student_row_and_balances()
+    {
+        SeedStudent();
+        long takhfif = Accounts.TakhfifAccountId;
+        DocManager man = new DocManager();
+
+        // A rebate of 500,000 raised by 200,000, then lowered by 1,000,000.
+        STVariables.docWorker.CreateStudentRebateDoc((int)EduYear, 500000, 130101);
+        STVariables.docWorker.CreateStudentRebateDoc((int)EduYear, 200000, 130101);
+        Assert.Equal(700000, man.getAccountSum(FiscalYear, 130101).CreditorRemainder);
+        Assert.Equal(700000, man.getAccountSum(FiscalYear, takhfif).DebtorRemainder);
+        STVariables.docWorker.CreateStudentRebateDoc((int)EduYear, -1000000, 130101);
+
+        Assert.Equal(1, Count("Docs"));
+        Assert.Equal(300000, man.getAccountSum(FiscalYear, 130101).DebtorRemainder);
+        Assert.Equal(300000, man.getAccountSum(FiscalYear, takhfif).CreditorRemainder);
     }
 
     [Fact]

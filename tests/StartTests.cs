@@ -81,6 +81,7 @@ public class StartTests
     {
         SchoolDb.Create();
         SchoolDb.Execute("UPDATE Setting SET dbVersion=13950101");
+        SchoolDb.Execute("ALTER TABLE BestankaranCheques DROP COLUMN RealChequeId");
         object accounts = SchoolDb.Scalar("SELECT COUNT(*) FROM Account");
         object sandoogh = SchoolDb.Scalar("SELECT SandooghAccountId FROM Setting");
 
@@ -91,5 +92,6 @@ public class StartTests
         Assert.Equal(accounts, SchoolDb.Scalar("SELECT COUNT(*) FROM Account"));
         Assert.Equal(sandoogh, SchoolDb.Scalar("SELECT SandooghAccountId FROM Setting"));
         Assert.False(updater.ExistColumn("Account", "NoSuchColumn"));
+        Assert.True(updater.ExistColumn("BestankaranCheques", "RealChequeId"));
     }
 }

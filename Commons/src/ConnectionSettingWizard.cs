@@ -374,6 +374,8 @@ namespace Commons
                         left = fmSQLServer.Left; top = fmSQLServer.Top;
                         if (fmSQLServer.FormResult == FormResultTypes.Next)
                         {
+                            // The databases page is built again from this page's server and login.
+                            fmSQLServerDB = null;
                             CurrentStep = CnnSetSteps.SqlServerDatabases;
                         }
                         else if (fmSQLServer.FormResult == FormResultTypes.Back)
@@ -721,8 +723,8 @@ namespace Commons
         public bool AttachSqlServerDatabase(string dbname, string server, string user, string pass)
         {
             // This single rule is applied to both source files and both copies before the attach
-            // is tried.
-            System.Security.AccessControl.FileSystemAccessRule fsRule = new System.Security.AccessControl.FileSystemAccessRule("Everyone", System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.AccessControlType.Allow);
+            // is tried. It is granted to services alone (SQL Server runs as one), not to every user.
+            System.Security.AccessControl.FileSystemAccessRule fsRule = new System.Security.AccessControl.FileSystemAccessRule(new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.ServiceSid, null), System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.AccessControlType.Allow);
 
             Commons.Forms.frmProgress frmPro = Commons.Forms.frmProgress.ShowProgress(4, "در حال افزودن دیتابیس به سرور...");
 

@@ -20,6 +20,7 @@ namespace Commons
         public static void ClearSendTables()
         {
             MustBeSentTables.Clear();
+            MustBeSentTablesPK.Clear();
         }
         //-------------------------------------------------
         protected static List<string> MustBeSentTables = new List<string>();//جدولهایی که نیاز به ارسال بعدی دارند

@@ -272,7 +272,8 @@ namespace StudentTeacherManagment
              int selectionStart = textbox.SelectionStart;
              int textLenghtPrimery = textbox.Text.Length;
              string txtVal = Functions.RemoveNonNumericChar(textbox.Text);
-             textbox.Text = Functions.SeparateNumber(Convert.ToInt64(txtVal));
+             // A box with no digits, such as one the user cleared, is left as it is.
+             if (!txtVal.Equals("")) textbox.Text = Functions.SeparateNumber(Convert.ToInt64(txtVal));
              // The caret moves by however much the text grew. For example, "1234" with the caret
              // at 4 becomes "1,234" with the caret at 5. A negative result leaves the caret where
              // the text change put it.
@@ -1628,7 +1629,6 @@ namespace StudentTeacherManagment
                 st.WorkStartDate = Convert.ToInt64(tbl.Rows[tbl.Rows.Count - 1]["AfterDate"].ToString());
                 db.Condition = "";
                 db.OrderBy = "";
-                st.EmployeeDate = 0;
                 // Post code and title are filled only when the order's PostID matches a Posts row.
                 sql = "SELECT * FROM Posts WHERE (ID="+st.LastHokm.PostID+")";
                 db.SelectSql = sql;

@@ -3109,8 +3109,8 @@ namespace StudentTeacherManagment
             return doc;
         }
         /// <summary>
-        /// Builds an insurance deposit voucher from the earliest-dated deposit with an id at or
-        /// above VarizId. Only that first row is used, and only the credit side is built.
+        /// Builds an insurance deposit voucher from the deposit VarizId. Only the credit side is
+        /// built.
         /// </summary>
         public STDocClass GetInsuranceVarizDoc(DBAccess db,
             long VarizId)
@@ -3118,7 +3118,7 @@ namespace StudentTeacherManagment
             db.Condition = "";
             db.OrderBy = "";
             db.TableName = "InsuranceVariz";
-            string CondionStr = "(InsuranceVariz.ID>=" + VarizId + ")";
+            string CondionStr = "(InsuranceVariz.ID=" + VarizId + ")";
    
             db.SelectSql = "SELECT * FROM InsuranceVariz "+
                 " WHERE " + CondionStr+"  ORDER BY PayDate";

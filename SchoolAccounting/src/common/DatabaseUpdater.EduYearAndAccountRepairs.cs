@@ -467,7 +467,8 @@ namespace common
                         db.ResetDB();
                         // This runs once per school inside the loop. The result is the same each
                         // time because it touches all of 942 and its children.
-                        db.RunSQL("UPDATE UnChechedBalanceAccounts SET AccountBase=2 WHERE AccountId IN(SELECT ID FROM Account WHERE (ID=942)OR(ParentID=942))");
+                        if (ExistTable("UnChechedBalanceAccounts"))
+                            db.RunSQL("UPDATE UnChechedBalanceAccounts SET AccountBase=2 WHERE AccountId IN(SELECT ID FROM Account WHERE (ID=942)OR(ParentID=942))");
                     }
                 }
             }
@@ -589,6 +590,9 @@ namespace common
 	"\t[OtherShahrieId] long  NULL,  " +
 	"\t[FiscalYearId] long  NULL,  " +
 	"\t[Amount] long NULL) ";
+                // long is Access's type; SQL Server's is bigint.
+                if (ConnectionSetting.CurrentDatabaseType == DatabaseType.SqlServer || ConnectionSetting.CurrentDatabaseType == DatabaseType.SQLExpress)
+                    sql = sql.Replace(" long ", " bigint ");
 
                 db.RunSQL(sql);
             }

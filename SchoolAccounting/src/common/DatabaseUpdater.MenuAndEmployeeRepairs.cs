@@ -442,8 +442,8 @@ namespace common
             db.ResetDB();
             db.OrderBy = "";
 
-            // The table is created only when absent, and an existing table keeps its current
-            // columns here.
+            // The table is created only when absent; an existing one gets RealChequeId below when
+            // it lacks it.
             if (!ExistTable(cTableName))
             {
                 string sql = "CREATE TABLE " + cTableName + "(" +
@@ -465,12 +465,12 @@ namespace common
                            "  ) ";
 
                 db.RunSQL(sql);
+            }
 
-                //----------------V3: (V1,V2) add RealChequeId field
-                if (!ExistColumn(cTableName, "RealChequeId"))
-                {
-                    db.RunSQL("ALTER TABLE " + cTableName + " ADD COLUMN RealChequeId long");
-                }
+            //----------------V3: (V1,V2) add RealChequeId field
+            if (!ExistColumn(cTableName, "RealChequeId"))
+            {
+                db.RunSQL("ALTER TABLE " + cTableName + " ADD COLUMN RealChequeId long");
             }
 
             // Unlike the steps above, this ALTER runs on every call whether or not the table was

@@ -70,8 +70,8 @@ namespace common
                     for (int x = 1; x < Convert.ToInt32(rowBackupFile["OtherFileCount"].ToString()); x++)
                     {
                         string address = path + "\\" + TableName + x + ".bak";
-                        // ds is replaced by each chunk here, so after this loop later column
-                        // checks run against the last chunk read, not the main file.
+                        // ds is replaced by each chunk here; the main file is read again after
+                        // the loop, so later column checks and writes see the main file.
                         ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(address));
                         // The column is added without checking, on the assumption that a chunk
                         // lacks it whenever the main file did.
@@ -83,6 +83,7 @@ namespace common
 
                         System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                     }
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(path + "\\" + TableName + ".bak"));
                 }
             }
 
@@ -119,6 +120,7 @@ namespace common
 
                         System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                     }
+                    ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(path + "\\" + TableName + ".bak"));
                 }
             }
 
@@ -147,6 +149,7 @@ namespace common
 
                     System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                 }
+                ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(path + "\\" + TableName + ".bak"));
             }
 
 
@@ -181,6 +184,7 @@ namespace common
 
                     System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                 }
+                ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(path + "\\" + TableName + ".bak"));
             }
 
 
@@ -242,22 +246,27 @@ namespace common
             foreach (string field in lstFields)
             {
                 TableName = field;
-                string address = Path + "\\" + TableName + ".bak";
-                if (!System.IO.File.Exists(address))
-                    continue;
-
-                DataSet ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(address));
-                // The check uses Tables[0] but the add uses Tables[TableName], so the first table
-                // in each file must carry the file's table name.
-                if (!ExistColumn(ds.Tables[0], FieldName))
+                // The main file and then its chunk files (TableName1.bak, TableName2.bak, ...) are
+                // repaired alike, so that the rows of all of them keep one column order.
+                for (int x = 0; x == 0 || System.IO.File.Exists(Path + "\\" + TableName + x + ".bak"); x++)
                 {
-                    ds.Tables[TableName].Columns.Add(FieldName, System.Type.GetType(FieldType));
-                    foreach (DataRow row in ds.Tables[0].Rows)
-                    {
-                        row[FieldName] = 1391;
-                    }
+                    string address = Path + "\\" + TableName + (x == 0 ? "" : x.ToString()) + ".bak";
+                    if (!System.IO.File.Exists(address))
+                        continue;
 
-                    System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
+                    DataSet ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(address));
+                    // The check uses Tables[0] but the add uses Tables[TableName], so the first table
+                    // in each file must carry the file's table name.
+                    if (!ExistColumn(ds.Tables[0], FieldName))
+                    {
+                        ds.Tables[TableName].Columns.Add(FieldName, System.Type.GetType(FieldType));
+                        foreach (DataRow row in ds.Tables[0].Rows)
+                        {
+                            row[FieldName] = 1391;
+                        }
+
+                        System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
+                    }
                 }
             }
             lstFields.Clear();
@@ -271,21 +280,26 @@ namespace common
             foreach (string field in lstFields)
             {
                 TableName = field;
-                string address = Path + "\\" + TableName + ".bak";
-                if (!System.IO.File.Exists(address))
-                    continue;
-                DataSet ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(address));
-                // In this second group, the added EduYearId takes the place of FiscalYearId, which
-                // is then dropped. Remove throws if a backup lacks FiscalYearId.
-                if (!ExistColumn(ds.Tables[0], FieldName))
+                // The main file and then its chunk files (TableName1.bak, TableName2.bak, ...) are
+                // repaired alike, so that the rows of all of them keep one column order.
+                for (int x = 0; x == 0 || System.IO.File.Exists(Path + "\\" + TableName + x + ".bak"); x++)
                 {
-                    ds.Tables[TableName].Columns.Add(FieldName, System.Type.GetType(FieldType));
-                    foreach (DataRow row in ds.Tables[0].Rows)
+                    string address = Path + "\\" + TableName + (x == 0 ? "" : x.ToString()) + ".bak";
+                    if (!System.IO.File.Exists(address))
+                        continue;
+                    DataSet ds = DataPacker.UnpackData(System.IO.File.ReadAllBytes(address));
+                    // In this second group, the added EduYearId takes the place of FiscalYearId, which
+                    // is then dropped. Remove throws if a backup lacks FiscalYearId.
+                    if (!ExistColumn(ds.Tables[0], FieldName))
                     {
-                        row[FieldName] = 1391;
+                        ds.Tables[TableName].Columns.Add(FieldName, System.Type.GetType(FieldType));
+                        foreach (DataRow row in ds.Tables[0].Rows)
+                        {
+                            row[FieldName] = 1391;
+                        }
+                        ds.Tables[0].Columns.Remove("FiscalYearId");
+                        System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                     }
-                    ds.Tables[0].Columns.Remove("FiscalYearId");
-                    System.IO.File.WriteAllBytes(address, DataPacker.PackDataSet(ds));
                 }
             }
 
@@ -361,6 +375,16 @@ namespace common
         /// </summary>
         public void RepairBackupDataset(string Path, long orgId)
         {
+            // An older table list has no OtherFileCount: each of its tables is in one file, and the
+            // list gets that count so the repairs below can read it.
+            DataSet dsTables = DataPacker.UnpackData(System.IO.File.ReadAllBytes(Path + "\\BackupTablesName.bak"));
+            if (!dsTables.Tables[0].Columns.Contains("OtherFileCount"))
+            {
+                DataColumn otherFileCount = new DataColumn("OtherFileCount");
+                otherFileCount.DefaultValue = "1";
+                dsTables.Tables[0].Columns.Add(otherFileCount);
+                System.IO.File.WriteAllBytes(Path + "\\BackupTablesName.bak", DataPacker.PackDataSet(dsTables));
+            }
             this.AccountBackupRepair(Path);
             this.OrgBackupRepair(Path);
             this.StudentShahriePaymentedBackupRepair(Path);
@@ -583,12 +607,12 @@ namespace common
             RepairBackupDataset(Path, orgId); //Recovery Invalid Data
 
 
-            // For a new school, the return value of PrepareDatabase is not checked before
-            // StartUpdate runs.
+            // For a new school, a database that cannot be prepared stops the restore with its message.
             if (IsNewSchool)
             {
                 string ErrorMsg = "";
-                this.PrepareDatabase(orgId.ToString(), ref ErrorMsg);
+                if (!this.PrepareDatabase(orgId.ToString(), ref ErrorMsg))
+                    throw new Exception(ErrorMsg);
                 this.StartUpdate();
             }
 

@@ -968,14 +968,17 @@ namespace common
                         {
                             rows[i].creditor = remain;
                             rows[i].debtor = 0;
+                            debtorsum += rows[i].debtor;
+                            creditorsum += rows[i].creditor;
                         }
                         else if (remain < 0)
                         {
                             rows[i].creditor = 0;
                             rows[i].debtor = -1 * remain;                            
+                            // A net that turns to debit drops the row and clears the flag, so the
+                            // block below adds one debit row for the student.
+                            rows.RemoveAt(i);
                             FindStudentDebtorAccountId = false;
-                            // A net that turns to debit keeps the row and clears the flag, so the
-                            // block below also adds a debit row for the student.
                             continue;
                         }
                         else
@@ -983,9 +986,6 @@ namespace common
                             rows.RemoveAt(i);
                             continue;
                         }
-                        // A positive net ends the scan here, so rows with a lower index are
-                        // neither visited nor summed.
-                        break;
                     }
                     else if (rows[i].accountId == Accounts.TakhfifAccountId)
                     {

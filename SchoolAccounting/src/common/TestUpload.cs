@@ -5,6 +5,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Xml;
+using System.Configuration;
 
 
 namespace common
@@ -13,10 +14,11 @@ namespace common
     {
         private string GetConnectionString()
         {
-            string instance = "db-host.example";
+            // The server and its login come from the service's configuration, not from the source.
+            string instance = ConfigurationManager.AppSettings["UploadDbServer"];
             string database = "WebAccounting";
-            string username = "sa";
-            string pass = "<DB_PASSWORD>";
+            string username = ConfigurationManager.AppSettings["UploadDbUser"];
+            string pass = ConfigurationManager.AppSettings["UploadDbPassword"];
 
             return "Pooling=False;Connect Timeout=50000;"
                               + "Data Source=" + instance + ";"
@@ -131,6 +133,15 @@ namespace common
 
         }
 
+        // Only the tables the program sends to the portal, each with its own key, may be written.
+        private bool IsSentTable(string table, string pk)
+        {
+            foreach (evlara.forms.TablePKClass t in evlara.forms.frmSendToPortal.GetSentTables())
+                if (t.table.Equals(table, StringComparison.OrdinalIgnoreCase) && t.PK.Equals(pk, StringComparison.OrdinalIgnoreCase))
+                    return true;
+            return false;
+        }
+
         private static string QuoteIdentifier(string name)
         {
             return "[" + name.Replace("]", "]]") + "]";
@@ -170,6 +181,11 @@ namespace common
             {
                 Connection.Close();
                 return "Invalid User";
+            }
+            if (!IsSentTable(table, pk))
+            {
+                Connection.Close();
+                return "Invalid Table";
             }
             string strData = System.Text.Encoding.Unicode.GetString(data);
             DataSet originalData = ConvertXMLToDataSet(strData);
@@ -294,6 +310,11 @@ namespace common
             {
                 Connection.Close();
                 return "Invalid User";
+            }
+            if (!IsSentTable(table, pk))
+            {
+                Connection.Close();
+                return "Invalid Table";
             }
 
             string strData = System.Text.Encoding.Unicode.GetString(data);
