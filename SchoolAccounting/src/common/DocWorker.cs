@@ -979,12 +979,10 @@ namespace common
                             // block below adds one debit row for the student.
                             rows.RemoveAt(i);
                             FindStudentDebtorAccountId = false;
-                            continue;
                         }
                         else
                         {
                             rows.RemoveAt(i);
-                            continue;
                         }
                     }
                     else if (rows[i].accountId == Accounts.TakhfifAccountId)
